@@ -10,7 +10,7 @@ using DraveFen.SDK.DraveFenIO;
 
 namespace Devices
 {
-    internal class AlertSettingsMapper : CalibrationReaderBase
+    internal partial class AlertSettingsMapper : CalibrationReaderBase
     {
         #region First Analogue Sensor
 

@@ -4,7 +4,7 @@ using DraveFen.SDK.DraveFenIO;
 
 namespace Devices
 {
-	internal class AlertSettingsMapper : CalibrationReaderBase
+	internal partial class AlertSettingsMapper : CalibrationReaderBase
 	{
 		internal override void UpdateReadingCount(FirmwareProfile profile, ref ProductInfo info)
 		{

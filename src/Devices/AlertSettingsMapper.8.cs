@@ -8,7 +8,7 @@ namespace Devices
     /// Decodes the alert block of a device memory image into a ProductInfo. Addresses come from the
     /// firmware profile, so one mapper serves every layout the profiles describe.
     /// </summary>
-    internal class AlertSettingsMapper : CalibrationReaderBase
+    internal partial class AlertSettingsMapper : CalibrationReaderBase
     {
         /// <summary>
         /// Loads alert settings from the device memory image.

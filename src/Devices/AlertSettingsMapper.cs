@@ -4,11 +4,7 @@ namespace Devices
   using System.Collections.Generic;
   using System.Linq;
   using System.Xml.Schema;
-  using DraveFen.SDK.SensorsCollection;
-  using DraveFen.SDK.DataConvertion;
-  using DraveFen.SDK.Filters;
   using DraveFen.SDK.DraveFenIO;
-  using DraveFen.SDK.Utility;
 
   internal partial class AlertSettingsMapper : CalibrationReaderBase
   {

@@ -6,7 +6,7 @@ namespace Devices
     /// property below only stores and returns a value, so any checking, ordering or unit conversion
     /// has to happen where the values are set.
     /// </summary>
-    abstract class CalibrationReaderBase:DeviceBase
+    abstract partial class CalibrationReaderBase:DeviceBase
     {
         private ConnectionMode memorySource;
         private uint memorySize;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using DraveFen.SDK.DraveFenIO.Extentions;
 using System.Threading;
 
 namespace Devices

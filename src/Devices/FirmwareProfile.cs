@@ -3,7 +3,7 @@ using FTD2XX_NET;
 
 namespace Devices
 {
-    class FirmwareProfile
+    partial class FirmwareProfile
     {
         private byte firmware;
         private byte revision;

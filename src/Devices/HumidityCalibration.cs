@@ -4,10 +4,6 @@ namespace Devices {
 	using System.Linq;
 	using System.Management;
 
-	using DraveFen.SDK.Common;
-	using DraveFen.SDK.Common.MetaComParserV10;
-	using DraveFen.SDK.Common.Data;
-	using DraveFen.SDK.Common.Error;
 	using DraveFen.SDK.DraveFenIO;
 
 	/// <summary>

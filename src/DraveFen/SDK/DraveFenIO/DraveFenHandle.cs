@@ -5,12 +5,9 @@ using System.Text;
 using System.Threading;
 
 using System.Timers;
-using DraveFen.SDK.DraveFenSpecific;
-using DraveFen.Win32;
 using Devices;
 using System.IO;
 using Microsoft.Win32;
-using DraveFen.SDK.DraveFenIO.B;
 
 namespace DraveFen.SDK.DraveFenIO
 {
