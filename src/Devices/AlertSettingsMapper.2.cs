@@ -302,7 +302,7 @@ namespace Devices
             seed.Add(Convert.ToByte(DateTime.UtcNow.Second));
             // The current UTC time is sent as six bytes, year since 2000 first. The 0x21 command
             // follows only if this succeeds.
-            ErrorCode = dravefenHandle.Channel.SendCommand(
+            ErrorCode = dravefenHandle.Channel.WriteCommand(
                 usbReportDef.ReportClock_OutEndPoint[0],
                 seed,
                 ReadMode.Continuous,
@@ -313,7 +313,7 @@ namespace Devices
                 seed.Clear();
                 seed.Add(0x21);
 
-                ErrorCode = dravefenHandle.Channel.SendCommand(
+                ErrorCode = dravefenHandle.Channel.WriteCommand(
                     usbReportDef.Report8_OutEndPoint[0],
                     seed,
                     ReadMode.Continuous,

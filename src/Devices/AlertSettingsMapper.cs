@@ -301,7 +301,7 @@ namespace Devices
       if (productInfo.DAControl.HasFlag(DACONTROL_FLAGS.SHOW_COUNT_SUMDAYS))
       {
           var command = new List<Byte>{ 0x36 } ;
-          return handle.Channel.SendCommand(profile.CommandAddress[0], command, ReadMode.Continuous, 2);
+          return handle.Channel.WriteCommand(profile.CommandAddress[0], command, ReadMode.Continuous, 2);
       }
       return ERROR_CODES.SUCCESS;
     }

@@ -204,7 +204,7 @@ namespace Devices {
 
         internal virtual void ConfigureSensor(FirmwareProfile structSensor, ref ProductInfo productInfo, int index) {
             ProductSensor sensor = new ProductSensor();
-            sensor.DeviceType = (byte)(CalibrationSets[index].SensorType);
+            sensor.DeviceType = CalibrationSets[index].SensorType;
             sensor.Identifier = Convert.ToUInt16(index);
             sensor.NumDecimalPoints = 2;
             // The delay fields hold RawData offsets, not values.

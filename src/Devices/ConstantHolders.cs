@@ -1,17 +1,18 @@
 namespace Devices
 {
     /// <summary>
-    /// File format versions that FileVersion is compared with.
+    /// Versions that CalibrationReaderBase.FileVersion is compared with. FULL is 0, the value
+    /// FileVersion holds until a version is set.
     /// </summary>
     internal static class FILE_VERSION
     {
-        internal const ushort VER_3 = 3;
+        internal const ushort FULL = 0;
 
-        internal const ushort FULL = 0xFFFF;
+        internal const ushort VER_3 = 3;
     }
 
     /// <summary>
-    /// Communication result that LastCommError is compared with.
+    /// Success value that LastCommError is compared with.
     /// </summary>
     internal static class CommError
     {
@@ -19,7 +20,7 @@ namespace Devices
     }
 
     /// <summary>
-    /// Communication result that LastCommError is compared with.
+    /// Success value that LastCommError is compared with.
     /// </summary>
     internal static class COMMS_ERROR_CODES
     {

@@ -699,7 +699,7 @@ namespace Devices
 				return DraveFen.SDK.DraveFenIO.ERROR_CODES.FILE_TRUNCATED;
 			}
 			this.HeaderStartIndex = num;
-			fileData.FileVersion = (long)this.ReadLittleEndianInt(data.GetRange(num, 4));
+			fileData.FileVersion = this.ReadLittleEndianInt(data.GetRange(num, 4));
 			if (fileData.FileVersion > (long)num2)
 			{
 				return DraveFen.SDK.DraveFenIO.ERROR_CODES.UNSUPPORTED_FILE_NEWER;

@@ -149,7 +149,7 @@ namespace Devices
 							}
 							Thread.Sleep(5);
 						}
-						DraveFen.SDK.DraveFenIO.DACONTROL_FLAGS dacStatus = WriteByteAt(device, 41, profile.CommandAddress[0]);
+						DraveFen.SDK.DraveFenIO.ERROR_CODES dacStatus = WriteByteAt(device, 41, profile.CommandAddress[0]);
 						if (dacStatus != 0)
 						{
 							Thread.Sleep(100);

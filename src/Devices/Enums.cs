@@ -2,70 +2,93 @@ using System;
 
 namespace Devices
 {
+    /// <summary>
+    /// Logger status byte (header byte 4).
+    /// </summary>
     [Flags]
     internal enum StatusFlags
     {
         None = 0x00,
 
-        Ready = 0x01,
+        Paused = 0x01,
 
         Busy = 0x02,
 
+        /// <summary>
+        /// Connected and Locked are the two bits (0x04, 0x08) that are cleared from the sensor
+        /// config byte when logging is enabled again.
+        /// </summary>
         Connected = 0x04,
 
-        Error = 0x08,
+        Locked = 0x08,
 
         Warning = 0x10,
 
-        Locked = 0x20,
+        Ready = 0x20,
 
-        Paused = 0x40,
+        Error = 0x40,
 
+        /// <summary>
+        /// Bit 0x80, the logging-enabled bit that StopLogging clears.
+        /// </summary>
         Reserved = 0x80
     }
 
+    /// <summary>
+    /// Alert status byte (header byte 5).
+    /// </summary>
     [Flags]
     internal enum DeviceFlags2
     {
         None = 0x00,
 
-        Present = 0x01,
+        /// <summary>
+        /// Queued to Dirty are the alert bits of slots 1 to 4 in bit order.
+        /// </summary>
+        Queued = 0x01,
 
-        Dirty = 0x02,
+        Pinned = 0x02,
 
-        Faulted = 0x04,
+        Present = 0x04,
 
-        Mapped = 0x08,
+        Dirty = 0x08,
 
-        Pinned = 0x10,
+        Faulted = 0x10,
 
-        Queued = 0x20,
+        Mapped = 0x20,
 
-        Reserved = 0x40
+        Reserved = 0x80
     }
 
+    /// <summary>
+    /// Alert control byte, in the order HaxoLoggerDevice.OnConfigure sets it: five bits for the
+    /// first sensor, then three for the second.
+    /// </summary>
     [Flags]
     internal enum ControlFlags
     {
         None = 0x00,
 
-        Enable = 0x01,
+        Loopback = 0x01,
 
-        Dtr = 0x02,
+        Enable = 0x02,
 
         Echo = 0x04,
 
-        Hardware = 0x08,
+        Invert = 0x08,
 
-        Invert = 0x10,
+        Persistent = 0x10,
 
-        Loopback = 0x20,
+        Xoff = 0x20,
 
-        Persistent = 0x40,
+        Hardware = 0x40,
 
-        Xoff = 0x80
+        Dtr = 0x80
     }
 
+    /// <summary>
+    /// User access byte (header byte 6).
+    /// </summary>
     [Flags]
     internal enum AccessFlags
     {
@@ -82,6 +105,15 @@ namespace Devices
         Share = 0x10
     }
 
+    internal enum FlowControl
+    {
+        None = 0,
+
+        Software = 1,
+
+        Hardware = 2
+    }
+
     [Flags]
     internal enum FrameFlags
     {
@@ -94,19 +126,83 @@ namespace Devices
         Broadcast = 0x04
     }
 
+    /// <summary>
+    /// Min/max control byte.
+    /// </summary>
     [Flags]
     internal enum LineState
     {
-        Waiting = 0x01,
+        Faulted = 0x01,
 
         Listening = 0x02,
 
-        Faulted = 0x04
+        Waiting = 0x04
+    }
+
+    internal enum ModemState
+    {
+        Off = 0,
+
+        Connecting = 1,
+
+        Ringing = 2
+    }
+
+    internal enum ConnectionMode
+    {
+        Auto = 0,
+
+        Manual = 1,
+
+        Streaming = 2
+    }
+
+    internal enum ErrorCode2
+    {
+        NoError = 0,
+
+        Timeout = 1,
+
+        Checksum = 2,
+
+        Framing = 3,
+
+        Overrun = 4,
+
+        Parity = 5,
+
+        Break = 6,
+
+        Busy = 7,
+
+        Overflow = 8,
+
+        Underflow = 9,
+
+        InvalidCommand = 10,
+
+        InvalidLength = 11,
+
+        InvalidAddress = 12,
+
+        DeviceNotReady = 13,
+
+        AccessDenied = 14,
+
+        Unsupported = 15
     }
 
     internal enum AlarmCode
     {
+        /// <summary>
+        /// Alarm0 is the "no error" value; NONE and None are other names for it, so a 0 converted
+        /// back to a name may give any of the three.
+        /// </summary>
         Alarm0 = 0,
+
+        NONE = Alarm0,
+
+        None = Alarm0,
 
         Alarm1 = 1,
 
@@ -134,11 +230,41 @@ namespace Devices
 
         Alarm20 = 20,
 
-        Alarm21 = 21,
+        Alarm21 = 21
+    }
 
-        NONE = Alarm0,
+    /// <summary>
+    /// Numbered as System.IO.Ports.Parity.
+    /// </summary>
+    internal enum ParityMode
+    {
+        ParityNone = 0,
 
-        None = Alarm0
+        ParityOdd = 1,
+
+        ParityEven = 2,
+
+        ParityMark = 3
+    }
+
+    internal enum SwitchMode
+    {
+    }
+
+    internal enum CommandType
+    {
+    }
+
+    /// <summary>
+    /// Numbered as System.IO.Ports.StopBits.
+    /// </summary>
+    internal enum StopBitsMode
+    {
+        OneStop = 1,
+
+        TwoStop = 2,
+
+        OneAndHalfStop = 3
     }
 
     internal enum RegisterIndex
@@ -168,96 +294,9 @@ namespace Devices
         Register12 = 12
     }
 
-    internal enum FlowControl
-    {
-        None = 0,
-
-        Software = 1,
-
-        Hardware = 2
-    }
-
-    internal enum ModemState
-    {
-        Off = 0,
-
-        Connecting = 1,
-
-        Ringing = 2
-    }
-
-    internal enum ConnectionMode
-    {
-        Auto = 0,
-
-        Manual = 1,
-
-        Streaming = 2
-    }
-
-    internal enum ErrorCode2
-    {
-        NoError = 0,
-
-        Timeout = 1,
-
-        Checksum = 2,
-
-        InvalidCommand = 3,
-
-        InvalidLength = 4,
-
-        InvalidAddress = 5,
-
-        AccessDenied = 6,
-
-        Busy = 7,
-
-        DeviceNotReady = 8,
-
-        Overflow = 9,
-
-        Underflow = 10,
-
-        Overrun = 11,
-
-        Parity = 12,
-
-        Framing = 13,
-
-        Break = 14,
-
-        Unsupported = 15
-    }
-
-    internal enum ParityMode
-    {
-        ParityNone = 0,
-
-        ParityOdd = 1,
-
-        ParityEven = 2,
-
-        ParityMark = 3
-    }
-
-    internal enum SwitchMode
-    {
-    }
-
-    internal enum CommandType
-    {
-    }
-
-    internal enum StopBitsMode
-    {
-        OneStop = 0,
-
-        OneAndHalfStop = 1,
-
-        TwoStop = 2
-    }
-
+    /// <summary>
+    /// Frame mode of SerialDeviceBase.WriteCommand: Single (0) and Block send the full address.
+    /// </summary>
     internal enum ReadMode
     {
         Single = 0,
@@ -278,43 +317,49 @@ namespace Devices
         Open = 2
     }
 
+    /// <summary>
+    /// Start status byte. Expired (download only) is 0, the default.
+    /// </summary>
     internal enum ResponseCode
     {
-        Unknown = 0,
+        Expired = 0,
 
         Pending = 1,
 
-        Retry = 2,
+        Conflict = 2,
 
-        Rejected = 3,
+        NotFound = 3,
 
-        Invalid = 4,
+        Rejected = 4,
 
-        NotFound = 5,
+        Retry = 5,
 
-        Conflict = 6,
+        Invalid = 6,
 
-        Expired = 7
+        Unknown = 7
     }
 
+    /// <summary>
+    /// Each packet type has the number of the register that ReadMemory reads it for.
+    /// </summary>
     internal enum PacketType
     {
-        Unknown = 0,
+        Hello = 3,
 
-        Hello = 1,
+        Ack = 4,
 
-        Ack = 2,
+        Nak = 5,
 
-        Nak = 3,
+        Data = 6,
 
-        Data = 4,
+        Status = 8,
 
-        Status = 5,
+        Alarm = 9,
 
-        Config = 6,
+        Config = 10,
 
-        Alarm = 7,
+        Error = 11,
 
-        Error = 8
+        Unknown = 12
     }
 }

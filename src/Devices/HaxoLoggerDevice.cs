@@ -8,6 +8,7 @@ using DraveFen.SDK;
 
 using DraveFenIO = DraveFen.SDK.DraveFenIO;
 using DraveFenHandle = DraveFen.SDK.DraveFenIO.DraveFenHandle;
+using AlertControlFlags = Devices.ControlFlags;
 
 namespace Devices
 {
@@ -236,56 +237,56 @@ namespace Devices
 
 			LtDev.SensorFlags |= (DraveFenIO.SENSOR_FLAGS.ACTIVE | DraveFenIO.SENSOR_FLAGS.CAN_ALERT | DraveFenIO.SENSOR_FLAGS.CAN_CLEAR_ALERT);
 
-			if (AlertControl.HasFlag(ControlFlags.Invert))
+			if (AlertControl.HasFlag(AlertControlFlags.Invert))
 			{
 				LtDev.SensorFlags |= DraveFenIO.SENSOR_FLAGS.ALERT_CLEAR;
 			}
 
-			if (!AlertControl.HasFlag(ControlFlags.Persistent))
+			if (!AlertControl.HasFlag(AlertControlFlags.Persistent))
 			{
 				LtDev.SensorFlags |= DraveFenIO.SENSOR_FLAGS.SHOW_ACTIVE;
 			}
 
 			if (LtDev.DeviceType == DraveFenIO.SENSOR_TYPE.TEMPERATURE)
 			{
-				if (AlertControl.HasFlag(ControlFlags.Enable | ControlFlags.Echo))
+				if (AlertControl.HasFlag(AlertControlFlags.Enable | AlertControlFlags.Echo))
 				{
 					LtDev.SensorFlags |= DraveFenIO.SENSOR_FLAGS.ALERT_TRIGGER;
 				}
 
-				if (AlertControl.HasFlag(ControlFlags.Loopback))
+				if (AlertControl.HasFlag(AlertControlFlags.Loopback))
 				{
 					LtDev.SensorFlags |= DraveFenIO.SENSOR_FLAGS.ALERT_LATCHED;
 				}
 
-				if (AlertControl.HasFlag(ControlFlags.Enable))
+				if (AlertControl.HasFlag(AlertControlFlags.Enable))
 				{
 					LtDev.SensorFlags |= DraveFenIO.SENSOR_FLAGS.LO_ALERT_TRIGGER;
 				}
 
-				if (AlertControl.HasFlag(ControlFlags.Echo))
+				if (AlertControl.HasFlag(AlertControlFlags.Echo))
 				{
 					LtDev.SensorFlags |= DraveFenIO.SENSOR_FLAGS.HI_ALERT_TRIGGER;
 				}
 			}
 			else
 			{
-				if (AlertControl.HasFlag(ControlFlags.Hardware | ControlFlags.Dtr))
+				if (AlertControl.HasFlag(AlertControlFlags.Hardware | AlertControlFlags.Dtr))
 				{
 					LtDev.SensorFlags |= DraveFenIO.SENSOR_FLAGS.ALERT_TRIGGER;
 				}
 
-				if (AlertControl.HasFlag(ControlFlags.Xoff))
+				if (AlertControl.HasFlag(AlertControlFlags.Xoff))
 				{
 					LtDev.SensorFlags |= DraveFenIO.SENSOR_FLAGS.ALERT_LATCHED;
 				}
 
-				if (AlertControl.HasFlag(ControlFlags.Hardware))
+				if (AlertControl.HasFlag(AlertControlFlags.Hardware))
 				{
 					LtDev.SensorFlags |= DraveFenIO.SENSOR_FLAGS.LO_ALERT_TRIGGER;
 				}
 
-				if (AlertControl.HasFlag(ControlFlags.Dtr))
+				if (AlertControl.HasFlag(AlertControlFlags.Dtr))
 				{
 					LtDev.SensorFlags |= DraveFenIO.SENSOR_FLAGS.HI_ALERT_TRIGGER;
 				}
@@ -746,45 +747,45 @@ namespace Devices
 		protected override void OnConfigure(FirmwareProfile LtDev, DraveFenIO.ProductInfo NewDevice,
 												   DraveFenHandle LThDevice)
 		{
-			ControlFlags ControlMask = ControlFlags.None;
+			AlertControlFlags ControlMask = AlertControlFlags.None;
 
 			if (NewDevice.Sensors[0].SensorFlags.HasFlag(DraveFenIO.SENSOR_FLAGS.ALERT_LATCHED))
 			{
-				ControlMask |= ControlFlags.Loopback;
+				ControlMask |= AlertControlFlags.Loopback;
 			}
 
 			if (NewDevice.Sensors[0].SensorFlags.HasFlag(DraveFenIO.SENSOR_FLAGS.LO_ALERT_TRIGGER))
 			{
-				ControlMask |= ControlFlags.Enable;
+				ControlMask |= AlertControlFlags.Enable;
 			}
 
 			if (NewDevice.Sensors[0].SensorFlags.HasFlag(DraveFenIO.SENSOR_FLAGS.HI_ALERT_TRIGGER))
 			{
-				ControlMask |= ControlFlags.Echo;
+				ControlMask |= AlertControlFlags.Echo;
 			}
 
 			if (NewDevice.Sensors[0].SensorFlags.HasFlag(DraveFenIO.SENSOR_FLAGS.ALERT_CLEAR))
 			{
-				ControlMask |= ControlFlags.Invert;
+				ControlMask |= AlertControlFlags.Invert;
 			}
 
 			if (!NewDevice.Sensors[0].SensorFlags.HasFlag(DraveFenIO.SENSOR_FLAGS.SHOW_ACTIVE))
 			{
-				ControlMask |= ControlFlags.Persistent;
+				ControlMask |= AlertControlFlags.Persistent;
 			}
 
 			if (NewDevice.Sensors[1].SensorFlags.HasFlag(DraveFenIO.SENSOR_FLAGS.ALERT_LATCHED))
 			{
-				ControlMask |= ControlFlags.Xoff;
+				ControlMask |= AlertControlFlags.Xoff;
 			}
 
 			if (NewDevice.Sensors[1].SensorFlags.HasFlag(DraveFenIO.SENSOR_FLAGS.LO_ALERT_TRIGGER))
 			{
-				ControlMask |= ControlFlags.Hardware;
+				ControlMask |= AlertControlFlags.Hardware;
 			}
 			if (NewDevice.Sensors[1].SensorFlags.HasFlag(DraveFenIO.SENSOR_FLAGS.HI_ALERT_TRIGGER))
 			{
-				ControlMask |= ControlFlags.Dtr;
+				ControlMask |= AlertControlFlags.Dtr;
 			}
 
 			// Only the byte at index 1 of the control mask goes to the logger, so flags must fit

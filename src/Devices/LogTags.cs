@@ -304,7 +304,7 @@ namespace Devices
 		/// Returns null, not an empty list, unlike the Build*Command hooks, so callers of the
 		/// default must handle null.
 		/// </summary>
-		internal virtual List<byte> ReadResponse(FirmwareProfile profile, bool extended)
+		internal virtual List<byte> ReadResponse(FirmwareProfile profile, bool extended = false)
 		{
 			return null;
 		}

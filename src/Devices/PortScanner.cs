@@ -195,13 +195,13 @@ namespace Devices
                             }
                             // The port is only queried if it opened without error, but it is
                             // closed in both cases.
-                            if (pc.LastCommError == ERROR_CODES.SUCCESS)
+                            if (pc.LastCommError == AlarmCode.NONE)
                             {
                                 // Setup device info structure.
                                 InterfaceInfo si = new InterfaceInfo();
 
                                 // Get device info.
-                                if (pc.Connect(si, 2) == ERROR_CODES.SUCCESS)
+                                if (pc.Connect(si, 2) == (int)ERROR_CODES.SUCCESS)
                                 {
                                     PortInfo info = new PortInfo();
                                     // Firmware version 1 or 2 marks a serial reader, and any other

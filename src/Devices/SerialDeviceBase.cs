@@ -45,6 +45,8 @@ namespace Devices
 
 		internal byte[] calibrationData;
 
+		private uint replyTimeout = DeviceConnection.DefaultTimeOut;
+
 		internal DateTime PortOpened
 		{
 			get
@@ -249,6 +251,29 @@ namespace Devices
 			}
 		}
 
+		/// <summary>
+		/// The interface info reply kept by Connect (responseData), as saved to and loaded from
+		/// files.
+		/// </summary>
+		internal List<byte> ConfigurationBytes
+		{
+			get
+			{
+				return responseData;
+			}
+		}
+
+		/// <summary>
+		/// The 5 calibration bytes of a firmware 7 interface (calibrationData).
+		/// </summary>
+		internal byte[] IdentityBytes
+		{
+			get
+			{
+				return calibrationData;
+			}
+		}
+
 		protected SerialDeviceBase()
 		{
 		}
@@ -417,6 +442,28 @@ namespace Devices
 		internal virtual string GetDeviceName()
 		{
 			return "";
+		}
+
+		/// <summary>
+		/// SerialNumber when one is known (from a file or the interface info), else the channel's
+		/// device name, which is the FTDI serial number on USB.
+		/// </summary>
+		internal string GetSerialNumber()
+		{
+			if (string.IsNullOrEmpty(SerialNumber))
+			{
+				return GetDeviceName();
+			}
+			return SerialNumber;
+		}
+
+		/// <summary>
+		/// Extended timeouts let the reply to each WriteCommand take up to
+		/// DeviceConnection.ExtendedTimeOut, for EEPROM writes; false goes back to the default.
+		/// </summary>
+		internal void SetTimeouts(bool extended)
+		{
+			replyTimeout = extended ? DeviceConnection.ExtendedTimeOut : DeviceConnection.DefaultTimeOut;
 		}
 
 		/// <summary>
@@ -944,6 +991,7 @@ namespace Devices
 				connection = CommandBuilder.BuildSendFrameCa(Convert.ToByte(address), data.ToArray());
 				expectedLength = Convert.ToUInt32(11 + data.Count);
 			}
+			connection.TimeOutDelay = replyTimeout;
 			list = ExchangeFrame(connection, expectedLength, retries, b);
 			connection.Dispose();
 			return ByteConverter.GetErrorCode(this, list);
@@ -973,6 +1021,77 @@ namespace Devices
 			list = ExchangeFrame(connection, 12u, retries, Convert.ToByte(203));
 			connection.Dispose();
 			return ByteConverter.GetErrorCode(this, list);
+		}
+
+		/// <summary>
+		/// Writes one memory byte: the single-byte form of WriteCommand in ReadMode.Single.
+		/// </summary>
+		internal ERROR_CODES WriteByte(uint address, byte value, ushort retries = 2)
+		{
+			return SetAlarm(address, value, retries);
+		}
+
+		/// <summary>
+		/// Writes one byte to a command register by its short address.
+		/// </summary>
+		internal ERROR_CODES WriteCommandByte(uint address, byte value, ushort retries = 2)
+		{
+			return SetMode(address, value, retries);
+		}
+
+		/// <summary>
+		/// Requests the cradle's status block (23 bytes, reply 'k'); a nonzero value is sent as the
+		/// alarm byte. The reply comes back as it is, possibly partial; an exception gives an empty
+		/// array and Alarm1.
+		/// </summary>
+		internal virtual byte[] ReadData(byte value = 0, ushort retries = 2)
+		{
+			DeviceConnection connection = CommandBuilder.BuildSetAlarm(value);
+			try
+			{
+				Transfer(connection, retries, 23u, Convert.ToByte('k'));
+				return connection.response.ToArray();
+			}
+			catch
+			{
+				LastCommError = AlarmCode.Alarm1;
+				return new byte[0];
+			}
+			finally
+			{
+				connection.Dispose();
+			}
+		}
+
+		/// <summary>
+		/// Sends connection and returns its reply list; the caller keeps and disposes connection.
+		/// An exception sets Alarm1.
+		/// </summary>
+		internal virtual List<byte> ExchangeFrame(DeviceConnection connection, uint responseLength, ushort retries, byte replyCode = 0)
+		{
+			try
+			{
+				LastCommError = AlarmCode.Alarm0;
+				Transfer(connection, retries, responseLength, replyCode);
+			}
+			catch
+			{
+				LastCommError = AlarmCode.Alarm1;
+			}
+			return connection.response;
+		}
+
+		/// <summary>
+		/// Sends item.Data as a raw frame and replaces it with the reply; item.Count gives the
+		/// reply length to wait for (0 = until the line goes quiet) and is set to the length got.
+		/// </summary>
+		internal override void Transmit(RawItem item)
+		{
+			DeviceConnection connection = new DeviceConnection(item.Data);
+			ExchangeFrame(connection, item.Count, 2);
+			item.Data = connection.response;
+			item.Count = (uint)item.Data.Count;
+			connection.Dispose();
 		}
 
 		public virtual void Dispose()

@@ -909,7 +909,7 @@ namespace Devices
 			}
 			// NumSamples counts only readings that reached this point, which is the divisor for
 			// Average and MKT.
-			product.Sensors[sensorIndex].Statistics[statisticIndex].NumSamples += 1u;
+			product.Sensors[sensorIndex].Statistics[statisticIndex].NumSamples += 1;
 		}
 
 		/// <summary>
@@ -955,13 +955,13 @@ namespace Devices
 
 		private void RegisterLowAlert(ref DraveFen.SDK.DraveFenIO.ProductInfo product, int sensorIndex, int statisticIndex, DateTime timeStamp)
 		{
-			product.Sensors[sensorIndex].Statistics[statisticIndex].LowNonConsecutiveCount += 1u;
+			product.Sensors[sensorIndex].Statistics[statisticIndex].LowNonConsecutiveCount += 1;
 			// The consecutive count grows while the previous reading was also below. A break
 			// resets it to 0. The comparison uses the count after the increment, so an event fires
 			// exactly once when the count reaches the threshold.
 			if (product.Sensors[sensorIndex].Statistics[statisticIndex].PrevBelow || product.Sensors[sensorIndex].Statistics[statisticIndex].LowConsecutiveCount == 0u)
 			{
-				product.Sensors[sensorIndex].Statistics[statisticIndex].LowConsecutiveCount += 1u;
+				product.Sensors[sensorIndex].Statistics[statisticIndex].LowConsecutiveCount += 1;
 			}
 			else
 			{
@@ -969,7 +969,7 @@ namespace Devices
 			}
 			if ((product.Sensors[sensorIndex].Statistics[statisticIndex].LowConsecutiveCount == (uint)product.Sensors[sensorIndex].Statistics[statisticIndex].LowConsecutive && product.Sensors[sensorIndex].Statistics[statisticIndex].LowConsecutive != 0) || (product.Sensors[sensorIndex].Statistics[statisticIndex].LowNonConsecutiveCount == (uint)product.Sensors[sensorIndex].Statistics[statisticIndex].LowNonConsecutive && product.Sensors[sensorIndex].Statistics[statisticIndex].LowNonConsecutive != 0))
 			{
-				product.Sensors[sensorIndex].Statistics[statisticIndex].LowAlarmEventsCount += 1u;
+				product.Sensors[sensorIndex].Statistics[statisticIndex].LowAlarmEventsCount += 1;
 				if (product.Sensors[sensorIndex].Statistics[statisticIndex].LowAlarmEventsCount == 1u)
 				{
 					product.Sensors[sensorIndex].Statistics[statisticIndex].LowAlarmTriggered = timeStamp;
@@ -977,7 +977,7 @@ namespace Devices
 				// IS0TAG reports at most one low alarm event.
 				if (product.DeviceModel == DraveFen.SDK.DraveFenIO.DEVICE_TYPE.IS0TAG && product.Sensors[sensorIndex].Statistics[statisticIndex].LowAlarmEventsCount > 1u)
 				{
-					product.Sensors[sensorIndex].Statistics[statisticIndex].LowAlarmEventsCount = 1u;
+					product.Sensors[sensorIndex].Statistics[statisticIndex].LowAlarmEventsCount = 1;
 				}
 			}
 			product.Sensors[sensorIndex].Statistics[statisticIndex].PrevBelow = true;
@@ -985,10 +985,10 @@ namespace Devices
 
 		private void RegisterHighAlert(ref DraveFen.SDK.DraveFenIO.ProductInfo product, int sensorIndex, int statisticIndex, DateTime timeStamp)
 		{
-			product.Sensors[sensorIndex].Statistics[statisticIndex].HighNonConsecutiveCount += 1u;
+			product.Sensors[sensorIndex].Statistics[statisticIndex].HighNonConsecutiveCount += 1;
 			if (product.Sensors[sensorIndex].Statistics[statisticIndex].PrevAbove || product.Sensors[sensorIndex].Statistics[statisticIndex].HighConsecutiveCount == 0u)
 			{
-				product.Sensors[sensorIndex].Statistics[statisticIndex].HighConsecutiveCount += 1u;
+				product.Sensors[sensorIndex].Statistics[statisticIndex].HighConsecutiveCount += 1;
 			}
 			else
 			{
@@ -996,14 +996,14 @@ namespace Devices
 			}
 			if ((product.Sensors[sensorIndex].Statistics[statisticIndex].HighConsecutiveCount == (uint)product.Sensors[sensorIndex].Statistics[statisticIndex].HighConsecutive && product.Sensors[sensorIndex].Statistics[statisticIndex].HighConsecutive != 0) || (product.Sensors[sensorIndex].Statistics[statisticIndex].HighNonConsecutiveCount == (uint)product.Sensors[sensorIndex].Statistics[statisticIndex].HighNonConsecutive && product.Sensors[sensorIndex].Statistics[statisticIndex].HighNonConsecutive != 0))
 			{
-				product.Sensors[sensorIndex].Statistics[statisticIndex].HighAlarmEventsCount += 1u;
+				product.Sensors[sensorIndex].Statistics[statisticIndex].HighAlarmEventsCount += 1;
 				if (product.Sensors[sensorIndex].Statistics[statisticIndex].HighAlarmEventsCount == 1u)
 				{
 					product.Sensors[sensorIndex].Statistics[statisticIndex].HighAlarmTriggered = timeStamp;
 				}
 				if (product.DeviceModel == DraveFen.SDK.DraveFenIO.DEVICE_TYPE.IS0TAG && product.Sensors[sensorIndex].Statistics[statisticIndex].HighAlarmEventsCount > 1u)
 				{
-					product.Sensors[sensorIndex].Statistics[statisticIndex].HighAlarmEventsCount = 1u;
+					product.Sensors[sensorIndex].Statistics[statisticIndex].HighAlarmEventsCount = 1;
 				}
 			}
 			product.Sensors[sensorIndex].Statistics[statisticIndex].PrevAbove = true;

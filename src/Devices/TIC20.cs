@@ -1,5 +1,6 @@
 using DraveFen.SDK;
 using System;
+using DraveFenIO = DraveFen.SDK.DraveFenIO;
 
 namespace Devices
 {

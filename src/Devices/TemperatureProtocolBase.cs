@@ -3,6 +3,7 @@ namespace Devices
     using System;
     using System.Collections.Generic;
     using DraveFen.SDK.DraveFenIO;
+    using AlertControlFlags = Devices.ControlFlags;
 
     internal abstract class TemperatureProtocolBase : CalibrationReaderBase
     {
@@ -181,23 +182,23 @@ namespace Devices
 
             pSensor.SensorFlags |= SENSOR_FLAGS.ACTIVE | SENSOR_FLAGS.CAN_ALERT;
 
-            if (base.AlertControl.HasFlag(ControlFlags.Loopback))
+            if (base.AlertControl.HasFlag(AlertControlFlags.Loopback))
             {
                 pSensor.SensorFlags |= SENSOR_FLAGS.ALERT_LATCHED;
             }
 
             // HasFlag with a combined mask is true only when both Enable and Echo are set.
-            if (base.AlertControl.HasFlag((ControlFlags.Enable | ControlFlags.Echo)))
+            if (base.AlertControl.HasFlag((AlertControlFlags.Enable | AlertControlFlags.Echo)))
             {
                 pSensor.SensorFlags |= SENSOR_FLAGS.SHOW_ALERT | SENSOR_FLAGS.ALERT_TRIGGER;
             }
 
-            if (base.AlertControl.HasFlag(ControlFlags.Enable))
+            if (base.AlertControl.HasFlag(AlertControlFlags.Enable))
             {
                 pSensor.SensorFlags |= SENSOR_FLAGS.LO_ALERT_TRIGGER;
             }
 
-            if (base.AlertControl.HasFlag(ControlFlags.Echo))
+            if (base.AlertControl.HasFlag(AlertControlFlags.Echo))
             {
                 pSensor.SensorFlags |= SENSOR_FLAGS.HI_ALERT_TRIGGER;
             }
@@ -207,7 +208,7 @@ namespace Devices
             // header bit instead. OnConfigure must keep the same mapping.
             if (RevisionMajor < 4)
             {
-                if (!base.AlertControl.HasFlag(ControlFlags.Persistent))
+                if (!base.AlertControl.HasFlag(AlertControlFlags.Persistent))
                 {
                     pSensor.SensorFlags |= SENSOR_FLAGS.SHOW_ACTIVE;
                 }
@@ -225,7 +226,7 @@ namespace Devices
             {
                 pSensor.SensorFlags |= SENSOR_FLAGS.CAN_CLEAR_ALERT;
 
-                if (base.AlertControl.HasFlag(ControlFlags.Invert))
+                if (base.AlertControl.HasFlag(AlertControlFlags.Invert))
                 {
                     pSensor.SensorFlags |= SENSOR_FLAGS.ALERT_CLEAR | SENSOR_FLAGS.CAN_CLEAR_ALERT;
                 }
@@ -233,22 +234,22 @@ namespace Devices
 
             if (RevisionMajor > 3)
             {
-                if (base.AlertControl.HasFlag(ControlFlags.Hardware))
+                if (base.AlertControl.HasFlag(AlertControlFlags.Hardware))
                 {
                     pSensor.SensorFlags |= SENSOR_FLAGS.ACCUM_ALERT_LOWER;
                 }
 
-                if (base.AlertControl.HasFlag(ControlFlags.Dtr))
+                if (base.AlertControl.HasFlag(AlertControlFlags.Dtr))
                 {
                     pSensor.SensorFlags |= SENSOR_FLAGS.ACCUM_ALERT_UPPER;
                 }
 
-                if (base.AlertControl.HasFlag(ControlFlags.Xoff))
+                if (base.AlertControl.HasFlag(AlertControlFlags.Xoff))
                 {
                     pSensor.SensorFlags |= SENSOR_FLAGS.CONSEC_ALERT_LOWER;
                 }
 
-                if (base.AlertControl.HasFlag(ControlFlags.Persistent))
+                if (base.AlertControl.HasFlag(AlertControlFlags.Persistent))
                 {
                     pSensor.SensorFlags |= SENSOR_FLAGS.CONSEC_ALERT_UPPER;
                 }
@@ -360,21 +361,21 @@ namespace Devices
 
         protected override void OnConfigure(FirmwareProfile pMemory, ProductInfo oDevice, DraveFenHandle pHandle)
         {
-            ControlFlags oAlert = ControlFlags.None;
+            AlertControlFlags oAlert = AlertControlFlags.None;
 
             if (oDevice.Sensors[0].SensorFlags.HasFlag(SENSOR_FLAGS.ALERT_LATCHED))
             {
-                oAlert |= ControlFlags.Loopback;
+                oAlert |= AlertControlFlags.Loopback;
             }
 
             if (oDevice.Sensors[0].SensorFlags.HasFlag(SENSOR_FLAGS.LO_ALERT_TRIGGER))
             {
-                oAlert |= ControlFlags.Enable;
+                oAlert |= AlertControlFlags.Enable;
             }
 
             if (oDevice.Sensors[0].SensorFlags.HasFlag(SENSOR_FLAGS.HI_ALERT_TRIGGER))
             {
-                oAlert |= ControlFlags.Echo;
+                oAlert |= AlertControlFlags.Echo;
             }
 
             // This mirrors UpdateSensor. Below revision 4, Persistent is set when SHOW_ACTIVE is
@@ -383,7 +384,7 @@ namespace Devices
             {
                 if (!oDevice.Sensors[0].SensorFlags.HasFlag(SENSOR_FLAGS.SHOW_ACTIVE))
                 {
-                    oAlert |= ControlFlags.Persistent;
+                    oAlert |= AlertControlFlags.Persistent;
                 }
             }
 
@@ -391,7 +392,7 @@ namespace Devices
             {
                 if (oDevice.Sensors[0].SensorFlags.HasFlag(SENSOR_FLAGS.ALERT_CLEAR))
                 {
-                    oAlert |= ControlFlags.Invert;
+                    oAlert |= AlertControlFlags.Invert;
                 }
             }
 
@@ -399,19 +400,19 @@ namespace Devices
             {
                 if (oDevice.Sensors[0].SensorFlags.HasFlag(SENSOR_FLAGS.ACCUM_ALERT_LOWER))
                 {
-                    oAlert |= ControlFlags.Hardware;
+                    oAlert |= AlertControlFlags.Hardware;
                 }
                 if (oDevice.Sensors[0].SensorFlags.HasFlag(SENSOR_FLAGS.ACCUM_ALERT_UPPER))
                 {
-                    oAlert |= ControlFlags.Dtr;
+                    oAlert |= AlertControlFlags.Dtr;
                 }
                 if (oDevice.Sensors[0].SensorFlags.HasFlag(SENSOR_FLAGS.CONSEC_ALERT_LOWER))
                 {
-                    oAlert |= ControlFlags.Xoff;
+                    oAlert |= AlertControlFlags.Xoff;
                 }
                 if (oDevice.Sensors[0].SensorFlags.HasFlag(SENSOR_FLAGS.CONSEC_ALERT_UPPER))
                 {
-                    oAlert |= ControlFlags.Persistent;
+                    oAlert |= AlertControlFlags.Persistent;
                 }
             }
 

@@ -270,7 +270,7 @@ namespace Devices
             SetByte(profile.DurationLimitAddress[0],
                     (byte) productInfo.DurationLimit);
             OnConfigure(profile, productInfo, handle);
-            WriteUserInfo(profile, productInfo, handle);
+            WriteUserInfo(profile, productInfo, handle, DataFlags.HasFlag(DraveFen.SDK.DraveFenIO.DATA_FLAGS.PASSWORD_LOCKED));
             // The config checksum is recomputed over the staged image after every field has been
             // set. It has to stay last, or it would cover stale bytes. The word is written high
             // byte first (x[0]) and is skipped when the checksum address is 0.

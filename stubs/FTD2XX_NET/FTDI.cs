@@ -54,5 +54,23 @@ namespace FTD2XX_NET
         public FT_STATUS SetDataCharacteristics(byte DataBits, byte StopBits, byte Parity) { return FT_STATUS.FT_DEVICE_NOT_FOUND; }
         public FT_STATUS SetFlowControl(ushort FlowControl, byte Xon, byte Xoff) { return FT_STATUS.FT_DEVICE_NOT_FOUND; }
         public FT_STATUS SetTimeouts(uint ReadTimeout, uint WriteTimeout) { return FT_STATUS.FT_DEVICE_NOT_FOUND; }
+
+        public FT_STATUS Write(byte[] dataBuffer, int numBytesToWrite, ref uint numBytesWritten)
+        {
+            numBytesWritten = 0;
+            return FT_STATUS.FT_DEVICE_NOT_FOUND;
+        }
+
+        public FT_STATUS Read(byte[] dataBuffer, uint numBytesToRead, ref uint numBytesRead)
+        {
+            numBytesRead = 0;
+            return FT_STATUS.FT_DEVICE_NOT_FOUND;
+        }
+
+        public FT_STATUS GetRxBytesAvailable(ref uint RxQueue)
+        {
+            RxQueue = 0;
+            return FT_STATUS.FT_DEVICE_NOT_FOUND;
+        }
     }
 }

@@ -16,6 +16,10 @@ namespace DraveFen.SDK.DraveFenIO {
 		BLUETOOTH    = 5,
 		ANDROID      = 6,
 		SERIALBLUETOOTH = 7,
-		HID          = 8
+		HID          = 8,
+		/// <summary>
+		/// ALL is no port type of its own: it asks EnumeratePorts to scan every type.
+		/// </summary>
+		ALL          = 9
 	}
 }

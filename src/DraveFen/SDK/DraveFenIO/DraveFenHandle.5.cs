@@ -366,7 +366,7 @@ namespace DraveFen.SDK.DraveFenIO {
 		internal ERROR_CODES CheckCommError()
 		{
 			Channel.Open(false);
-			if (Channel.LastCommError == ERROR_CODES.SUCCESS)
+			if (Channel.LastCommError == AlarmCode.NONE)
 				return ERROR_CODES.SUCCESS;
 			else
 			{

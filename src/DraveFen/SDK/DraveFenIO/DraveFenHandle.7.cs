@@ -614,7 +614,7 @@ namespace DraveFen.SDK.DraveFenIO
             // A missing or disposed channel resets the handle state in place of setting the speed.
             if (Channel == null || Channel.Disposed)
                 return ResetState();
-            if (Channel.SetSpeed(GetTagSpeed, retryDownload, 0) != ERROR_CODES.SUCCESS)
+            if (Channel.SetSpeed(GetTagSpeed, retryDownload, 0) != AlarmCode.NONE)
             {
 
                 RecordCommError();

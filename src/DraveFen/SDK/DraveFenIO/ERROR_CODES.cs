@@ -91,5 +91,12 @@ namespace DraveFen.SDK.DraveFenIO {
 		HID_BOOTLOADER_MODE			= 67,	// Unit is stuck in HID BOOTLOADER mode
 		NONRESPONSIVE_USB_RECYCLE	= 68, 	// USB recycle in order to recover from a USB state drop out
 		SERVER_KEY					= 69, 	// License key is bad or unavailable on the licence server
+		/// <summary>
+		/// NONE, NO_ERROR and USB_OK are other names for SUCCESS, so a 0 converted back to a name
+		/// may give any of the four.
+		/// </summary>
+		NONE						= SUCCESS,
+		NO_ERROR					= SUCCESS,
+		USB_OK						= SUCCESS,
 	}
 }

@@ -82,6 +82,10 @@ namespace DraveFen.SDK.DraveFenIO {
 		PASSWORD_LOCKED			= ( 1 << 5 ),
 		PRESTART_DISABLED		= ( 1 << 6 ),
 		DOWNLOAD_STOP			= ( 1 << 7 ),
+		/// <summary>
+		/// PASSWORD_REQUIRED is another name for PASSWORD_CONFIG (bit 2).
+		/// </summary>
+		PASSWORD_REQUIRED		= PASSWORD_CONFIG,
 	}
 
 	// ======================================================================= //
@@ -126,6 +130,13 @@ namespace DraveFen.SDK.DraveFenIO {
 		BAUD_38400				= 38400,
 		BAUD_19200				= 19200,
 		BAUD_9600				= 9600,
+		/// <summary>
+		/// UNDEFINED (0) gives no rate, so CalculateTimeout falls back to 56000 and ReadRecords
+		/// to the maximum rate found. LTIO_HS is 154000, the fastest rate GetBaudCode knows.
+		/// </summary>
+		UNDEFINED				= 0,
+		LTIO_HS					= 154000,
+		SPEED_1MHZ				= 1000000,
 	}
 
 	// ======================================================================= //
@@ -205,6 +216,14 @@ namespace DraveFen.SDK.DraveFenIO {
 		TRED3016R				= 0x123,
 		TREL3016R				= 0x124,
 		USRID16					= 0x125,
+		/// <summary>
+		/// NO_DEVICE and UNKNOWN are other names for UNDEFINED (0), no device type read yet, so
+		/// 0 converted back to a name may give any of the three. TEMP_AND_HUMIDITY is no model
+		/// id; it takes the next free value.
+		/// </summary>
+		NO_DEVICE				= UNDEFINED,
+		UNKNOWN					= UNDEFINED,
+		TEMP_AND_HUMIDITY		= 0x126,
 	}
 
 	// ======================================================================= //
@@ -236,6 +255,8 @@ namespace DraveFen.SDK.DraveFenIO {
 		PASSWORD_DOWNLOAD		= ( 1 << 11 ),
 		CAN_RESET_MINMAX		= ( 1 << 12 ),
 		CAN_PASSWORD_DOWNLOAD	= ( 1 << 13 ),
+		TEMPONLY				= ( 1 << 14 ),
+		TIMESTAMP_LOCAL			= ( 1 << 15 ),
 	}
 
 	// ======================================================================= //
@@ -249,7 +270,7 @@ namespace DraveFen.SDK.DraveFenIO {
 	[Flags]
 	public enum EXTRA_FLAGS : int {
 		/// <summary>
-		/// The named bits run from 0 to 25.
+		/// The named bits run from 0 to 29.
 		/// </summary>
 		NONE						= 0,
 		REPLACEABLE_CELL			= ( 1 << 0 ),
@@ -282,6 +303,10 @@ namespace DraveFen.SDK.DraveFenIO {
 		HAS_EXTRA_FEATURES			= ( 1 << 23 ),
 		SUPPORTS_MINMAX_RESET		= ( 1 << 24 ),
 		CAN_FORMAT_UPGRADE			= ( 1 << 25 ),
+		CAN_ALARM					= ( 1 << 26 ),
+		INCOMPATIBLE				= ( 1 << 27 ),
+		LOGGER_IN_PROGRESS			= ( 1 << 28 ),
+		USB_CONNECTED				= ( 1 << 29 ),
 	}
 
 	// ======================================================================= //
@@ -345,6 +370,10 @@ namespace DraveFen.SDK.DraveFenIO {
 		WRAPENABLE				= ( 1 << 5 ),
 		DISABLEPAUSEONUSB		= ( 1 << 6 ),
 		INHIBITOKLED			= ( 1 << 7 ),
+		/// <summary>
+		/// TEMPERATURE_BEEP is above the byte written to the device.
+		/// </summary>
+		TEMPERATURE_BEEP		= ( 1 << 8 ),
 	}
 
 	// ======================================================================= //
@@ -507,7 +536,7 @@ namespace DraveFen.SDK.DraveFenIO {
 	public enum READING_ATTRIBUTES : int {
 		/// <summary>
 		/// Limit, alert, trigger and event markers each take their own bit from 0 to 16, so a
-		/// single reading can carry several of them. Every named bit together is 0x1FFFF.
+		/// single reading can carry several of them. ALARM1CONDITIONSTART takes bit 17.
 		/// </summary>
 		NONE					= 0,
 		ABOVELIMIT				= ( 1 << 0 ),
@@ -527,6 +556,17 @@ namespace DraveFen.SDK.DraveFenIO {
 		EVENT_PAUSED			= ( 1 << 14 ),
 		EVENT_TIME_CHANGED		= ( 1 << 15 ),
 		EVENT_MINMAX_CLEAR		= ( 1 << 16 ),
+		ALARM1CONDITIONSTART	= ( 1 << 17 ),
+		/// <summary>
+		/// DEFAULT is NONE. RECALIBRATED and COMPRESSED are other names for RECALIBRATED_TEMP,
+		/// RECALIBRATED2 and COMPRESSED_PROGDOWNLOAD for RECALIBRATED_HUM, so converting these
+		/// bits back to names may give either name.
+		/// </summary>
+		DEFAULT					= NONE,
+		RECALIBRATED			= RECALIBRATED_TEMP,
+		RECALIBRATED2			= RECALIBRATED_HUM,
+		COMPRESSED				= RECALIBRATED_TEMP,
+		COMPRESSED_PROGDOWNLOAD	= RECALIBRATED_HUM,
 	}
 
 	/// <summary>
@@ -613,6 +653,11 @@ namespace DraveFen.SDK.DraveFenIO {
 		FAHRENHEIT				= 2,
 		KELVIN					= 4,
 		HUMIDITY				= 8,
+		/// <summary>
+		/// USER1 and USER5 are device-specific scales that ConvertTemperature only rounds.
+		/// </summary>
+		USER1					= 16,
+		USER5					= 256,
 	}
 
 	// ======================================================================= //
