@@ -1,4 +1,4 @@
-using System;using System.Collections.Generic;using System.ComponentModel;using System.IO;using System.Linq;using System.Runtime.InteropServices;using System.Text;using System.Threading;using Devices;namespace
+using System;using System.Collections.Generic;using System.ComponentModel;using System.IO;using System.Linq;using System.Runtime.InteropServices;using System.Text;using System.Threading;using Devices;using ByteConverter = Devices.ByteConverter;namespace
 DraveFen.SDK.DraveFenIO{public partial class DraveFenHandle:BaseObject, IDisposable{internal ERROR_CODES
 LoadCalibration(ref ProductCalibration calibration){ErrorCode=CheckAccess(false);if(ErrorCode!=ERROR_CODES.SUCCESS){return
 ErrorCode;}if(!ReaderOptions.Instance.SuperUser){return

@@ -3,28 +3,35 @@ namespace Devices
     partial class FirmwareProfile
     {
         // AlertSettingsMapper.3.cs
-        internal readonly uint[] AlertLevelAddress = new uint[2];
-        internal readonly uint[] CalCountAddress = new uint[2];
-        internal readonly uint[] CalDataAddress = new uint[2];
-        internal readonly uint[] CalHeaderAddress = new uint[2];
-        internal readonly uint[] CalInstallKeyAddress = new uint[2];
-        internal readonly uint[] EntryCountAddress = new uint[2];
-        internal readonly uint[] MaxValueAddress = new uint[2];
-        internal readonly uint[] MinValueAddress = new uint[2];
-        internal readonly uint[] PasswordAddress = new uint[2];
-        internal readonly uint[] SecondAlertLevelAddress = new uint[2];
-        internal readonly uint[] Sensor2AlertLevelAddress = new uint[2];
-        internal readonly uint[] Sensor2CalCountAddress = new uint[2];
-        internal readonly uint[] Sensor2EntryCountAddress = new uint[2];
-        internal readonly uint[] Sensor2MaxValueAddress = new uint[2];
-        internal readonly uint[] Sensor2MinValueAddress = new uint[2];
-        internal readonly uint[] Sensor2StepAddress = new uint[2];
-        internal readonly uint[] Sensor2TableDataAddress = new uint[2];
-        internal readonly uint[] Sensor2TableIdAddress = new uint[2];
-        internal readonly uint[] StepAddress = new uint[2];
-        internal readonly uint[] TableDataAddress = new uint[2];
-        internal readonly uint[] TableIdAddress = new uint[2];
-        internal readonly uint[] UserInfoAddress = new uint[2];
+        // first alert group's 2-byte threshold; later slots 5 bytes on = the level-5 1+2+2 groups
+        internal uint[] AlertLevelAddress { get { return this.Region003; } }
+        // second group's threshold (legacy two-slot form, levels below 5 and fw 4)
+        internal uint[] SecondAlertLevelAddress { get { return this.Region007; } }
+        // second sensor's groups from 1249, threshold at 1252, 5 bytes apart
+        internal uint[] Sensor2AlertLevelAddress { get { return this.Region025; } }
+        // conversion table: id, count, step, cal count, max, min (1,1,2,2,2,2) then 2-byte entries
+        internal uint[] TableIdAddress { get { return this.Region288; } }
+        internal uint[] EntryCountAddress { get { return this.Region195; } }
+        internal uint[] StepAddress { get { return this.Region074; } }
+        internal uint[] CalCountAddress { get { return this.Region304; } }
+        internal uint[] MaxValueAddress { get { return this.Region070; } }
+        internal uint[] MinValueAddress { get { return this.Region278; } }
+        internal uint[] TableDataAddress { get { return this.Region046; } }
+        // second sensor's table: the same run at 3184 (each region one above the first sensor's)
+        internal uint[] Sensor2TableIdAddress { get { return this.Region289; } }
+        internal uint[] Sensor2EntryCountAddress { get { return this.Region196; } }
+        internal uint[] Sensor2StepAddress { get { return this.Region075; } }
+        internal uint[] Sensor2CalCountAddress { get { return this.Region305; } }
+        internal uint[] Sensor2MaxValueAddress { get { return this.Region071; } }
+        internal uint[] Sensor2MinValueAddress { get { return this.Region279; } }
+        internal uint[] Sensor2TableDataAddress { get { return this.Region047; } }
+        // correction block right after the cal points: header byte, install key, 3-byte items
+        internal uint[] CalHeaderAddress { get { return this.Region334; } }
+        internal uint[] CalInstallKeyAddress { get { return this.Region078; } }
+        internal uint[] CalDataAddress { get { return this.Region295; } }
+        internal uint[] PasswordAddress { get { return this.Region198; } }
+        internal uint[] UserInfoAddress { get { return this.Region333; } }
+
         // AlertSettingsMapper.4.cs
         internal readonly uint[] BrandName = new uint[2];
         internal readonly uint[] ChartOptions = new uint[2];
@@ -32,40 +39,54 @@ namespace Devices
         internal readonly uint[] ChartYAxisMin = new uint[2];
         internal readonly uint[] ChartYAxisScaling = new uint[2];
         internal readonly uint[] ConfigBlock = new uint[2];
-        internal readonly uint[] FileControl = new uint[2];
+        // PDF logo block 84..90: logo id, file type, address, size, then file control; MKT delta H
+        // just before
+        internal uint[] FileControl { get { return this.Region327; } }
         internal readonly uint[] LastSectorCrc = new uint[2];
-        internal readonly uint[] LogoAddress = new uint[2];
-        internal readonly uint[] LogoFileType = new uint[2];
-        internal readonly uint[] LogoId = new uint[2];
-        internal readonly uint[] LogoSize = new uint[2];
-        internal readonly uint[] MktDeltaH = new uint[2];
+        internal uint[] LogoAddress { get { return this.Region329; } }
+        internal uint[] LogoFileType { get { return this.Region330; } }
+        internal uint[] LogoId { get { return this.Region326; } }
+        internal uint[] LogoSize { get { return this.Region328; } }
+        internal uint[] MktDeltaH { get { return this.Region331; } }
         internal readonly uint[] PdfOptions = new uint[2];
         internal readonly uint[] PdfPassword = new uint[2];
-        internal readonly uint[] RecalibratedFlag = new uint[2];
-        internal readonly uint[] RecalibratedFlag2 = new uint[2];
+        // bit 7 of the calibration header byte marks a recalibration (as LoadCalibrationTable reads
+        // it)
+        internal uint[] RecalibratedFlag { get { return this.Region192; } }
+        // second channel's calibration header
+        internal uint[] RecalibratedFlag2 { get { return this.Region193; } }
         internal readonly uint[] ReportSignature = new uint[2];
-        internal readonly uint[] StartTimeAddress = new uint[2];
-        internal readonly uint[] TimeZone = new uint[2];
+        internal uint[] StartTimeAddress { get { return this.Region274; } }
+        internal uint[] TimeZone { get { return this.Region175; } }
+
         // TemperatureProtocolBase.cs
-        internal readonly uint[] cArchiveInfo = new uint[2];
-        internal readonly uint[] cDataFlags = new uint[2];
-        internal readonly uint[] cFormatVersion = new uint[2];
-        internal readonly uint[] iOffsetChecksum = new uint[2];
-        internal readonly uint[] iStartChecksum = new uint[2];
-        internal readonly uint[] sAcdEnd = new uint[2];
-        internal readonly uint[] sAcdStart = new uint[2];
-        internal readonly uint[] sAlertCtl = new uint[2];
-        internal readonly uint[] sConsecAlertDelay = new uint[2];
-        internal readonly uint[] sLogInfo = new uint[2];
-        internal readonly uint[] sLowerAlert = new uint[2];
-        internal readonly uint[] sLowerAlertTemp = new uint[2];
-        internal readonly uint[] sNonConsecAlertDelay = new uint[2];
-        internal readonly uint[] sSettingsEnd = new uint[2];
-        internal readonly uint[] sSettingsStart = new uint[2];
-        internal readonly uint[] sStartDateTime = new uint[2];
-        internal readonly uint[] sStartOffset = new uint[2];
-        internal readonly uint[] sUpperAlert = new uint[2];
-        internal readonly uint[] sUpperAlertTemp = new uint[2];
+        // firmware 1: the variant comment (bytes 30-31 below format 2, byte 31 from format 2) =
+        // SetChannelMode's clear-then-write
+        internal uint[] cArchiveInfo { get { return this.Region097; } }
+        internal uint[] cDataFlags { get { return this.Region085; } }
+        // the format byte that the file loader and ReadDevice pass back as the variant
+        internal uint[] cFormatVersion { get { return this.Region297; } }
+        internal uint[] iOffsetChecksum { get { return this.Region315; } }
+        // CRC word just before the calibration header
+        internal uint[] iStartChecksum { get { return this.Region282; } }
+        internal uint[] sAcdStart { get { return this.Region150; } }
+        internal uint[] sAcdEnd { get { return this.Region307; } }
+        // 57..63: alert control, two delays, ADC upper/lower words; log info follows at 64
+        internal uint[] sAlertCtl { get { return this.Region055; } }
+        internal uint[] sConsecAlertDelay { get { return this.Region053; } }
+        internal uint[] sNonConsecAlertDelay { get { return this.Region052; } }
+        internal uint[] sUpperAlert { get { return this.Region324; } }
+        internal uint[] sLowerAlert { get { return this.Region174; } }
+        internal uint[] sUpperAlertTemp { get { return this.Region323; } }
+        internal uint[] sLowerAlertTemp { get { return this.Region173; } }
+        internal uint[] sLogInfo { get { return this.Region048; } }
+        internal uint[] sSettingsStart { get { return this.Region316; } }
+        internal uint[] sSettingsEnd { get { return this.Region198; } }
+        // calibration header: version nibble above 7 = recalibrated, count of 4-byte points that
+        // follow
+        internal uint[] sStartDateTime { get { return this.Region192; } }
+        internal uint[] sStartOffset { get { return this.Region050; } }
+
         // CalibrationReaderBase.3.cs
         internal readonly uint[] BatteryCounterAddress = new uint[2];
         internal readonly uint[] ElapsedTimeAddress = new uint[2];
@@ -73,35 +94,41 @@ namespace Devices
         internal readonly uint[] LegacyPresetChecksumAddress = new uint[2];
         internal readonly uint[] LegacyPresetStatusAddress = new uint[2];
         internal readonly uint[] LoggingFlagAddress = new uint[2];
-        internal readonly uint[] MaxTimeRange = new uint[2];
-        internal readonly uint[] MemorySize = new uint[2];
-        internal readonly uint[] MinTimeRange = new uint[2];
+        internal uint[] MaxTimeRange { get { return this.Region143; } }
+        // start of the log area = size of the configuration image
+        internal uint[] MemorySize { get { return this.Region154; } }
+        internal uint[] MinTimeRange { get { return this.Region274; } }
         internal readonly uint[] PreStartAddress = new uint[2];
         internal readonly uint[] PresetChecksumAddress = new uint[2];
         internal readonly uint[] PresetStatusAddress = new uint[2];
         internal readonly uint[] ReadingsLimitAddress = new uint[2];
         internal readonly uint[] RecordCountAddress = new uint[2];
-        internal readonly uint[] StartStatusAddress = new uint[2];
-        internal readonly uint[] StatusAddress = new uint[2];
-        internal readonly uint[] TimeZoneAddress = new uint[2];
+        internal uint[] StartStatusAddress { get { return this.Region083; } }
+        internal uint[] StatusAddress { get { return this.Region083; } }
+        internal uint[] TimeZoneAddress { get { return this.Region175; } }
+
         // TemperatureHumidityLogger.cs
-        internal readonly uint[] HexSensorCalData = new uint[2];
-        internal readonly uint[] HexSensorCalData_2 = new uint[2];
-        internal readonly uint[] KeyInstance = new uint[2];
-        internal readonly uint[] KeyInstance2 = new uint[2];
-        internal readonly uint[] LowerConsecLimit = new uint[2];
-        internal readonly uint[] LowerConsecLimit_2 = new uint[2];
-        internal readonly uint[] LowerCurrentAlert = new uint[2];
-        internal readonly uint[] LowerCurrentAlert_2 = new uint[2];
-        internal readonly uint[] TestSignature = new uint[2];
-        internal readonly uint[] UpperConsecLimit = new uint[2];
-        internal readonly uint[] UpperConsecLimit_2 = new uint[2];
-        internal readonly uint[] UpperCurrentAlert = new uint[2];
-        internal readonly uint[] UpperCurrentAlert_2 = new uint[2];
-        internal readonly uint[] UpperMinMaxLimit = new uint[2];
-        internal readonly uint[] UpperMinMaxLimit_2 = new uint[2];
-        internal readonly uint[] UpperNonConsecLimit = new uint[2];
-        internal readonly uint[] UpperNonConsecLimit_2 = new uint[2];
+        // 2-byte cal date; _2 and KeyInstance2 are the second channel's copies at 3072..
+        internal uint[] HexSensorCalData { get { return this.Region048; } }
+        internal uint[] HexSensorCalData_2 { get { return this.Region049; } }
+        internal uint[] KeyInstance { get { return this.Region078; } }
+        internal uint[] KeyInstance2 { get { return this.Region079; } }
+        // USricRawAlerts[i] = threshold of alert group i (third field of each 1+2+2 group)
+        internal uint[] UpperCurrentAlert { get { return this.Region003; } }
+        internal uint[] LowerCurrentAlert { get { return this.Region007; } }
+        internal uint[] UpperMinMaxLimit { get { return this.Region011; } }
+        internal uint[] UpperNonConsecLimit { get { return this.Region015; } }
+        internal uint[] UpperConsecLimit { get { return this.Region019; } }
+        internal uint[] LowerConsecLimit { get { return this.Region022; } }
+        internal uint[] UpperCurrentAlert_2 { get { return this.Region025; } }
+        internal uint[] LowerCurrentAlert_2 { get { return this.Region029; } }
+        internal uint[] UpperMinMaxLimit_2 { get { return this.Region033; } }
+        internal uint[] UpperNonConsecLimit_2 { get { return this.Region037; } }
+        internal uint[] UpperConsecLimit_2 { get { return this.Region041; } }
+        internal uint[] LowerConsecLimit_2 { get { return this.Region044; } }
+        // [1] is the reading size (2, or 4 for level 12)
+        internal uint[] TestSignature { get { return this.Region154; } }
+
         // CalibrationReaderBase.7.cs
         internal readonly uint[] ADCTempCalOffset = new uint[2];
         internal readonly uint[] BaseHeaderSectionLength = new uint[2];
@@ -109,37 +136,43 @@ namespace Devices
         internal readonly uint[] BattCalTempcoOffset = new uint[2];
         internal readonly uint[] CalMetaDataOffset = new uint[2];
         internal readonly uint[] CorrCalmetaDataOffset = new uint[2];
-        internal readonly uint[] HeaderLength = new uint[2];
+        // the loader sets its start from AlertSettingsMapper.HeaderLength
+        internal uint[] HeaderLength { get { return this.Region240; } }
         internal readonly uint[] HumCalDateOffset = new uint[2];
         internal readonly uint[] HumCalVersionOffset = new uint[2];
         internal readonly uint[] MemBaseOffset = new uint[2];
         internal readonly uint[] RampHeaderSectionOffset = new uint[2];
-        internal readonly uint[] RecordLengths = new uint[2];
+        // [0] log start, [1] record size
+        internal uint[] RecordLengths { get { return this.Region154; } }
         internal readonly uint[] StartKeyOffset = new uint[2];
         internal readonly uint[] StopKeyOffset = new uint[2];
         internal readonly uint[] TableControlOffset = new uint[2];
+
         // AlertSettingsMapper.6.cs
-        internal readonly uint[] BatteryDateRange = new uint[2];
-        internal readonly uint[] BatteryDrainRange = new uint[2];
-        internal readonly uint[] BatteryInitialRange = new uint[2];
-        internal readonly uint[] BatteryRemainingRange = new uint[2];
-        internal readonly uint[] ClearFlagsRange = new uint[2];
-        internal readonly uint[] EndIndexRange = new uint[2];
-        internal readonly uint[] ExtendedFlagRange = new uint[2];
-        internal readonly uint[] FirstReadingTimeRange = new uint[2];
-        internal readonly uint[] LastReadingTimeRange = new uint[2];
-        internal readonly uint[] ReadingLimitRange = new uint[2];
-        internal readonly uint[] ReadingSize = new uint[2];
-        internal readonly uint[] ReadingsWrittenRange = new uint[2];
-        internal readonly uint[] StartCommandRange = new uint[2];
-        internal readonly uint[] StartIndexRange = new uint[2];
+        internal uint[] BatteryDateRange { get { return this.Region318; } }
+        internal uint[] BatteryDrainRange { get { return this.Region319; } }
+        internal uint[] BatteryInitialRange { get { return this.Region273; } }
+        internal uint[] BatteryRemainingRange { get { return this.Region191; } }
+        internal uint[] ClearFlagsRange { get { return this.Region189; } }
+        // 2050..2069: five 4-byte fields = extended flag, start, end, written, limit (the order
+        // ReadConfigFromMemory reads)
+        internal uint[] EndIndexRange { get { return this.Region104; } }
+        internal uint[] ExtendedFlagRange { get { return this.Region139; } }
+        internal uint[] FirstReadingTimeRange { get { return this.Region274; } }
+        internal uint[] LastReadingTimeRange { get { return this.Region143; } }
+        internal uint[] ReadingLimitRange { get { return this.Region054; } }
+        internal uint[] ReadingSize { get { return this.Region154; } }
+        internal uint[] ReadingsWrittenRange { get { return this.Region098; } }
+        internal uint[] StartCommandRange { get { return this.Region188; } }
+        internal uint[] StartIndexRange { get { return this.Region190; } }
+
         // CalibrationReaderBase.8.cs
-        internal readonly uint[] CalDate = new uint[2];
+        internal uint[] CalDate { get { return this.Region048; } }
         internal readonly uint[] CalInstallKey = new uint[2];
-        internal readonly uint[] ConsecAlertDelay = new uint[2];
+        internal uint[] ConsecAlertDelay { get { return this.Region053; } }
         internal readonly uint[] First_beta_byte = new uint[2];
         internal readonly uint[] Last_beta_byte = new uint[2];
-        internal readonly uint[] NonConsAlertDelay = new uint[2];
+        internal uint[] NonConsAlertDelay { get { return this.Region052; } }
         internal readonly uint[] Oem = new uint[2];
         internal readonly uint[] Sensor0_type = new uint[2];
         internal readonly uint[] Sensor1_type = new uint[2];
@@ -147,27 +180,31 @@ namespace Devices
         internal readonly uint[] Sensor_config = new uint[2];
         internal readonly uint[] num_log_blocks = new uint[2];
         internal readonly uint[] num_sys_blocks = new uint[2];
+
         // AlertSettingsMapper.cs
-        internal readonly uint[] ActiveCurrentRange = new uint[2];
-        internal readonly uint[] BatteryCapacityAddress = new uint[2];
-        internal readonly uint[] ChannelInfoChecksum = new uint[2];
-        internal readonly uint[] ChannelInfoStart = new uint[2];
-        internal readonly uint[] PasswordChecksum = new uint[2];
-        internal readonly uint[] PasswordStart = new uint[2];
-        internal readonly uint[] RatedCapacityAddress = new uint[2];
-        internal readonly uint[] SleepCurrentRange = new uint[2];
-        internal readonly uint[] UserInfoChecksum = new uint[2];
-        internal readonly uint[] UserInfoStart = new uint[2];
+        internal uint[] ActiveCurrentRange { get { return this.Region321; } }
+        internal uint[] BatteryCapacityAddress { get { return this.Region191; } }
+        internal uint[] ChannelInfoChecksum { get { return this.Region217; } }
+        internal uint[] ChannelInfoStart { get { return this.Region142; } }
+        internal uint[] PasswordChecksum { get { return this.Region315; } }
+        internal uint[] PasswordStart { get { return this.Region198; } }
+        internal uint[] RatedCapacityAddress { get { return this.Region273; } }
+        internal uint[] SleepCurrentRange { get { return this.Region320; } }
+        // X: the word directly after the 160-byte user info (loader comment)
+        internal uint[] UserInfoChecksum { get { return this.Region081; } }
+        internal uint[] UserInfoStart { get { return this.Region333; } }
+
         // CalibrationReaderBase.11.cs
         internal readonly uint[] ChecksumRegisterA = new uint[2];
         internal readonly uint[] ChecksumRegisterB = new uint[2];
         internal readonly uint[] CurrentTimeRange = new uint[2];
         internal readonly uint[] ExtendedDataAddress = new uint[2];
-        internal readonly uint[] LastReadingRange = new uint[2];
+        internal uint[] LastReadingRange { get { return this.Region143; } }
         internal readonly uint[] LastRecordTimeRange = new uint[2];
         internal readonly uint[] RecordMemorySize = new uint[2];
-        internal readonly uint[] StartReadingRange = new uint[2];
-        internal readonly uint[] StartTimeRange = new uint[2];
+        internal uint[] StartReadingRange { get { return this.Region274; } }
+        internal uint[] StartTimeRange { get { return this.Region274; } }
+
         // CalibrationReaderBase.14.cs
         internal readonly uint[] CodePageAddress = new uint[2];
         internal readonly uint[] DayStatsCountAddress = new uint[2];
@@ -175,26 +212,33 @@ namespace Devices
         internal readonly uint[] EndPointerAddress = new uint[2];
         internal readonly uint[] PrimaryBlockCountAddress = new uint[2];
         internal readonly uint[] ReadPointerAddress = new uint[2];
-        internal readonly uint[] RecordLayout = new uint[2];
+        internal uint[] RecordLayout { get { return this.Region154; } }
         internal readonly uint[] SavedEndPointerAddress = new uint[2];
         internal readonly uint[] SecondaryBlockCountAddress = new uint[2];
+
         // DraveFenHandle.3.cs
-        internal readonly uint[] AlarmHighAddress = new uint[2];
-        internal readonly uint[] AlarmLowAddress = new uint[2];
-        internal readonly uint[] CalibrationInAddress = new uint[2];
+        // gets the CRC of ReadResponse (= iOffsetChecksum)
+        internal uint[] AlarmHighAddress { get { return this.Region315; } }
+        // gets the start-command CRC from GetDeviceData (= iStartChecksum)
+        internal uint[] AlarmLowAddress { get { return this.Region282; } }
+        // gets the CRC of BuildReadCommand (= ChannelInfoChecksum)
+        internal uint[] CalibrationInAddress { get { return this.Region217; } }
         internal readonly uint[] CalibrationOutAddress = new uint[2];
         internal readonly uint[] FileChannelAddress = new uint[2];
         internal readonly uint[] HaxoLimitAddress = new uint[2];
         internal readonly uint[] HumidityCalibrationAddress = new uint[2];
         internal readonly uint[] SecondaryLimitAddress = new uint[2];
+
         // CalibrationReaderBase.4.cs
-        internal readonly uint[] CalCountRange = new uint[2];
-        internal readonly uint[] CalibrationHeaderAddress = new uint[2];
-        internal readonly uint[] CalibrationTableAddress = new uint[2];
-        internal readonly uint[] ConversionTableAddress = new uint[2];
-        internal readonly uint[] MaxValueRange = new uint[2];
-        internal readonly uint[] MinValueRange = new uint[2];
-        internal readonly uint[] StepRange = new uint[2];
+        internal uint[] CalCountRange { get { return this.Region304; } }
+        // header byte, 4-byte points, then correction header / install key / items
+        internal uint[] CalibrationHeaderAddress { get { return this.Region192; } }
+        internal uint[] CalibrationTableAddress { get { return this.Region050; } }
+        internal uint[] ConversionTableAddress { get { return this.Region046; } }
+        internal uint[] MaxValueRange { get { return this.Region070; } }
+        internal uint[] MinValueRange { get { return this.Region278; } }
+        internal uint[] StepRange { get { return this.Region074; } }
+
         // DraveFen.SDK.DraveFenIO.Product.cs
         internal readonly uint[] ChannelAlarmsAddress = new uint[2];
         internal readonly uint[] DelayedStartAddress = new uint[2];
@@ -203,14 +247,17 @@ namespace Devices
         internal readonly uint[] LoggingIntervalAddress = new uint[2];
         internal readonly uint[] OffsetStartAddress = new uint[2];
         internal readonly uint[] Sensor1ConfigAddress = new uint[2];
+
         // DraveFenHandle.4.cs
-        internal readonly uint[] ChannelInfoSection = new uint[2];
-        internal readonly uint[] ExtendedInfoSection = new uint[2];
-        internal readonly uint[] InformationSecondSection = new uint[2];
-        internal readonly uint[] InformationSection = new uint[2];
-        internal readonly uint[] LPAddr = new uint[2];
+        internal uint[] ChannelInfoSection { get { return this.Region142; } }
+        // fw 12 reads 5 bytes with the product ID in bytes 1-2: 31 + 1 = Region216
+        internal uint[] ExtendedInfoSection { get { return this.Region097; } }
+        internal uint[] InformationSecondSection { get { return this.Region297; } }
+        internal uint[] InformationSection { get { return this.Region084; } }
+        internal uint[] LPAddr { get { return this.Region216; } }
         internal readonly uint[] PasswordCodePageLocation = new uint[2];
-        internal readonly uint[] PasswordLocation = new uint[2];
+        internal uint[] PasswordLocation { get { return this.Region198; } }
+
         // CalibrationReaderBase.2.cs
         internal readonly uint[] CurrentDateAndTime = new uint[2];
         internal readonly uint[] L = new uint[2];
@@ -218,62 +265,85 @@ namespace Devices
         internal readonly uint[] MainLogPointerAddressBank0 = new uint[2];
         internal readonly uint[] MainLogPointerAddressBank1 = new uint[2];
         internal readonly uint[] MaximumStartsAllowed = new uint[2];
-        internal readonly uint[] MeasurementSize = new uint[2];
+        // firmware 5: "160 - MeasurementSize[0]" and the 1-byte field at 160
+        internal uint[] MeasurementSize { get { return this.Region228; } }
+
         // CalibrationReaderBase.12.cs
-        internal readonly uint[] ChannelIdAddress = new uint[2];
-        internal readonly uint[] DAControl1Address = new uint[2];
-        internal readonly uint[] DAControl2Address = new uint[2];
-        internal readonly uint[] DAControl3Address = new uint[2];
-        internal readonly uint[] DataFlagsAddress = new uint[2];
+        internal uint[] ChannelIdAddress { get { return this.Region097; } }
+        // 240..243: four single bytes = the 4-byte DA control; byte 0 is never written
+        internal uint[] DAControl1Address { get { return this.Region094; } }
+        internal uint[] DAControl2Address { get { return this.Region095; } }
+        internal uint[] DAControl3Address { get { return this.Region096; } }
+        internal uint[] DataFlagsAddress { get { return this.Region085; } }
         internal readonly uint[] MaxStartsAddress = new uint[2];
+
         // DraveFenHandle.cs
-        internal readonly uint[] AltIdentityReport = new uint[2];
-        internal readonly uint[] ConfigReport = new uint[2];
-        internal readonly uint[] IdentityReport = new uint[2];
-        internal readonly uint[] ProductReport = new uint[2];
-        internal readonly uint[] SerialReport = new uint[2];
+        internal uint[] AltIdentityReport { get { return this.Region297; } }
+        // fw 6-8 read 15 bytes here; bytes 11-12 = Region216 (product ID) at 32
+        internal uint[] ConfigReport { get { return this.Region142; } }
+        internal uint[] IdentityReport { get { return this.Region084; } }
+        // fw 9-11: 1-byte product ID at byte 0 of the 6 bytes read
+        internal uint[] ProductReport { get { return this.Region216; } }
+        // 5 bytes in every map, the form both callers decode (4 bytes + 2 digits)
+        internal uint[] SerialReport { get { return this.Region199; } }
+
         // CalibrationReaderBase.15.cs
-        internal readonly uint[] CalibrationDateAddress = new uint[2];
+        internal uint[] CalibrationDateAddress { get { return this.Region048; } }
         internal readonly uint[] PageEraseAddress = new uint[2];
         internal readonly uint[] RapidAreaAddress = new uint[2];
-        internal readonly uint[] SecondaryCalibrationDateAddress = new uint[2];
+        internal uint[] SecondaryCalibrationDateAddress { get { return this.Region049; } }
         internal readonly uint[] StopCommandAddress = new uint[2];
-        // (root)DraveFenHandle.cs
+
+        // DraveFenHandle.cs (root)
         internal readonly uint[] ExtendedLayout = new uint[2];
-        internal readonly uint[] FallbackStatusLocation = new uint[2];
-        internal readonly uint[] FlagsLocation = new uint[2];
-        internal readonly uint[] LogLayout = new uint[2];
-        internal readonly uint[] StatusLocation = new uint[2];
+        // no Region083 in firmware 2; 70 there is Region101, and Region085 (74) lies in its 6 bytes
+        internal uint[] FallbackStatusLocation { get { return this.Region101; } }
+        // within the 6 bytes read from Region083 (fw 1, 3, 5) or Region101 (fw 2); 1 byte for fw
+        // 6-8, 12
+        internal uint[] FlagsLocation { get { return this.Region085; } }
+        // [0] = log start (end of the configuration), [1] = record size (4 for the 2-channel fw 2
+        // and level 12)
+        internal uint[] LogLayout { get { return this.Region154; } }
+        internal uint[] StatusLocation { get { return this.Region083; } }
+
         // DraveFenHandle.2.cs
-        internal readonly uint[] Capabilities = new uint[2];
-        internal readonly uint[] DRevolutionLookup = new uint[2];
-        internal readonly uint[] ErrorDetectLookup = new uint[2];
-        internal readonly uint[] TemperatureIndexLookup = new uint[2];
+        internal uint[] Capabilities { get { return this.Region216; } }
+        internal uint[] DRevolutionLookup { get { return this.Region084; } }
+        internal uint[] ErrorDetectLookup { get { return this.Region083; } }
+        internal uint[] TemperatureIndexLookup { get { return this.Region297; } }
+
         // Devices.AlertSettingsMapper.cs
         internal readonly uint[] ChartLowerLimit = new uint[2];
         internal readonly uint[] ChartScaling = new uint[2];
         internal readonly uint[] ChartUpperLimit = new uint[2];
         internal readonly uint[] ConfigFlags = new uint[2];
+
         // CalibrationReaderBase.9.cs
-        internal readonly uint[] MemoryLayout = new uint[2];
+        internal uint[] MemoryLayout { get { return this.Region154; } }
         internal readonly uint[] SignatureOffset = new uint[2];
         internal readonly uint[] TimestampHighOffset = new uint[2];
         internal readonly uint[] TimestampRange = new uint[2];
+
         // McfDevices30.cs
         internal readonly uint[] BatteryThresholdAddress = new uint[2];
         internal readonly uint[] HoldoffAddress = new uint[2];
         internal readonly uint[] LeaseRange = new uint[2];
+
         // DraveFenHandle.5.cs
-        internal readonly uint[] fp_BootCode_appRun = new uint[2];
-        internal readonly uint[] fp_ExtendedProductID = new uint[2];
-        internal readonly uint[] fp_ProductID = new uint[2];
+        internal uint[] fp_BootCode_appRun { get { return this.Region297; } }
+        internal uint[] fp_ExtendedProductID { get { return this.Region084; } }
+        internal uint[] fp_ProductID { get { return this.Region216; } }
+
         // CalibrationReaderBase.6.cs
         internal readonly uint[] AlternateFlagAddresses = new uint[2];
-        internal readonly uint[] RecalibrationFlagAddresses = new uint[2];
+        internal uint[] RecalibrationFlagAddresses { get { return this.Region192; } }
+
         // DraveFenHandle.6.cs
-        internal readonly uint[] AddressSize = new uint[2];
+        internal uint[] AddressSize { get { return this.Region199; } }
+
         // CalibrationReaderBase.10.cs
         internal readonly uint[] Parameters = new uint[2];
+
         // DeviceFileFormat.cs
         internal readonly uint[] ReverseRangeBounds = new uint[2];
     }

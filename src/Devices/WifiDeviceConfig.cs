@@ -46,16 +46,16 @@ namespace Devices {
             // the bytes are swapped first. The address and DNS fields are decoded without a swap,
             // and SaveConfig encodes them without a swap as well, so the two sides stay symmetric.
             productInfo.NetworkInfo.NetWorkConfig = (NETWORK_FLAGS)ByteConverter.Decode(ByteConverter.SwapEndian(GetByteRange(profile.NetworkConfigRange[0], profile.NetworkConfigRange[1], RawData)));
-            productInfo.NetworkInfo.IPAddress = ByteConverter.Decode(GetByteRange(profile.IPAddressRange[0], profile.IPAddressRange[1], RawData));
-            productInfo.NetworkInfo.NetMask = ByteConverter.Decode(GetByteRange(profile.NetMaskRange[0], profile.NetMaskRange[1], RawData));
-            productInfo.NetworkInfo.Gateway = ByteConverter.Decode(GetByteRange(profile.GatewayRange[0], profile.GatewayRange[1], RawData));
-            productInfo.NetworkInfo.PrimaryDNS = ByteConverter.Decode(GetByteRange(profile.PrimaryDnsRange[0], profile.PrimaryDnsRange[1], RawData));
-            productInfo.NetworkInfo.AlternateDNS = ByteConverter.Decode(GetByteRange(profile.AlternateDnsRange[0], profile.AlternateDnsRange[1], RawData));
+            productInfo.NetworkInfo.IPAddress = ByteConverter.ToUInt32(GetByteRange(profile.IPAddressRange[0], profile.IPAddressRange[1], RawData));
+            productInfo.NetworkInfo.NetMask = ByteConverter.ToUInt32(GetByteRange(profile.NetMaskRange[0], profile.NetMaskRange[1], RawData));
+            productInfo.NetworkInfo.Gateway = ByteConverter.ToUInt32(GetByteRange(profile.GatewayRange[0], profile.GatewayRange[1], RawData));
+            productInfo.NetworkInfo.PrimaryDNS = ByteConverter.ToUInt32(GetByteRange(profile.PrimaryDnsRange[0], profile.PrimaryDnsRange[1], RawData));
+            productInfo.NetworkInfo.AlternateDNS = ByteConverter.ToUInt32(GetByteRange(profile.AlternateDnsRange[0], profile.AlternateDnsRange[1], RawData));
             productInfo.NetworkInfo.MTU = (ushort)ByteConverter.Decode(ByteConverter.SwapEndian(GetByteRange(profile.MtuRange[0], profile.MtuRange[1], RawData)));
-            productInfo.NetworkInfo.AlternateKey1 = ByteConverter.Decode(ByteConverter.SwapEndian(GetByteRange(profile.AlternateKey1Range[0], profile.AlternateKey1Range[1], RawData)));
-            productInfo.NetworkInfo.AlternateKey2 = ByteConverter.Decode(ByteConverter.SwapEndian(GetByteRange(profile.AlternateKey2Range[0], profile.AlternateKey2Range[1], RawData)));
-            productInfo.NetworkInfo.AlternateKey3 = ByteConverter.Decode(ByteConverter.SwapEndian(GetByteRange(profile.AlternateKey3Range[0], profile.AlternateKey3Range[1], RawData)));
-            productInfo.NetworkInfo.AlternateKey4 = ByteConverter.Decode(ByteConverter.SwapEndian(GetByteRange(profile.AlternateKey4Range[0], profile.AlternateKey4Range[1], RawData)));
+            productInfo.NetworkInfo.AlternateKey1 = ByteConverter.ToUInt32(ByteConverter.SwapEndian(GetByteRange(profile.AlternateKey1Range[0], profile.AlternateKey1Range[1], RawData)));
+            productInfo.NetworkInfo.AlternateKey2 = ByteConverter.ToUInt32(ByteConverter.SwapEndian(GetByteRange(profile.AlternateKey2Range[0], profile.AlternateKey2Range[1], RawData)));
+            productInfo.NetworkInfo.AlternateKey3 = ByteConverter.ToUInt32(ByteConverter.SwapEndian(GetByteRange(profile.AlternateKey3Range[0], profile.AlternateKey3Range[1], RawData)));
+            productInfo.NetworkInfo.AlternateKey4 = ByteConverter.ToUInt32(ByteConverter.SwapEndian(GetByteRange(profile.AlternateKey4Range[0], profile.AlternateKey4Range[1], RawData)));
             productInfo.NetworkInfo.DefaultRounds = (short)ByteConverter.Decode(ByteConverter.SwapEndian(GetByteRange(profile.DefaultRoundsRange[0], profile.DefaultRoundsRange[1], RawData)));
             productInfo.NetworkInfo.WifiPower = (short)ByteConverter.Decode(ByteConverter.SwapEndian(GetByteRange(profile.WifiPowerRange[0], profile.WifiPowerRange[1], RawData)));
             productInfo.NetworkInfo.LTServerPort = (ushort)ByteConverter.Decode(ByteConverter.SwapEndian(GetByteRange(profile.ServerPortRange[0], profile.ServerPortRange[1], RawData)));

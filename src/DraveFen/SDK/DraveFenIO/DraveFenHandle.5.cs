@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text;
 using FTD2XX_NET;
 using Devices;
+using ByteConverter = Devices.ByteConverter;
 
 namespace DraveFen.SDK.DraveFenIO {
 	public partial class DraveFenHandle : BaseObject, IDisposable {

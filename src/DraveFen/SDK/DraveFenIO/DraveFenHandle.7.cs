@@ -403,7 +403,7 @@ namespace DraveFen.SDK.DraveFenIO
         /// Clears the pending flag before building the message. The alarm code is formatted with a
         /// resource format string, and Alarm10 gets its own prefix.
         /// </summary>
-        private void RecordCommError()
+        internal void RecordCommError()
         {
             CommErrorPending = false;
             if (Channel.LastCommError == AlarmCode.Alarm10)

@@ -355,7 +355,7 @@ namespace DraveFen.SDK.DraveFenIO
         /// <summary>Translates communications API errors to SDK errors.</summary>
         /// <param name="commStatus"></param>
         /// <returns></returns>
-        private ERROR_CODES MapCommError(AlarmCode commStatus)
+        internal ERROR_CODES MapCommError(AlarmCode commStatus)
         {
             // Only bootloader mode and a USB link that needs recycling get their own codes. Every
             // other alarm becomes COMMS_ERROR.
