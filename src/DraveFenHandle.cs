@@ -23,7 +23,7 @@ IsoTagDaySummary summary){ErrorCode=CheckAccess(false);if(ErrorCode!=ERROR_CODES
 != 11){return ERROR_CODES.NO_DAY_STATISTICS;}if(Device.RawData.Count
 <= (long)FirmwareInfo.LogLayout[0]){if(PortScanner.WaitForUnlock(this)){return
 ERROR_CODES.HANDLE_LOCKED;}ProductInfo info = new ProductInfo();ErrorCode=ReadProductInfo(ref info,CurrentScale);if(ErrorCode !=
-ERROR_CODES.SUCCESS){return ErrorCode;}}summary = ByteConverter.DeepCopy<IsoTagDaySummary>(Device.isoTagDaySummary);return
+ERROR_CODES.SUCCESS){return ErrorCode;}}summary = ByteConverter.DeepCopy<IsoTagDaySummary>(Device.Idsdaystat);return
 Device.ErrorCode;}else{return ResetState();}}internal
 ERROR_CODES ReadTicDaySummary(ref
 TicDaySummary summary){ErrorCode=CheckAccess(false);if(ErrorCode!=ERROR_CODES.SUCCESS)
@@ -32,7 +32,7 @@ Device.FirmwareVersion > 10){return
 ERROR_CODES.NO_DAY_STATISTICS;}if(Device.RawData.Count
 <= (long)FirmwareInfo.LogLayout[0]){if(PortScanner.WaitForUnlock(this)){return
 ERROR_CODES.HANDLE_LOCKED;}ProductInfo info = new ProductInfo();ErrorCode=ReadProductInfo(ref info,CurrentScale);if(ErrorCode !=
-ERROR_CODES.SUCCESS){return ErrorCode;}}summary = ByteConverter.DeepCopy<TicDaySummary>(Device.ticDaySummary);return
+ERROR_CODES.SUCCESS){return ErrorCode;}}summary = ByteConverter.DeepCopy<TicDaySummary>(Device.DaySummary);return
 Device.ErrorCode;}else{return ResetState();}}internal
 ERROR_CODES ReadTridDaySummary(ref
 TridDaySummary summary){ErrorCode=CheckAccess(false);if(ErrorCode!=ERROR_CODES.SUCCESS)

@@ -71,7 +71,7 @@ namespace Devices
                 dravefenHandle.ErrorDetails = ResourceStrings.GetString(3088);
                 return ErrorCode;
             }
-            BeginConfiguration();
+            BeginChanges();
             write_data(usbReportDef.Report14_OutEndPoint[0], 0, false);
             write_data(usbReportDef.Report10_OutEndPoint[0], 0, false);
             write_data(usbReportDef.Report0_OutEndPoint[0], 0, false);

@@ -339,7 +339,7 @@ namespace Devices
 		internal override void ReadConfigFromMemory(FirmwareProfile profile)
 		{
 			this.ExtendedFlag = ByteConverter.ToUInt32(ByteConverter.ReverseBytes(GetByteRange(profile.ExtendedFlagRange[0], profile.ExtendedFlagRange[1], this.RawData)));
-			this.StartIndex = ByteConverter.ToUInt32(ByteConverter.ReverseBytes(GetByteRange(profile.StartIndexRange[0], profile.StartIndexRange[1], this.RawData)));
+			this.ReadingsTotal = ByteConverter.ToUInt32(ByteConverter.ReverseBytes(GetByteRange(profile.StartIndexRange[0], profile.StartIndexRange[1], this.RawData)));
 			this.EndIndex = ByteConverter.ToUInt32(ByteConverter.ReverseBytes(GetByteRange(profile.EndIndexRange[0], profile.EndIndexRange[1], this.RawData)));
 			this.ReadingsWritten = ByteConverter.ToUInt32(ByteConverter.ReverseBytes(GetByteRange(profile.ReadingsWrittenRange[0], profile.ReadingsWrittenRange[1], this.RawData)));
 			this.ReadingLimit = ByteConverter.ToUInt32(ByteConverter.ReverseBytes(GetByteRange(profile.ReadingLimitRange[0], profile.ReadingLimitRange[1], this.RawData)));

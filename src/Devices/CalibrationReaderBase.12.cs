@@ -209,7 +209,7 @@ namespace Devices
 				// high byte first, e.g. 0x01 and 0x2C give 300.
 				ExtendedFlag = (uint)((HeaderBytes[7] << 8) + HeaderBytes[8]);
 			}
-			c029c4b1696a001824ac72df2b87260d9 = ByteConverter.ToUInt32(GetByteRange(profile.StartIndexRange[0], profile.StartIndexRange[1], RawData));
+			ReadingsTotal = ByteConverter.ToUInt32(GetByteRange(profile.StartIndexRange[0], profile.StartIndexRange[1], RawData));
 			EndIndex = ByteConverter.ToUInt32(GetByteRange(profile.EndIndexRange[0], profile.EndIndexRange[1], RawData));
 			ReadingsWritten = ByteConverter.ToUInt32(GetByteRange(profile.ReadingsWrittenRange[0], profile.ReadingsWrittenRange[1], RawData));
 			ReadingLimit = ByteConverter.ToUInt32(GetByteRange(profile.ReadingLimitRange[0], profile.ReadingLimitRange[1], RawData));
@@ -270,7 +270,7 @@ namespace Devices
 		internal void SetPendingBytes(uint address, uint value, bool swapBytes = false)
 		{
 			EnsurePendingData();
-			byte[] cb = ByteConverter.GetBytes(value, false);
+			byte[] cb = ByteConverter.GetBytes(value, true);
 			if (swapBytes)
 			{
 				PendingData[Convert.ToInt32(address)] = cb[3];

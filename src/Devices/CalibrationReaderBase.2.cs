@@ -86,8 +86,8 @@ namespace Devices
             FixCalibration = false;
 
             daySummary = null;
-            MissionLogCache = null;
-            SignalLogCache = null;
+            DaySummary = null;
+            Idsdaystat = null;
 
             DataBuffer = new List<byte>();
             RawData = new List<byte>();
@@ -99,7 +99,7 @@ namespace Devices
             SecondaryMemory = new SDKMemory();
 
             ExtendedFlag = 0;
-            StartIndex = 0;
+            ReadingsTotal = 0;
             EndIndex = 0;
             ReadingsWritten = 0;
             ReadingLimit = 0;
@@ -111,7 +111,7 @@ namespace Devices
             dataReady = true;
             CalibrationFixDisabled = false;
             CalibrationPending = false;
-            modemState = ModemState.Off;
+            ModemStatus = ModemState.Off;
 
             // Two bytes hold the repaired calibration pair written by TryReadCalibration.
             CalibrationBytes = new byte[2];

@@ -237,7 +237,7 @@ namespace Devices
             }
             else
             {
-                fileLoaded = true;
+                FromFile = true;
             }
 
             // From here on RawData holds either the device read or the loaded file, and all

@@ -72,8 +72,8 @@ namespace Devices
         /// initializer, so the reference-type ones start null until a reader assigns them.
         /// </summary>
         internal DraveFen.SDK.DraveFenIO.TridDaySummary daySummary;
-        internal DraveFen.SDK.DraveFenIO.TicDaySummary TicDay;
-        internal DraveFen.SDK.DraveFenIO.IsoTagDaySummary IsoTagDay;
+        internal DraveFen.SDK.DraveFenIO.TicDaySummary DaySummary;
+        internal DraveFen.SDK.DraveFenIO.IsoTagDaySummary Idsdaystat;
         internal DraveFen.SDK.DraveFenIO.SDKMemory PrimaryMemory;
         internal DraveFen.SDK.DraveFenIO.SDKMemory SecondaryMemory;
         internal byte[] HeaderBytes;
@@ -91,18 +91,18 @@ namespace Devices
         /// false, zero, DateTime.MinValue, or null for the byte array.
         /// </summary>
         protected bool LoggingEnabled;
-        protected bool DataReady;
+        protected bool dataReady;
         protected uint ExtendedFlag;
-        protected uint ReadTimeout;
+        protected uint ReadingsTotal;
         protected uint EndIndex;
         protected uint ReadingsWritten;
         protected uint ReadingLimit;
-        protected int TempOffset;
+        protected int timeOffsetSeconds;
         protected System.DateTime BaseDate;
         protected bool IsCalibrated;
         protected bool IsConfigured;
         protected bool CalibrationPending;
-        protected ModemState ExtendedInfo;
+        protected ModemState ModemStatus;
         protected byte[] CalibrationBytes;
             /// <summary>
             /// Every setter stores the value exactly as given, with no range, null or consistency

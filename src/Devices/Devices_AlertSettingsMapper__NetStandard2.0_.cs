@@ -216,7 +216,7 @@ namespace Devices
 			}
 			else
 			{
-				LoadedFromFile = true;
+				FromFile = true;
 			}
 			ReadConfigFromMemory(profile);
 			LogBufferSize = EndIndex;

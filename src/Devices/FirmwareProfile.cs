@@ -1677,7 +1677,7 @@ namespace Devices
             this.Region222[0] = 297u;
             this.Region222[1] = 1u;
             this.Region236[0] = 312u;
-            this.Region222[1] = 4u;
+            this.Region236[1] = 4u;
         }
         /// <summary>
         /// Layout for firmware 11, revision 0 only. Up to 134 it follows the firmware 9 layout.
@@ -1849,7 +1849,7 @@ namespace Devices
             this.Region222[0] = 297u;
             this.Region222[1] = 1u;
             this.Region236[0] = 322u;
-            this.Region222[1] = 4u;
+            this.Region236[1] = 4u;
         }
         /// <summary>
         /// Shared layout for firmware 6, 7, 8 and 12. The level argument selects the variant: below

@@ -965,7 +965,7 @@ namespace Devices
 			}
 			else
 			{
-				product.Sensors[sensorIndex].Statistics[statisticIndex].LowConsecutiveCount = 0u;
+				product.Sensors[sensorIndex].Statistics[statisticIndex].LowConsecutiveCount = 0;
 			}
 			if ((product.Sensors[sensorIndex].Statistics[statisticIndex].LowConsecutiveCount == (uint)product.Sensors[sensorIndex].Statistics[statisticIndex].LowConsecutive && product.Sensors[sensorIndex].Statistics[statisticIndex].LowConsecutive != 0) || (product.Sensors[sensorIndex].Statistics[statisticIndex].LowNonConsecutiveCount == (uint)product.Sensors[sensorIndex].Statistics[statisticIndex].LowNonConsecutive && product.Sensors[sensorIndex].Statistics[statisticIndex].LowNonConsecutive != 0))
 			{
@@ -992,7 +992,7 @@ namespace Devices
 			}
 			else
 			{
-				product.Sensors[sensorIndex].Statistics[statisticIndex].HighConsecutiveCount = 0u;
+				product.Sensors[sensorIndex].Statistics[statisticIndex].HighConsecutiveCount = 0;
 			}
 			if ((product.Sensors[sensorIndex].Statistics[statisticIndex].HighConsecutiveCount == (uint)product.Sensors[sensorIndex].Statistics[statisticIndex].HighConsecutive && product.Sensors[sensorIndex].Statistics[statisticIndex].HighConsecutive != 0) || (product.Sensors[sensorIndex].Statistics[statisticIndex].HighNonConsecutiveCount == (uint)product.Sensors[sensorIndex].Statistics[statisticIndex].HighNonConsecutive && product.Sensors[sensorIndex].Statistics[statisticIndex].HighNonConsecutive != 0))
 			{

@@ -92,7 +92,7 @@ namespace Devices
 
             // check TIC/TICT calibration
             if (!CanStart(cnv)) {
-                if (!TicCalibrationOnly) {
+                if (!CalibrationFixDisabled) {
                     if (!TryReadCalibration(cnv, 0)) { // 0 SRIC Master 2, calibration in °F
                         ret = DraveFen.SDK.DraveFenIO.ERROR_CODES.CALIBRATION;
                     }

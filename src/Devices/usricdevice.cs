@@ -106,7 +106,7 @@ namespace Devices
             }
 
             //VendorDataInit
-            InitVendorData();
+            BeginChanges();
 
             //Number of readings for maximum logging interval
             if (productInfo.NumReadingsConfig > 0)
@@ -985,7 +985,7 @@ namespace Devices
         {
             ExtendedFlag = ByteConverter.ToUInt32(ByteConverter.ReverseArray(GetByteRange(firmware.StopPointerRegister[0],
                                                                    firmware.StopPointerRegister[1], DataBuffer)));
-            ConfiguredReadings = ByteConverter.ToUInt32(ByteConverter.ReverseArray(GetByteRange(firmware.ReadingsConfigRegister[0],
+            ReadingsTotal = ByteConverter.ToUInt32(ByteConverter.ReverseArray(GetByteRange(firmware.ReadingsConfigRegister[0],
                                                                     firmware.ReadingsConfigRegister[1], RawData)));
             EndIndex = ByteConverter.ToUInt32(ByteConverter.ReverseArray(GetByteRange(firmware.EndIndexRegister[0],
                                                                    firmware.EndIndexRegister[1], RawData)));
