@@ -31,6 +31,12 @@ namespace DraveFen.SDK.DraveFenIO
             _stream = null;
         }
 
+        /// <summary>The server settings are read from the registry when the class is first used.</summary>
+        static UserServer()
+        {
+            LoadServerFromRegistry();
+        }
+
         #region _Private Data___________________________________________________
 
         private const ushort VERSION_MAJOR = 1;
