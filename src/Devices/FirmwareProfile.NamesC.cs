@@ -2,14 +2,16 @@ namespace Devices
 {
     partial class FirmwareProfile
     {
-        // AlertSettingsMapper.3.cs
-        // first alert group's 2-byte threshold; later slots 5 bytes on = the level-5 1+2+2 groups
+        // Named views of the regions the loaders set (part C of the names). A name whose region
+        // could not be identified keeps a {0, 0} array of its own, as a field the map lacks.
+        // AlertSettingsMapper.3.cs (firmware 4, 6, 7, 8, 12: extended map and firmware 4 map)
+        // Alert slots: the 2-byte threshold of each group; from level 5 the groups are 1 + 2 + 2
+        // bytes, so slot i is 5 * i on. Below level 5 and for firmware 4 only the first two slots.
         internal uint[] AlertLevelAddress { get { return this.Region003; } }
-        // second group's threshold (legacy two-slot form, levels below 5 and fw 4)
         internal uint[] SecondAlertLevelAddress { get { return this.Region007; } }
-        // second sensor's groups from 1249, threshold at 1252, 5 bytes apart
         internal uint[] Sensor2AlertLevelAddress { get { return this.Region025; } }
-        // conversion table: id, count, step, cal count, max, min (1,1,2,2,2,2) then 2-byte entries
+        // Conversion table: id, count (1 byte each), step, cal count, max, min (2 bytes each), then
+        // 2-byte entries; the second sensor's copy at 3184 is each region's successor.
         internal uint[] TableIdAddress { get { return this.Region288; } }
         internal uint[] EntryCountAddress { get { return this.Region195; } }
         internal uint[] StepAddress { get { return this.Region074; } }
@@ -17,7 +19,6 @@ namespace Devices
         internal uint[] MaxValueAddress { get { return this.Region070; } }
         internal uint[] MinValueAddress { get { return this.Region278; } }
         internal uint[] TableDataAddress { get { return this.Region046; } }
-        // second sensor's table: the same run at 3184 (each region one above the first sensor's)
         internal uint[] Sensor2TableIdAddress { get { return this.Region289; } }
         internal uint[] Sensor2EntryCountAddress { get { return this.Region196; } }
         internal uint[] Sensor2StepAddress { get { return this.Region075; } }
@@ -25,53 +26,53 @@ namespace Devices
         internal uint[] Sensor2MaxValueAddress { get { return this.Region071; } }
         internal uint[] Sensor2MinValueAddress { get { return this.Region279; } }
         internal uint[] Sensor2TableDataAddress { get { return this.Region047; } }
-        // correction block right after the cal points: header byte, install key, 3-byte items
+        // Corrections right after the calibration points: header, install key, 3-byte items.
         internal uint[] CalHeaderAddress { get { return this.Region334; } }
         internal uint[] CalInstallKeyAddress { get { return this.Region078; } }
         internal uint[] CalDataAddress { get { return this.Region295; } }
         internal uint[] PasswordAddress { get { return this.Region198; } }
         internal uint[] UserInfoAddress { get { return this.Region333; } }
-
-        // AlertSettingsMapper.4.cs
-        internal readonly uint[] BrandName = new uint[2];
-        internal readonly uint[] ChartOptions = new uint[2];
-        internal readonly uint[] ChartYAxisMax = new uint[2];
-        internal readonly uint[] ChartYAxisMin = new uint[2];
-        internal readonly uint[] ChartYAxisScaling = new uint[2];
-        internal readonly uint[] ConfigBlock = new uint[2];
-        // PDF logo block 84..90: logo id, file type, address, size, then file control; MKT delta H
-        // just before
-        internal uint[] FileControl { get { return this.Region327; } }
-        internal readonly uint[] LastSectorCrc = new uint[2];
-        internal uint[] LogoAddress { get { return this.Region329; } }
-        internal uint[] LogoFileType { get { return this.Region330; } }
-        internal uint[] LogoId { get { return this.Region326; } }
-        internal uint[] LogoSize { get { return this.Region328; } }
-        internal uint[] MktDeltaH { get { return this.Region331; } }
-        internal readonly uint[] PdfOptions = new uint[2];
-        internal readonly uint[] PdfPassword = new uint[2];
-        // bit 7 of the calibration header byte marks a recalibration (as LoadCalibrationTable reads
-        // it)
+        // AlertSettingsMapper.4.cs and Devices.AlertSettingsMapper.cs (extended map PDF settings)
+        // PDF block 131 to 191 in the order the writer stores it: options, chart scaling, chart
+        // options, chart max and min words, 16-byte password and brand, 4-byte MKT delta H, logo
+        // id, type and address. From the logo size on the match is by order only.
+        internal uint[] PdfOptions { get { return this.Region212; } }
+        internal uint[] ChartYAxisScaling { get { return this.Region204; } }
+        internal uint[] ChartScaling { get { return this.Region204; } }
+        internal uint[] ChartOptions { get { return this.Region201; } }
+        internal uint[] ChartYAxisMax { get { return this.Region202; } }
+        internal uint[] ChartUpperLimit { get { return this.Region202; } }
+        internal uint[] ChartYAxisMin { get { return this.Region203; } }
+        internal uint[] ChartLowerLimit { get { return this.Region203; } }
+        internal uint[] PdfPassword { get { return this.Region213; } }
+        internal uint[] BrandName { get { return this.Region200; } }
+        internal uint[] MktDeltaH { get { return this.Region211; } }
+        internal uint[] LogoId { get { return this.Region207; } }
+        internal uint[] LogoFileType { get { return this.Region206; } }
+        internal uint[] LogoAddress { get { return this.Region205; } }
+        internal uint[] LogoSize { get { return this.Region210; } }
+        internal uint[] FileControl { get { return this.Region208; } }
+        internal uint[] ReportSignature { get { return this.Region214; } }
+        internal uint[] ConfigFlags { get { return this.Region214; } }
+        // The signed quarter-hour time zone byte the device settings use.
+        internal uint[] TimeZone { get { return this.Region299; } }
+        // Bit 7 of each channel's calibration header marks a recalibration.
         internal uint[] RecalibratedFlag { get { return this.Region192; } }
-        // second channel's calibration header
         internal uint[] RecalibratedFlag2 { get { return this.Region193; } }
-        internal readonly uint[] ReportSignature = new uint[2];
-        internal uint[] StartTimeAddress { get { return this.Region274; } }
-        internal uint[] TimeZone { get { return this.Region175; } }
-
-        // TemperatureProtocolBase.cs
-        // firmware 1: the variant comment (bytes 30-31 below format 2, byte 31 from format 2) =
-        // SetChannelMode's clear-then-write
+        // Order only: the register run of the extended map ends with Region243 at 32.
+        internal uint[] ConfigBlock { get { return this.Region243; } }
+        internal readonly uint[] LastSectorCrc = new uint[2];
+        // 4 seconds bytes and 5 zero bytes: the indicator block at 16 (fw 1 to 5 register run).
+        internal uint[] StartTimeAddress { get { return this.Region245; } }
+        // TemperatureProtocolBase.cs (firmware 1)
+        // Region097 is the variant-dependent field (bytes 30-31 below format 2, byte 31 from it):
+        // the archive info SetChannelMode clears and then rewrites with the channel ID.
         internal uint[] cArchiveInfo { get { return this.Region097; } }
+        // The format byte ReadDevice and the file loader pass back as the variant; the data flags.
+        internal uint[] cFormatVersion { get { return this.Region101; } }
         internal uint[] cDataFlags { get { return this.Region085; } }
-        // the format byte that the file loader and ReadDevice pass back as the variant
-        internal uint[] cFormatVersion { get { return this.Region297; } }
-        internal uint[] iOffsetChecksum { get { return this.Region315; } }
-        // CRC word just before the calibration header
-        internal uint[] iStartChecksum { get { return this.Region282; } }
-        internal uint[] sAcdStart { get { return this.Region150; } }
-        internal uint[] sAcdEnd { get { return this.Region307; } }
-        // 57..63: alert control, two delays, ADC upper/lower words; log info follows at 64
+        // 57 to 63: alert control, two delays, ADC upper and lower words; log info word at 64. The
+        // temperature words at 84 and 86 (as SensorLoggerBase's layout for firmware 3).
         internal uint[] sAlertCtl { get { return this.Region055; } }
         internal uint[] sConsecAlertDelay { get { return this.Region053; } }
         internal uint[] sNonConsecAlertDelay { get { return this.Region052; } }
@@ -80,40 +81,50 @@ namespace Devices
         internal uint[] sUpperAlertTemp { get { return this.Region323; } }
         internal uint[] sLowerAlertTemp { get { return this.Region173; } }
         internal uint[] sLogInfo { get { return this.Region048; } }
-        internal uint[] sSettingsStart { get { return this.Region316; } }
-        internal uint[] sSettingsEnd { get { return this.Region198; } }
-        // calibration header: version nibble above 7 = recalibrated, count of 4-byte points that
-        // follow
+        // Start CRC at 128 over the word at 64 and 130 to 191 (calibration header: a nibble above 7
+        // marks recalibration, then the 4-byte points); config CRC at 126 over the settings from
+        // 66.
+        internal uint[] iStartChecksum { get { return this.Region282; } }
         internal uint[] sStartDateTime { get { return this.Region192; } }
-        internal uint[] sStartOffset { get { return this.Region050; } }
-
+        internal uint[] sStartOffset { get { return this.Region076; } }
+        internal uint[] iOffsetChecksum { get { return this.Region315; } }
+        internal uint[] sSettingsStart { get { return this.Region316; } }
+        // Weak: by analogy with the firmware 5 alarm CRC segments (16 to 35, then up to the
+        // password).
+        internal uint[] sAcdStart { get { return this.Region199; } }
+        internal uint[] sAcdEnd { get { return this.Region149; } }
+        internal uint[] sSettingsEnd { get { return this.Region198; } }
         // CalibrationReaderBase.3.cs
-        internal readonly uint[] BatteryCounterAddress = new uint[2];
-        internal readonly uint[] ElapsedTimeAddress = new uint[2];
-        internal readonly uint[] IndicatorAddress = new uint[2];
-        internal readonly uint[] LegacyPresetChecksumAddress = new uint[2];
-        internal readonly uint[] LegacyPresetStatusAddress = new uint[2];
-        internal readonly uint[] LoggingFlagAddress = new uint[2];
-        internal uint[] MaxTimeRange { get { return this.Region143; } }
-        // start of the log area = size of the configuration image
+        // The register run of firmware 1 to 5: 4-byte clock at 16, 3-byte start at 20, two bytes;
+        // the FrameFlags status byte at 25.
+        internal uint[] IndicatorAddress { get { return this.Region245; } }
+        internal uint[] StartStatusAddress { get { return this.Region223; } }
+        // The status byte (StatusFlags, bit 0x80 = logging) and the signed quarter-hour time zone.
+        internal uint[] StatusAddress { get { return this.Region175; } }
+        internal uint[] TimeZoneAddress { get { return this.Region299; } }
+        // Start of the log = size of the configuration image.
         internal uint[] MemorySize { get { return this.Region154; } }
-        internal uint[] MinTimeRange { get { return this.Region274; } }
+        // An interval byte above 128 loses its top bit and the start CRC is rebuilt (as
+        // Product.cs).
+        internal uint[] PresetStatusAddress { get { return this.Region156; } }
+        internal uint[] PresetChecksumAddress { get { return this.Region282; } }
+        // Firmware 2: the humidity calibration version byte (130, flags in its top two bits) and
+        // the stop-command CRC at 128.
+        internal uint[] LegacyPresetStatusAddress { get { return this.Region102; } }
+        internal uint[] LegacyPresetChecksumAddress { get { return this.Region105; } }
+        internal uint[] ReadingsLimitAddress { get { return this.Region306; } }
+        // Weak: readings written.
+        internal uint[] RecordCountAddress { get { return this.Region157; } }
+        // Firmware 3 battery: counter byte at 9 (units of 10), install date word at 12 (0.137 per
+        // day), base date word at 76 (0.576 per day).
+        internal uint[] BatteryCounterAddress { get { return this.Region065; } }
+        internal uint[] MinTimeRange { get { return this.Region056; } }
+        internal uint[] MaxTimeRange { get { return this.Region275; } }
+        internal readonly uint[] ElapsedTimeAddress = new uint[2];
+        internal readonly uint[] LoggingFlagAddress = new uint[2];
         internal readonly uint[] PreStartAddress = new uint[2];
-        internal readonly uint[] PresetChecksumAddress = new uint[2];
-        internal readonly uint[] PresetStatusAddress = new uint[2];
-        internal readonly uint[] ReadingsLimitAddress = new uint[2];
-        internal readonly uint[] RecordCountAddress = new uint[2];
-        internal uint[] StartStatusAddress { get { return this.Region083; } }
-        internal uint[] StatusAddress { get { return this.Region083; } }
-        internal uint[] TimeZoneAddress { get { return this.Region175; } }
-
-        // TemperatureHumidityLogger.cs
-        // 2-byte cal date; _2 and KeyInstance2 are the second channel's copies at 3072..
-        internal uint[] HexSensorCalData { get { return this.Region048; } }
-        internal uint[] HexSensorCalData_2 { get { return this.Region049; } }
-        internal uint[] KeyInstance { get { return this.Region078; } }
-        internal uint[] KeyInstance2 { get { return this.Region079; } }
-        // USricRawAlerts[i] = threshold of alert group i (third field of each 1+2+2 group)
+        // TemperatureHumidityLogger.cs (firmware 12)
+        // USricRawAlerts[i] = the threshold word of alert group i; _2 = the second sensor's groups.
         internal uint[] UpperCurrentAlert { get { return this.Region003; } }
         internal uint[] LowerCurrentAlert { get { return this.Region007; } }
         internal uint[] UpperMinMaxLimit { get { return this.Region011; } }
@@ -126,224 +137,230 @@ namespace Devices
         internal uint[] UpperNonConsecLimit_2 { get { return this.Region037; } }
         internal uint[] UpperConsecLimit_2 { get { return this.Region041; } }
         internal uint[] LowerConsecLimit_2 { get { return this.Region044; } }
-        // [1] is the reading size (2, or 4 for level 12)
+        // Calibration date word and install key of each channel (second channel from 3072).
+        internal uint[] HexSensorCalData { get { return this.Region076; } }
+        internal uint[] HexSensorCalData_2 { get { return this.Region077; } }
+        internal uint[] KeyInstance { get { return this.Region078; } }
+        internal uint[] KeyInstance2 { get { return this.Region079; } }
+        // [1] is the reading size: 2, or 4 for level 12.
         internal uint[] TestSignature { get { return this.Region154; } }
-
         // CalibrationReaderBase.7.cs
-        internal readonly uint[] ADCTempCalOffset = new uint[2];
-        internal readonly uint[] BaseHeaderSectionLength = new uint[2];
-        internal readonly uint[] BattCalCountOffset = new uint[2];
-        internal readonly uint[] BattCalTempcoOffset = new uint[2];
-        internal readonly uint[] CalMetaDataOffset = new uint[2];
-        internal readonly uint[] CorrCalmetaDataOffset = new uint[2];
-        // the loader sets its start from AlertSettingsMapper.HeaderLength
-        internal uint[] HeaderLength { get { return this.Region240; } }
-        internal readonly uint[] HumCalDateOffset = new uint[2];
-        internal readonly uint[] HumCalVersionOffset = new uint[2];
-        internal readonly uint[] MemBaseOffset = new uint[2];
-        internal readonly uint[] RampHeaderSectionOffset = new uint[2];
-        // [0] log start, [1] record size
+        // Calibration date; firmware 5 ADC count word, battery tempco and count bytes; conversion
+        // table cal count.
+        internal uint[] CalMetaDataOffset { get { return this.Region076; } }
+        internal uint[] ADCTempCalOffset { get { return this.Region048; } }
+        internal uint[] BattCalTempcoOffset { get { return this.Region064; } }
+        internal uint[] BattCalCountOffset { get { return this.Region063; } }
+        internal uint[] CorrCalmetaDataOffset { get { return this.Region304; } }
+        // Firmware 2 humidity calibration: table control 164, version byte 130, date word 162.
+        internal uint[] TableControlOffset { get { return this.Region134; } }
+        internal uint[] HumCalVersionOffset { get { return this.Region102; } }
+        internal uint[] HumCalDateOffset { get { return this.Region131; } }
+        // Day records: 20 bytes from 1024 (fw 9, 10), 6 bytes from 768 (fw 11, at most 1096).
+        internal uint[] MemBaseOffset { get { return this.Region090; } }
         internal uint[] RecordLengths { get { return this.Region154; } }
+        // Register run: base section from 16, ramp section 16 bytes from 48 (to 0x40), header end
+        // at Region240 (the start the loader takes from AlertSettingsMapper.HeaderLength).
+        internal uint[] BaseHeaderSectionLength { get { return this.Region245; } }
+        internal uint[] RampHeaderSectionOffset { get { return this.Region221; } }
+        internal uint[] HeaderLength { get { return this.Region240; } }
         internal readonly uint[] StartKeyOffset = new uint[2];
         internal readonly uint[] StopKeyOffset = new uint[2];
-        internal readonly uint[] TableControlOffset = new uint[2];
-
-        // AlertSettingsMapper.6.cs
+        // AlertSettingsMapper.6.cs (extended map second run from 2048)
+        // Five 4-byte fields from 2050 in the order ReadConfigFromMemory reads them.
+        internal uint[] ExtendedFlagRange { get { return this.Region139; } }
+        internal uint[] StartIndexRange { get { return this.Region190; } }
+        internal uint[] EndIndexRange { get { return this.Region104; } }
+        internal uint[] ReadingsWrittenRange { get { return this.Region098; } }
+        internal uint[] ReadingLimitRange { get { return this.Region054; } }
+        // Words around them: flags at 2048, start command at 2070; 4-byte battery date and drain.
+        internal uint[] ClearFlagsRange { get { return this.Region189; } }
+        internal uint[] StartCommandRange { get { return this.Region188; } }
         internal uint[] BatteryDateRange { get { return this.Region318; } }
         internal uint[] BatteryDrainRange { get { return this.Region319; } }
-        internal uint[] BatteryInitialRange { get { return this.Region273; } }
-        internal uint[] BatteryRemainingRange { get { return this.Region191; } }
-        internal uint[] ClearFlagsRange { get { return this.Region189; } }
-        // 2050..2069: five 4-byte fields = extended flag, start, end, written, limit (the order
-        // ReadConfigFromMemory reads)
-        internal uint[] EndIndexRange { get { return this.Region104; } }
-        internal uint[] ExtendedFlagRange { get { return this.Region139; } }
-        internal uint[] FirstReadingTimeRange { get { return this.Region274; } }
+        // The battery byte (units of 10) and the stored baseline (absent from the extended map).
+        internal uint[] BatteryRemainingRange { get { return this.Region065; } }
+        internal uint[] BatteryInitialRange { get { return this.Region063; } }
+        // Last and first reading times (6 bytes in the extended map, 4 in the others).
         internal uint[] LastReadingTimeRange { get { return this.Region143; } }
-        internal uint[] ReadingLimitRange { get { return this.Region054; } }
+        internal uint[] FirstReadingTimeRange { get { return this.Region274; } }
         internal uint[] ReadingSize { get { return this.Region154; } }
-        internal uint[] ReadingsWrittenRange { get { return this.Region098; } }
-        internal uint[] StartCommandRange { get { return this.Region188; } }
-        internal uint[] StartIndexRange { get { return this.Region190; } }
-
         // CalibrationReaderBase.8.cs
-        internal uint[] CalDate { get { return this.Region048; } }
-        internal readonly uint[] CalInstallKey = new uint[2];
+        internal uint[] CalDate { get { return this.Region076; } }
+        // Install key slot = base + 4 * count, key at + 1 (as LoadCalibrationTable): the points and
+        // the header byte that holds the count.
+        internal uint[] CalInstallKey { get { return this.Region050; } }
+        internal uint[] Oem { get { return this.Region192; } }
         internal uint[] ConsecAlertDelay { get { return this.Region053; } }
+        internal uint[] NonConsAlertDelay { get { return this.Region052; } }
         internal readonly uint[] First_beta_byte = new uint[2];
         internal readonly uint[] Last_beta_byte = new uint[2];
-        internal uint[] NonConsAlertDelay { get { return this.Region052; } }
-        internal readonly uint[] Oem = new uint[2];
         internal readonly uint[] Sensor0_type = new uint[2];
         internal readonly uint[] Sensor1_type = new uint[2];
         internal readonly uint[] Sensor0_type_override = new uint[2];
         internal readonly uint[] Sensor_config = new uint[2];
         internal readonly uint[] num_log_blocks = new uint[2];
         internal readonly uint[] num_sys_blocks = new uint[2];
-
         // AlertSettingsMapper.cs
-        internal uint[] ActiveCurrentRange { get { return this.Region321; } }
-        internal uint[] BatteryCapacityAddress { get { return this.Region191; } }
-        internal uint[] ChannelInfoChecksum { get { return this.Region217; } }
-        internal uint[] ChannelInfoStart { get { return this.Region142; } }
-        internal uint[] PasswordChecksum { get { return this.Region315; } }
-        internal uint[] PasswordStart { get { return this.Region198; } }
-        internal uint[] RatedCapacityAddress { get { return this.Region273; } }
+        // The four checksummed blocks: 528 to 637 (checked at 638), 640 to 893 (894), the second
+        // channel's 3072 to 3181 (3182); firmware 4: 64 to 125 (126).
+        internal uint[] PasswordStart { get { return this.Region048; } }
+        internal uint[] PasswordChecksum { get { return this.Region282; } }
+        internal uint[] UserInfoStart { get { return this.Region288; } }
+        internal uint[] UserInfoChecksum { get { return this.Region300; } }
+        internal uint[] ChannelInfoStart { get { return this.Region049; } }
+        internal uint[] ChannelInfoChecksum { get { return this.Region283; } }
+        internal uint[] BatteryCapacityAddress { get { return this.Region065; } }
+        internal uint[] RatedCapacityAddress { get { return this.Region063; } }
+        // Weak: the 4-byte currents after the battery date and drain.
         internal uint[] SleepCurrentRange { get { return this.Region320; } }
-        // X: the word directly after the 160-byte user info (loader comment)
-        internal uint[] UserInfoChecksum { get { return this.Region081; } }
-        internal uint[] UserInfoStart { get { return this.Region333; } }
-
+        internal uint[] ActiveCurrentRange { get { return this.Region321; } }
         // CalibrationReaderBase.11.cs
+        internal uint[] LastReadingRange { get { return this.Region143; } }
+        internal uint[] StartReadingRange { get { return this.Region274; } }
+        // Firmware 9 to 11 read the image up to the day records.
+        internal uint[] RecordMemorySize { get { return this.Region090; } }
+        // Weak: firmware 9 and up, 4-byte time at register 2 and the record time after it.
+        internal uint[] CurrentTimeRange { get { return this.Region237; } }
+        internal uint[] LastRecordTimeRange { get { return this.Region238; } }
+        // Firmware 12: the 6-byte date at register 0.
+        internal uint[] StartTimeRange { get { return this.Region224; } }
+        // The 0x570-byte block read after padding to 0x800: 2048 to 3439.
+        internal uint[] ExtendedDataAddress { get { return this.Region189; } }
         internal readonly uint[] ChecksumRegisterA = new uint[2];
         internal readonly uint[] ChecksumRegisterB = new uint[2];
-        internal readonly uint[] CurrentTimeRange = new uint[2];
-        internal readonly uint[] ExtendedDataAddress = new uint[2];
-        internal uint[] LastReadingRange { get { return this.Region143; } }
-        internal readonly uint[] LastRecordTimeRange = new uint[2];
-        internal readonly uint[] RecordMemorySize = new uint[2];
-        internal uint[] StartReadingRange { get { return this.Region274; } }
-        internal uint[] StartTimeRange { get { return this.Region274; } }
-
         // CalibrationReaderBase.14.cs
-        internal readonly uint[] CodePageAddress = new uint[2];
-        internal readonly uint[] DayStatsCountAddress = new uint[2];
-        internal readonly uint[] DayStatsIndexAddress = new uint[2];
-        internal readonly uint[] EndPointerAddress = new uint[2];
-        internal readonly uint[] PrimaryBlockCountAddress = new uint[2];
-        internal readonly uint[] ReadPointerAddress = new uint[2];
+        // Count and index bytes before the 30 x 8-byte day ring (Region090), fw 5 and extended map.
+        internal uint[] DayStatsCountAddress { get { return this.Region082; } }
+        internal uint[] DayStatsIndexAddress { get { return this.Region194; } }
+        internal uint[] CodePageAddress { get { return this.Region183; } }
         internal uint[] RecordLayout { get { return this.Region154; } }
+        internal readonly uint[] EndPointerAddress = new uint[2];
         internal readonly uint[] SavedEndPointerAddress = new uint[2];
+        internal readonly uint[] ReadPointerAddress = new uint[2];
+        internal readonly uint[] PrimaryBlockCountAddress = new uint[2];
         internal readonly uint[] SecondaryBlockCountAddress = new uint[2];
-
         // DraveFenHandle.3.cs
-        // gets the CRC of ReadResponse (= iOffsetChecksum)
+        // Checksum words: config (ReadResponse), start and stop (GetDeviceData bytes 2-3 and 6-7;
+        // firmware 2 stop at 128), firmware 12 read and write commands, firmware 8 WiFi payload.
         internal uint[] AlarmHighAddress { get { return this.Region315; } }
-        // gets the start-command CRC from GetDeviceData (= iStartChecksum)
         internal uint[] AlarmLowAddress { get { return this.Region282; } }
-        // gets the CRC of BuildReadCommand (= ChannelInfoChecksum)
-        internal uint[] CalibrationInAddress { get { return this.Region217; } }
-        internal readonly uint[] CalibrationOutAddress = new uint[2];
-        internal readonly uint[] FileChannelAddress = new uint[2];
-        internal readonly uint[] HaxoLimitAddress = new uint[2];
-        internal readonly uint[] HumidityCalibrationAddress = new uint[2];
-        internal readonly uint[] SecondaryLimitAddress = new uint[2];
-
+        internal uint[] SecondaryLimitAddress { get { return this.Region300; } }
+        internal uint[] HaxoLimitAddress { get { return this.Region105; } }
+        internal uint[] CalibrationInAddress { get { return this.Region283; } }
+        internal uint[] CalibrationOutAddress { get { return this.Region301; } }
+        internal uint[] HumidityCalibrationAddress { get { return this.Region336; } }
+        // The only region the firmware 247 profile sets.
+        internal uint[] FileChannelAddress { get { return this.Region240; } }
         // CalibrationReaderBase.4.cs
-        internal uint[] CalCountRange { get { return this.Region304; } }
-        // header byte, 4-byte points, then correction header / install key / items
         internal uint[] CalibrationHeaderAddress { get { return this.Region192; } }
         internal uint[] CalibrationTableAddress { get { return this.Region050; } }
         internal uint[] ConversionTableAddress { get { return this.Region046; } }
+        internal uint[] StepRange { get { return this.Region074; } }
+        internal uint[] CalCountRange { get { return this.Region304; } }
         internal uint[] MaxValueRange { get { return this.Region070; } }
         internal uint[] MinValueRange { get { return this.Region278; } }
-        internal uint[] StepRange { get { return this.Region074; } }
-
         // DraveFen.SDK.DraveFenIO.Product.cs
-        internal readonly uint[] ChannelAlarmsAddress = new uint[2];
-        internal readonly uint[] DelayedStartAddress = new uint[2];
-        internal readonly uint[] LogMessageAddress = new uint[2];
+        // Status byte, interval byte, start-delay word, the register-run status byte, config CRC.
+        internal uint[] Sensor1ConfigAddress { get { return this.Region175; } }
+        internal uint[] LoggingIntervalAddress { get { return this.Region156; } }
+        internal uint[] DelayedStartAddress { get { return this.Region276; } }
+        internal uint[] LogMessageAddress { get { return this.Region223; } }
+        internal uint[] ChannelAlarmsAddress { get { return this.Region315; } }
+        // Weak: the 4-byte start offset.
+        internal uint[] OffsetStartAddress { get { return this.Region274; } }
         internal readonly uint[] LoggingControlAddress = new uint[2];
-        internal readonly uint[] LoggingIntervalAddress = new uint[2];
-        internal readonly uint[] OffsetStartAddress = new uint[2];
-        internal readonly uint[] Sensor1ConfigAddress = new uint[2];
-
         // DraveFenHandle.4.cs
+        // The same blocks as DraveFenHandle.cs: channel info (15 bytes read on a version 5 channel,
+        // product ID at bytes 11-12), 6-byte info block at Region083 or Region101; firmware 9 to 11
+        // product byte; firmware 12 reads 5 bytes from 31 with the product ID in bytes 1-2.
         internal uint[] ChannelInfoSection { get { return this.Region142; } }
-        // fw 12 reads 5 bytes with the product ID in bytes 1-2: 31 + 1 = Region216
-        internal uint[] ExtendedInfoSection { get { return this.Region097; } }
-        internal uint[] InformationSecondSection { get { return this.Region297; } }
-        internal uint[] InformationSection { get { return this.Region084; } }
+        internal uint[] InformationSection { get { return this.Region083; } }
+        internal uint[] InformationSecondSection { get { return this.Region101; } }
         internal uint[] LPAddr { get { return this.Region216; } }
-        internal readonly uint[] PasswordCodePageLocation = new uint[2];
+        internal uint[] ExtendedInfoSection { get { return this.Region097; } }
         internal uint[] PasswordLocation { get { return this.Region198; } }
-
+        internal uint[] PasswordCodePageLocation { get { return this.Region183; } }
         // CalibrationReaderBase.2.cs
+        // The calibration header: its count nibble is the 9 or 10 the check accepts.
+        internal uint[] MeasurementSize { get { return this.Region192; } }
+        internal uint[] MaximumStartsAllowed { get { return this.Region317; } }
         internal readonly uint[] CurrentDateAndTime = new uint[2];
         internal readonly uint[] L = new uint[2];
         internal readonly uint[] LastCalibrationADCSystemAddress = new uint[2];
         internal readonly uint[] MainLogPointerAddressBank0 = new uint[2];
         internal readonly uint[] MainLogPointerAddressBank1 = new uint[2];
-        internal readonly uint[] MaximumStartsAllowed = new uint[2];
-        // firmware 5: "160 - MeasurementSize[0]" and the 1-byte field at 160
-        internal uint[] MeasurementSize { get { return this.Region228; } }
-
         // CalibrationReaderBase.12.cs
-        internal uint[] ChannelIdAddress { get { return this.Region097; } }
-        // 240..243: four single bytes = the 4-byte DA control; byte 0 is never written
+        // DA control bytes 1 to 3: Region094 (firmware 8) and the byte views Region313/Region314 of
+        // Region045.
         internal uint[] DAControl1Address { get { return this.Region094; } }
-        internal uint[] DAControl2Address { get { return this.Region095; } }
-        internal uint[] DAControl3Address { get { return this.Region096; } }
+        internal uint[] DAControl2Address { get { return this.Region313; } }
+        internal uint[] DAControl3Address { get { return this.Region314; } }
         internal uint[] DataFlagsAddress { get { return this.Region085; } }
-        internal readonly uint[] MaxStartsAddress = new uint[2];
-
+        internal uint[] ChannelIdAddress { get { return this.Region097; } }
+        internal uint[] MaxStartsAddress { get { return this.Region317; } }
         // DraveFenHandle.cs
-        internal uint[] AltIdentityReport { get { return this.Region297; } }
-        // fw 6-8 read 15 bytes here; bytes 11-12 = Region216 (product ID) at 32
+        // Firmware 1, 3, 5: 6 bytes from Region083 (product nibble, format byte at 2, data flags at
+        // 3, sensor byte at 5); firmware 2 has no Region083 and starts at Region101. Firmware 6 to
+        // 8: 15 bytes from Region142, product ID at bytes 11-12 (Region216). Firmware 9 to 11:
+        // 1-byte ID.
+        internal uint[] IdentityReport { get { return this.Region083; } }
+        internal uint[] AltIdentityReport { get { return this.Region101; } }
         internal uint[] ConfigReport { get { return this.Region142; } }
-        internal uint[] IdentityReport { get { return this.Region084; } }
-        // fw 9-11: 1-byte product ID at byte 0 of the 6 bytes read
         internal uint[] ProductReport { get { return this.Region216; } }
-        // 5 bytes in every map, the form both callers decode (4 bytes + 2 digits)
+        // 5 bytes in every map: 4 bytes plus 2 digits, as both callers decode it.
         internal uint[] SerialReport { get { return this.Region199; } }
-
         // CalibrationReaderBase.15.cs
-        internal uint[] CalibrationDateAddress { get { return this.Region048; } }
+        // Firmware 2 keeps the temperature and humidity dates at 131 and 162 and the humidity CRC
+        // at 128; the others keep the date word Region076.
+        internal uint[] CalibrationDateAddress { get { return this.Region076[1] != 0 ? this.Region076 : this.Region290; } }
+        internal uint[] SecondaryCalibrationDateAddress { get { return this.Region131; } }
+        internal uint[] StopCommandAddress { get { return this.Region105; } }
+        // The second run of the extended map, written from 2048 up to 3440.
+        internal uint[] RapidAreaAddress { get { return this.Region189; } }
         internal readonly uint[] PageEraseAddress = new uint[2];
-        internal readonly uint[] RapidAreaAddress = new uint[2];
-        internal uint[] SecondaryCalibrationDateAddress { get { return this.Region049; } }
-        internal readonly uint[] StopCommandAddress = new uint[2];
-
         // DraveFenHandle.cs (root)
-        internal readonly uint[] ExtendedLayout = new uint[2];
-        // no Region083 in firmware 2; 70 there is Region101, and Region085 (74) lies in its 6 bytes
-        internal uint[] FallbackStatusLocation { get { return this.Region101; } }
-        // within the 6 bytes read from Region083 (fw 1, 3, 5) or Region101 (fw 2); 1 byte for fw
-        // 6-8, 12
-        internal uint[] FlagsLocation { get { return this.Region085; } }
-        // [0] = log start (end of the configuration), [1] = record size (4 for the 2-channel fw 2
-        // and level 12)
+        // {log start, record size}: 2-byte records, 4 for the 2-channel firmware 2 and level 12.
         internal uint[] LogLayout { get { return this.Region154; } }
+        // Firmware 1, 3, 5 read 6 bytes from Region083, firmware 2 from Region101; the data flags
+        // byte (bit 4 = LEASED_TRIPS) lies inside them, and is read alone for firmware 6 to 8 and
+        // 12.
         internal uint[] StatusLocation { get { return this.Region083; } }
-
+        internal uint[] FallbackStatusLocation { get { return this.Region101; } }
+        internal uint[] FlagsLocation { get { return this.Region085; } }
+        // Firmware 8: the 30 x 8-byte day ring from 1000 ends at 1240, where Region308 starts.
+        internal uint[] ExtendedLayout { get { return this.Region308; } }
         // DraveFenHandle.2.cs
+        // As DraveFenHandle.5.cs; header byte 4 = the status byte.
         internal uint[] Capabilities { get { return this.Region216; } }
-        internal uint[] DRevolutionLookup { get { return this.Region084; } }
-        internal uint[] ErrorDetectLookup { get { return this.Region083; } }
-        internal uint[] TemperatureIndexLookup { get { return this.Region297; } }
-
-        // Devices.AlertSettingsMapper.cs
-        internal readonly uint[] ChartLowerLimit = new uint[2];
-        internal readonly uint[] ChartScaling = new uint[2];
-        internal readonly uint[] ChartUpperLimit = new uint[2];
-        internal readonly uint[] ConfigFlags = new uint[2];
-
+        internal uint[] DRevolutionLookup { get { return this.Region083; } }
+        internal uint[] TemperatureIndexLookup { get { return this.Region101; } }
+        internal uint[] ErrorDetectLookup { get { return this.Region175; } }
         // CalibrationReaderBase.9.cs
         internal uint[] MemoryLayout { get { return this.Region154; } }
-        internal readonly uint[] SignatureOffset = new uint[2];
+        // The stored CRC of ReadResponse.
+        internal uint[] SignatureOffset { get { return this.Region315; } }
         internal readonly uint[] TimestampHighOffset = new uint[2];
         internal readonly uint[] TimestampRange = new uint[2];
-
         // McfDevices30.cs
+        // Weak: the lease word of the firmware 4 map.
+        internal uint[] LeaseRange { get { return this.Region217; } }
         internal readonly uint[] BatteryThresholdAddress = new uint[2];
         internal readonly uint[] HoldoffAddress = new uint[2];
-        internal readonly uint[] LeaseRange = new uint[2];
-
         // DraveFenHandle.5.cs
-        internal uint[] fp_BootCode_appRun { get { return this.Region297; } }
-        internal uint[] fp_ExtendedProductID { get { return this.Region084; } }
+        // The file loader repeats ReadDevice: product byte or word (Region216), else the 6-byte
+        // block at Region083 or Region101, whose byte is also the firmware 1 variant.
         internal uint[] fp_ProductID { get { return this.Region216; } }
-
+        internal uint[] fp_ExtendedProductID { get { return this.Region083; } }
+        internal uint[] fp_BootCode_appRun { get { return this.Region101; } }
         // CalibrationReaderBase.6.cs
-        internal readonly uint[] AlternateFlagAddresses = new uint[2];
         internal uint[] RecalibrationFlagAddresses { get { return this.Region192; } }
-
+        // Firmware 2: bits 0x40 and 0x80 of the humidity calibration version byte.
+        internal uint[] AlternateFlagAddresses { get { return this.Region102; } }
         // DraveFenHandle.6.cs
         internal uint[] AddressSize { get { return this.Region199; } }
-
         // CalibrationReaderBase.10.cs
-        internal readonly uint[] Parameters = new uint[2];
-
+        internal uint[] Parameters { get { return this.Region154; } }
         // DeviceFileFormat.cs
         internal readonly uint[] ReverseRangeBounds = new uint[2];
     }

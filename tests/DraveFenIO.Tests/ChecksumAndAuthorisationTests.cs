@@ -37,25 +37,13 @@ namespace DraveFenIO.Tests
         [Fact]
         public void FileContainerCrcsAsTheWriterLaysThemDownPassTheReader()
         {
-            // The header as DeviceFileFormat.BuildFileData lays it down for a file version 3 image:
-            // the CRCs run from the end of the tag, over the zero padding the reader skips; the
-            // raw data section ends in its reversed CRC-32. (BuildFileData itself cannot run here,
-            // as its spare section parses dates from the absent resource.)
+            // The header as DeviceFileFormat.BuildFileData lays it down for a file version 3 image
+            // (SavedFiles.Container): the CRCs run from the end of the tag, over the zero padding
+            // the reader skips; the raw data section ends in its reversed CRC-32.
             DeviceFileFormat format = new DeviceFileFormat();
             List<byte> raw = new List<byte> { 1, 2, 3, 4, 5, 6, 7, 8 };
             raw.AddRange(format.ReverseBytes(ByteConverter.ComputeCrc32(raw.ToArray())));
-            List<byte> file = new List<byte>(format.FileHeaderPrefix);
-            int count = file.Count;
-            while (file.Count < DeviceFileFormat.FileHeaderSize)
-            {
-                file.Add(0);
-            }
-            file.AddRange(format.PadBytes(3u, 4));
-            file.AddRange(format.PadBytes((uint)raw.Count, 4));
-            file.AddRange(format.PadBytes(0u, 24));
-            file.AddRange(ByteConverter.ComputeCrc16(file.GetRange(count, file.Count - count).ToArray()));
-            file.AddRange(ByteConverter.ComputeCrc32(file.GetRange(count, file.Count - count).ToArray()));
-            file.AddRange(raw);
+            List<byte> file = SavedFiles.Container(3u, raw);
 
             FileData parsed = new FileData();
             string message = string.Empty;
