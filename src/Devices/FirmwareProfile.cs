@@ -3,7 +3,7 @@ using FTD2XX_NET;
 
 namespace Devices
 {
-    partial class FirmwareProfile
+    class FirmwareProfile
     {
         private byte firmware;
         private byte revision;
@@ -381,6 +381,987 @@ namespace Devices
                 this.revision = value;
             }
         }
+        #region Named map entries
+        // The names under which the device classes read the map, each returning the region that
+        // the loaders set for it, grouped by the class that uses it. Where one name serves
+        // generations whose loaders set different regions, the getter picks by which region the
+        // loaded map sets. A name that no loader sets for any generation that uses it keeps a
+        // {0, 0} array of its own, as a field the map lacks.
+        // AlertSettingsMapper.7.cs and AlertSettingsMapper.8.cs (firmware 6, 7, 8 and 12)
+        // Alert groups of LoadExtendedMap: Region001 to Region022 hold six control, delay and
+        // threshold groups of the main sensor (1 + 1 + 2 bytes below level 5, 1 + 2 + 2 from level
+        // 5); only the higher layout sets the fifth and sixth groups, so a zero sixth control
+        // address marks the two-alert layout. Region023 to Region044 repeat them for the second
+        // sensor from 1249.
+        internal uint[] AlertControlAddr1 { get { return this.Region001; } }
+        internal uint[] AlertControlAddr2 { get { return this.Region005; } }
+        internal uint[] AlertControlAddr3 { get { return this.Region009; } }
+        internal uint[] AlertControlAddr4 { get { return this.Region013; } }
+        internal uint[] AlertControlAddr5 { get { return this.Region017; } }
+        internal uint[] AlertControlAddr6 { get { return this.Region020; } }
+        internal uint[] AlertDelayAddr1 { get { return this.Region002; } }
+        internal uint[] AlertDelayAddr2 { get { return this.Region006; } }
+        internal uint[] AlertDelayAddr3 { get { return this.Region010; } }
+        internal uint[] AlertDelayAddr4 { get { return this.Region014; } }
+        internal uint[] AlertDelayAddr5 { get { return this.Region018; } }
+        internal uint[] AlertDelayAddr6 { get { return this.Region021; } }
+        internal uint[] AlertThresholdAddr1 { get { return this.Region003; } }
+        internal uint[] AlertThresholdAddr2 { get { return this.Region007; } }
+        internal uint[] AlertThresholdAddr3 { get { return this.Region011; } }
+        internal uint[] AlertThresholdAddr4 { get { return this.Region015; } }
+        internal uint[] AlertThresholdAddr5 { get { return this.Region019; } }
+        internal uint[] AlertThresholdAddr6 { get { return this.Region022; } }
+        internal uint[] Sensor2AlertControlAddr1 { get { return this.Region023; } }
+        internal uint[] Sensor2AlertControlAddr2 { get { return this.Region027; } }
+        internal uint[] Sensor2AlertControlAddr3 { get { return this.Region031; } }
+        internal uint[] Sensor2AlertControlAddr4 { get { return this.Region035; } }
+        internal uint[] Sensor2AlertControlAddr5 { get { return this.Region039; } }
+        internal uint[] Sensor2AlertControlAddr6 { get { return this.Region042; } }
+        internal uint[] Sensor2AlertDelayAddr1 { get { return this.Region024; } }
+        internal uint[] Sensor2AlertDelayAddr2 { get { return this.Region028; } }
+        internal uint[] Sensor2AlertDelayAddr3 { get { return this.Region032; } }
+        internal uint[] Sensor2AlertDelayAddr4 { get { return this.Region036; } }
+        internal uint[] Sensor2AlertDelayAddr5 { get { return this.Region040; } }
+        internal uint[] Sensor2AlertDelayAddr6 { get { return this.Region043; } }
+        internal uint[] Sensor2AlertThresholdAddr1 { get { return this.Region025; } }
+        internal uint[] Sensor2AlertThresholdAddr2 { get { return this.Region029; } }
+        internal uint[] Sensor2AlertThresholdAddr3 { get { return this.Region033; } }
+        internal uint[] Sensor2AlertThresholdAddr4 { get { return this.Region037; } }
+        internal uint[] Sensor2AlertThresholdAddr5 { get { return this.Region041; } }
+        internal uint[] Sensor2AlertThresholdAddr6 { get { return this.Region044; } }
+        internal uint[] AlertControlAddress0 { get { return this.Region001; } }
+        internal uint[] AlertControlAddress1 { get { return this.Region005; } }
+        internal uint[] AlertControlAddress2 { get { return this.Region009; } }
+        internal uint[] AlertControlAddress3 { get { return this.Region013; } }
+        internal uint[] AlertControlAddress4 { get { return this.Region017; } }
+        internal uint[] AlertControlAddress5 { get { return this.Region020; } }
+        internal uint[] AlertDelayAddress0 { get { return this.Region002; } }
+        internal uint[] AlertDelayAddress1 { get { return this.Region006; } }
+        internal uint[] AlertDelayAddress2 { get { return this.Region010; } }
+        internal uint[] AlertDelayAddress3 { get { return this.Region014; } }
+        internal uint[] AlertDelayAddress4 { get { return this.Region018; } }
+        internal uint[] AlertDelayAddress5 { get { return this.Region021; } }
+        internal uint[] AlertThresholdAddress0 { get { return this.Region003; } }
+        internal uint[] AlertThresholdAddress1 { get { return this.Region007; } }
+        internal uint[] AlertThresholdAddress2 { get { return this.Region011; } }
+        internal uint[] AlertThresholdAddress3 { get { return this.Region015; } }
+        internal uint[] AlertThresholdAddress4 { get { return this.Region019; } }
+        internal uint[] AlertThresholdAddress5 { get { return this.Region022; } }
+        internal uint[] AlertControl2Address0 { get { return this.Region023; } }
+        internal uint[] AlertControl2Address1 { get { return this.Region027; } }
+        internal uint[] AlertControl2Address2 { get { return this.Region031; } }
+        internal uint[] AlertControl2Address3 { get { return this.Region035; } }
+        internal uint[] AlertControl2Address4 { get { return this.Region039; } }
+        internal uint[] AlertControl2Address5 { get { return this.Region042; } }
+        internal uint[] AlertDelay2Address0 { get { return this.Region024; } }
+        internal uint[] AlertDelay2Address1 { get { return this.Region028; } }
+        internal uint[] AlertDelay2Address2 { get { return this.Region032; } }
+        internal uint[] AlertDelay2Address3 { get { return this.Region036; } }
+        internal uint[] AlertDelay2Address4 { get { return this.Region040; } }
+        internal uint[] AlertDelay2Address5 { get { return this.Region043; } }
+        internal uint[] AlertThreshold2Address0 { get { return this.Region025; } }
+        internal uint[] AlertThreshold2Address1 { get { return this.Region029; } }
+        internal uint[] AlertThreshold2Address2 { get { return this.Region033; } }
+        internal uint[] AlertThreshold2Address3 { get { return this.Region037; } }
+        internal uint[] AlertThreshold2Address4 { get { return this.Region041; } }
+        internal uint[] AlertThreshold2Address5 { get { return this.Region044; } }
+        // StopLogging writes the status bits back to byte 8 of the register run (Region236 at 8
+        // in LoadExtendedMap); the second write, firmware 7 and up only, goes to the register
+        // only that map sets (Region243 at 32).
+        internal uint[] MiscSettingAddr { get { return this.Region236; } }
+        internal uint[] Str_Addr { get { return this.Region243; } }
+
+        // usricdevice.cs (UsricDevice, firmware 4)
+        // Firmware 4 groups are 1 + 2 + 2 + 2 bytes from 162: control, delay, then Region004 (the
+        // raw ADC word, used only here) before the threshold.
+        internal uint[] AlertControl1Register { get { return this.Region001; } }
+        internal uint[] AlertControl2Register { get { return this.Region005; } }
+        internal uint[] AlertControl3Register { get { return this.Region009; } }
+        internal uint[] AlertControl4Register { get { return this.Region013; } }
+        internal uint[] AlertDelay1Register { get { return this.Region002; } }
+        internal uint[] AlertDelay2Register { get { return this.Region006; } }
+        internal uint[] AlertDelay3Register { get { return this.Region010; } }
+        internal uint[] AlertDelay4Register { get { return this.Region014; } }
+        internal uint[] AlertRaw1Register { get { return this.Region004; } }
+        internal uint[] AlertRaw2Register { get { return this.Region008; } }
+        internal uint[] AlertRaw3Register { get { return this.Region012; } }
+        internal uint[] AlertRaw4Register { get { return this.Region016; } }
+        internal uint[] AlertThreshold1Register { get { return this.Region003; } }
+        internal uint[] AlertThreshold2Register { get { return this.Region007; } }
+        internal uint[] AlertThreshold3Register { get { return this.Region011; } }
+        internal uint[] AlertThreshold4Register { get { return this.Region015; } }
+        // Firmware 4 header (register 3, low byte first), laid out as DeviceStatus decodes it five
+        // bytes on: status at 0, flags 1, log pointer 6, logs remaining 8, two 4-byte times at
+        // 10 and 14, start pointer 20; Region197 at 32 closes it. Region233 and Region234 are the
+        // adjacent checksum bytes (low first here, high first in the firmware 1 to 5 registers).
+        internal uint[] StatusRegister { get { return this.Region277; } }
+        internal uint[] HeaderFlagsRegister { get { return this.Region175; } }
+        internal uint[] StopPointerRegister { get { return this.Region150; } }
+        internal uint[] ReadingsWrittenRegister { get { return this.Region157; } }
+        internal uint[] ClockTimeRegister { get { return this.Region143; } }
+        internal uint[] ConfigTimeRegister { get { return this.Region274; } }
+        internal uint[] StartPointerRegister { get { return this.Region158; } }
+        internal uint[] ConfigBlockRegister { get { return this.Region263; } }
+        internal uint[] PasswordLengthRegister { get { return this.Region058; } }
+        internal uint[] UserInfoLengthRegister { get { return this.Region221; } }
+        internal uint[] UserInfoHeaderRegister { get { return this.Region118; } }
+        internal uint[] ReservedRegister1 { get { return this.Region112; } }
+        internal uint[] ReservedRegister2 { get { return this.Region307; } }
+        internal uint[] HeaderRegister { get { return this.Region197; } }
+        internal uint[] SegmentChecksumRegister { get { return this.Region197; } }
+        internal uint[] FullChecksumLowRegister { get { return this.Region233; } }
+        internal uint[] FullChecksumHighRegister { get { return this.Region234; } }
+        internal uint[] StopCommandRegister { get { return this.Region242; } }
+        // Region154 is {first reading address, reading size}: 2 bytes, 4 for level 12 and for the
+        // firmware 2 temperature and humidity pair.
+        internal uint[] ReadingLayout { get { return this.Region154; } }
+        // Firmware 4 memory: the calibration block 64 to 125 closes with Region282 at 126, which
+        // is rewritten after the button byte in that block changes; the settings words 128 to 135
+        // close with Region045 at 136 (the checksum the device-time write stores); password 16
+        // bytes and user info 46 bytes (UserInfoBytes) from 192. Region085 is the data-flags byte
+        // (the handle reads flags two bytes into the status location). Region313 is not set for
+        // firmware 4, which the caller's zero check expects. The auth, lease, code page, control
+        // and time-zone bytes are placed by the order of the config run only. The start delay is
+        // the word at 132, as 196 in the extended map (read back as StartDelayRange); the start
+        // status is the field at 153 that the mapper reads back as StartModeRange.
+        internal uint[] ReadingsConfigRegister { get { return this.Region306; } }
+        internal uint[] EndIndexRegister { get { return this.Region149; } }
+        internal uint[] StartStatusRegister { get { return this.Region275; } }
+        internal uint[] LogIntervalRegister { get { return this.Region156; } }
+        internal uint[] DeviceTimeRegister { get { return this.Region045; } }
+        internal uint[] StartDelayRegister { get { return this.Region276; } }
+        internal uint[] StartDateRegister { get { return this.Region086; } }
+        internal uint[] ConfigChecksumRegister { get { return this.Region282; } }
+        internal readonly uint[] DAControlHighRegister = new uint[2];
+        internal uint[] DAControlLowRegister { get { return this.Region314; } }
+        internal uint[] DataFlagsRegister { get { return this.Region085; } }
+        internal uint[] LControlRegister { get { return this.Region144; } }
+        internal uint[] UtcOffsetRegister { get { return this.Region299; } }
+        internal uint[] ButtonPushRegister { get { return this.Region264; } }
+        internal uint[] LogIntervalCodeRegister { get { return this.Region097; } }
+        internal uint[] AuthRegister { get { return this.Region140; } }
+        internal uint[] AuthDefaultRegister { get { return this.Region138; } }
+        internal uint[] LeaseRegister { get { return this.Region217; } }
+        internal uint[] PasswordRegister { get { return this.Region198; } }
+        internal uint[] UserInfoRegister { get { return this.Region333; } }
+        internal uint[] CalInfoRegister { get { return this.Region334; } }
+        internal uint[] CalInstallKeyRegister { get { return this.Region078; } }
+        internal uint[] CalDataRegister { get { return this.Region295; } }
+
+        // CalibrationReaderBase.13.cs (the calibration writer of every generation)
+        // Calibration block (Region048 to Region076, checksum Region282) and conversion table
+        // (Region288 to Region046, checksum Region300): point count byte, 4-byte points, then the
+        // correction count, install key and 3-byte corrections (5 slots = 15 bytes, 4 for firmware
+        // 5 = 12). Firmware 2 lacks the date and point count (Region076, Region192) and keeps its
+        // corrections at Region334. Region064 then Region063 are the firmware 5 battery bytes.
+        internal uint[] CalCheckRegister { get { return this.Region282; } }
+        internal uint[] AdcCalCountRegister { get { return this.Region048; } }
+        internal uint[] CalPointCountRegister { get { return this.Region192; } }
+        internal uint[] CalPointsRegister { get { return this.Region050; } }
+        internal uint[] BatteryTempcoRegister { get { return this.Region064; } }
+        internal uint[] BatteryCalCountRegister { get { return this.Region063; } }
+        internal uint[] CalDateRegister { get { return this.Region076; } }
+        internal uint[] LegacyCorrectionRegister { get { return this.Region334; } }
+        internal uint[] ConversionPointCountRegister { get { return this.Region195; } }
+        internal uint[] ConversionCalCountRegister { get { return this.Region304; } }
+        internal uint[] ConversionPointsRegister { get { return this.Region046; } }
+        internal uint[] ConversionCheckRegister { get { return this.Region300; } }
+        // Firmware 2 humidity calibration: table control byte 164, then two sets of seven words
+        // from 165 (calibration temperature, then low, high and RH as ADC and temperature pairs).
+        // The version byte at 130 lies outside both checked blocks, since it is written last.
+        internal uint[] CalControlRegister { get { return this.Region102; } }
+        internal uint[] TableControlRegister { get { return this.Region134; } }
+        internal uint[] HumidityCalDateRegister { get { return this.Region131; } }
+        internal uint[] HumidityCheckRegister { get { return this.Region105; } }
+        internal uint[] HumidityCalTemp1Register { get { return this.Region266; } }
+        internal uint[] Humidity1LowAdcRegister { get { return this.Region248; } }
+        internal uint[] Humidity1LowTempRegister { get { return this.Region254; } }
+        internal uint[] Humidity1HighAdcRegister { get { return this.Region249; } }
+        internal uint[] Humidity1HighTempRegister { get { return this.Region255; } }
+        internal uint[] Humidity1RhAdcRegister { get { return this.Region250; } }
+        internal uint[] Humidity1RhTempRegister { get { return this.Region256; } }
+        internal uint[] HumidityCalTemp2Register { get { return this.Region267; } }
+        internal uint[] Humidity2LowAdcRegister { get { return this.Region251; } }
+        internal uint[] Humidity2LowTempRegister { get { return this.Region257; } }
+        internal uint[] Humidity2HighAdcRegister { get { return this.Region252; } }
+        internal uint[] Humidity2HighTempRegister { get { return this.Region258; } }
+        internal uint[] Humidity2RhAdcRegister { get { return this.Region253; } }
+        internal uint[] Humidity2RhTempRegister { get { return this.Region259; } }
+        // Registers written back from a file: the firmware 1 to 3 run from 16 to 55. Maps whose
+        // register run starts at 0 lack both, so nothing is written there.
+        internal uint[] RegisterBlockStart { get { return this.Region245; } }
+        internal uint[] LastRegisterBlock { get { return this.Region220; } }
+
+        // LoggerDevice.cs (firmware 5; the alarm slots also for TicDevice, firmware 9 and 10)
+        // Firmware 5: alarm 1 (upper) and alarm 2 (lower) are the groups at 57 and 61; firmware 9
+        // and 10 have no Region001 group and keep their slots at Region111 and Region117 (1-byte
+        // control at 790, 2-byte delay and threshold at 776 and 774).
+        internal uint[] Alarm1Control { get { return this.Region001[1] != 0 ? this.Region001 : this.Region111; } }
+        internal uint[] Alarm1Delay { get { return this.Region001[1] != 0 ? this.Region002 : this.Region112; } }
+        internal uint[] Alarm1Threshold { get { return this.Region001[1] != 0 ? this.Region003 : this.Region113; } }
+        internal uint[] Alarm2Control { get { return this.Region001[1] != 0 ? this.Region005 : this.Region117; } }
+        internal uint[] Alarm2Delay { get { return this.Region001[1] != 0 ? this.Region006 : this.Region118; } }
+        internal uint[] Alarm2Threshold { get { return this.Region001[1] != 0 ? this.Region007 : this.Region119; } }
+        // Register block: config 16 to 31 (the forced read takes 16 bytes from 16, and the status
+        // request and switch-on write put 128 at 31), clock second, minute, hour and weekday at
+        // 160 to 163, channel block to 239.
+        internal uint[] ConfigStart { get { return this.Region245; } }
+        internal uint[] ConfigEnd { get { return this.Region235; } }
+        internal uint[] SwitchOnCount { get { return this.Region235; } }
+        internal uint[] Date_Time { get { return this.Region228; } }
+        internal uint[] ClockMinute { get { return this.Region227; } }
+        internal uint[] ClockHour { get { return this.Region226; } }
+        internal uint[] ChannelEnd { get { return this.Region230; } }
+        internal uint[] TSIntControl { get { return this.Region240; } }
+        internal uint[] ProductLayout { get { return this.Region232; } }
+        // Memory CRCs: the calibration block (130 to 191, stored at 128) and the conversion table
+        // (192 to 445, stored at 446). The alarm CRC at 126 covers 16 to 35, 57 to 125 and the
+        // format-dependent tail at 697 to 702 (min/max, two custom characters, day alarm).
+        internal uint[] LayoutStart { get { return this.Region048; } }
+        internal uint[] LayoutEnd { get { return this.Region076; } }
+        internal uint[] CRC { get { return this.Region282; } }
+        internal uint[] PasswordLayout { get { return this.Region288; } }
+        internal uint[] PasswordCRC { get { return this.Region300; } }
+        internal uint[] AlarmBlockStart { get { return this.Region199; } }
+        internal uint[] AlarmBlockEnd { get { return this.Region097; } }
+        internal uint[] AlarmBlock2Start { get { return this.Region097; } }
+        internal uint[] AlarmBlock2End { get { return this.Region149; } }
+        internal uint[] AlarmCRC { get { return this.Region315; } }
+        internal uint[] MinMaxControl { get { return this.Region325; } }
+        internal uint[] CustomChar1 { get { return this.Region309; } }
+        internal uint[] CustomChar2 { get { return this.Region310; } }
+        internal uint[] DayAlarmIndications { get { return this.Region087; } }
+        internal uint[] DayAlarmHour { get { return this.Region088; } }
+        internal uint[] DayAlarmMinute { get { return this.Region089; } }
+        // Password is the 6-byte field the format upgrade clears, Region085 the data flags; the
+        // format byte is Region101 (76), the byte the reader takes as FormatVersion and the alarm
+        // CRC covers.
+        internal uint[] Password { get { return this.Region198; } }
+        internal uint[] SGControl { get { return this.Region085; } }
+        internal uint[] PasswordInfoControl { get { return this.Region101; } }
+        internal uint[] ADC { get { return this.Region063; } }
+        internal uint[] VersionToggle { get { return this.Region181; } }
+
+        // HaxoLoggerDevice.cs (firmware 2)
+        // Firmware 2: alarm control 57, delays 58 and 59, alert words 60 and 62, humidity delays
+        // 64 and 65, humidity alerts 66 and 68, and the ADC words 82 to 89. The config checksum at
+        // 126 covers 16 to 30, 57 to 125 (the format byte at 70 inside) and the info block from
+        // 31. The humidity block 131 to 151 (its install key last) is checked at 128 together
+        // with the extra block 161 to 192; the temperature block from 195 (count, key, 3-byte
+        // points) is checked at 193 and runs to the readings at 240.
+        internal uint[] AlarmControl { get { return this.Region055; } }
+        internal uint[] ConsAlarmDelay { get { return this.Region294; } }
+        internal uint[] NonConsAlarmDelay { get { return this.Region293; } }
+        internal uint[] AlarmUpper { get { return this.Region312; } }
+        internal uint[] AlarmLower { get { return this.Region303; } }
+        internal uint[] HumConsAlarmDelay { get { return this.Region108; } }
+        internal uint[] HumNonConsAlarmDelay { get { return this.Region107; } }
+        internal uint[] HumAlarmUpper { get { return this.Region136; } }
+        internal uint[] HumAlarmLower { get { return this.Region122; } }
+        internal uint[] AlarmUpperAdc { get { return this.Region311; } }
+        internal uint[] AlarmLowerAdc { get { return this.Region302; } }
+        internal uint[] HumAlarmUpperAdc { get { return this.Region135; } }
+        internal uint[] HumAlarmLowerAdc { get { return this.Region121; } }
+        internal uint[] ConfigChecksum { get { return this.Region315; } }
+        internal uint[] InfoBlock { get { return this.Region097; } }
+        internal uint[] InfoBlock2 { get { return this.Region276; } }
+        internal uint[] InfoBlock3 { get { return this.Region306; } }
+        internal uint[] FormatVersionAddress { get { return this.Region101; } }
+        internal uint[] FirmwareVersion { get { return this.Region218; } }
+        internal uint[] HumChecksum { get { return this.Region105; } }
+        internal uint[] HumCalStart { get { return this.Region290; } }
+        internal uint[] HumCalEnd { get { return this.Region132; } }
+        internal uint[] HumCalDate { get { return this.Region131; } }
+        internal uint[] CalExtraStart { get { return this.Region133; } }
+        internal uint[] CalExtraEnd { get { return this.Region259; } }
+        internal uint[] TempChecksum { get { return this.Region282; } }
+        internal uint[] TempCalStart { get { return this.Region334; } }
+        internal uint[] TempCalEnd { get { return this.Region154; } }
+        internal uint[] TempCalDate { get { return this.Region290; } }
+        internal uint[] CalKeyAddress { get { return this.Region078; } }
+        internal uint[] CalPoints { get { return this.Region295; } }
+
+        // CalibrationReaderBase.ReadLogData serves firmware 1, 2, 3, 5, 9, 10 and 11 (the
+        // AlertSettingsMapper classes override it). Header run (DataBuffer) of firmware 1 to 5: the
+        // indicator block that WriteDeviceHeader writes (4-byte clock at 16, 3-byte start at 20,
+        // two bytes) is followed by the status byte at 25; the prestart wait reads clock bytes 17
+        // to 19 against the 3-byte end. Firmware 9 to 11 keep elapsed minutes at register 2 (4
+        // bytes).
+        internal uint[] ClockRange { get { return this.Region245; } }
+        internal uint[] PrestartEndRange { get { return this.Region244; } }
+        internal uint[] ControlRegister { get { return this.Region223; } }
+        internal uint[] ElapsedMinutesRange { get { return this.Region237; } }
+        // Fields every map sets: 5-byte serial at 16 (the 4 + 1 byte split), channel info from 21,
+        // channel id at 31; password and user info (6 and 38 bytes for firmware 1 to 11). Start
+        // delay and log interval are the two fields the firmware 9 config checksum starts with (1
+        // byte each at 768 and 769, 2 bytes elsewhere).
+        internal uint[] SerialNumberRange { get { return this.Region199; } }
+        internal uint[] ChannelInfoRange { get { return this.Region142; } }
+        internal uint[] ChannelIdOffset { get { return this.Region097; } }
+        internal uint[] PasswordRange { get { return this.Region198; } }
+        internal uint[] UserInfoRange { get { return this.Region333; } }
+        internal uint[] StartDelayRange { get { return this.Region276; } }
+        internal uint[] LogIntervalRange { get { return this.Region156; } }
+        internal uint[] ReadingsConfigRange { get { return this.Region306; } }
+        // Alert control byte at 57 (firmware 1 to 3). The 6-byte identity block from 70 (firmware
+        // 1): format byte 2, data flags byte 3, signed quarter-hour time zone byte 4 (firmware
+        // below 9 only), code page byte 5. Region313 and Region314 are the byte views of the
+        // firmware 5 DA control word Region045 (as WriteConfiguration writes them); Region094 is
+        // the third DA control byte of the extended map (firmware 8).
+        internal uint[] AlertControlOffset { get { return this.Region055; } }
+        internal uint[] DataFlagsOffset { get { return this.Region085; } }
+        internal uint[] TimeZoneOffset { get { return this.Region299; } }
+        internal uint[] CodePageOffset { get { return this.Region183; } }
+        internal uint[] FormatVersionOffset { get { return this.Region101; } }
+        internal uint[] DaControlHighOffset { get { return this.Region313; } }
+        internal uint[] DaControlLowOffset { get { return this.Region314; } }
+        internal uint[] DaControlExtOffset { get { return this.Region094; } }
+        // Start counting: the max-starts byte at 67 (order only) and the 2-byte start count of the
+        // status fields that firmware 1 to 5 keep at 41 to 56 in the firmware 4 header order (18
+        // there, inside the 57 header bytes the firmware 4 path reads it from); the base of the
+        // count is not matched to a region. FinishTimeRange is the 4-byte seconds at 45.
+        internal uint[] MaxStartsOffset { get { return this.Region317; } }
+        internal uint[] StartCountRange { get { return this.Region307; } }
+        internal readonly uint[] StartBaseRange = new uint[2];
+        internal uint[] FinishTimeRange { get { return this.Region143; } }
+        // Log sizes: Region154 = {log start, reading size} for the maps with a log; firmware 9 to
+        // 11 have none, and their fallback size is the image up to the day statistics (Region090),
+        // so the header-only read ends where EncodeRequest stops.
+        internal uint[] LogSizeInfo { get { return this.Region154; } }
+        internal uint[] RadioLogSize { get { return this.Region090; } }
+        // Firmware 9 to 11 only: the duration limit byte (capped 20 / 45 / 255), absent below 9 so
+        // DurationLimitOffset is 0 there; logged minutes in the data block copy (2 bytes for
+        // firmware 9, 4 for 11); modem state (register 0 copy at 128) and profile number (order
+        // only).
+        internal uint[] RadioDurationOffset { get { return this.Region216; } }
+        internal uint[] DurationLimitOffset { get { return this.Region216; } }
+        internal uint[] LoggedMinutesRange { get { return this.Region263; } }
+        internal uint[] ModemStateOffset { get { return this.Region277; } }
+        internal uint[] TicProfileRange { get { return this.Region217; } }
+        // TicDevice (firmware 9 and 10). EncodeRequest places the register block (0 to 7) at 128
+        // and zero-fills from 136; the block from the header checksum at 448 runs to the config
+        // checksum, then the 20-byte day records from 1024.
+        internal uint[] RegisterBlock { get { return this.Region238; } }
+        internal uint[] DataBlockStart { get { return this.Region277; } }
+        internal uint[] DataBlockEnd { get { return this.Region109; } }
+        internal uint[] HeaderChecksum { get { return this.Region282; } }
+        internal uint[] DayStatsBlock { get { return this.Region090; } }
+        // Checksummed blocks after the header checksum: header 450 to 511, setup 512 to 765 with
+        // its checksum at 766 (the same two blocks that the extended map checks at 638 and 894).
+        internal uint[] HeaderBlock { get { return this.Region048; } }
+        internal uint[] SetupBlock { get { return this.Region288; } }
+        internal uint[] SetupChecksum { get { return this.Region300; } }
+        // Config run from 768: start delay and log interval in minutes (1 byte each), four alarm
+        // slots as 2-byte threshold and delay pairs from 774 and 1-byte controls from 790 (group
+        // order control, delay, threshold = Region162 to 164 and Region168 to 170), DA flag bytes
+        // 796 and 797, duration limit 800. Sensor limits are the conversion table max and min.
+        internal uint[] StartDelayAddress { get { return this.Region276; } }
+        internal uint[] LogIntervalAddress { get { return this.Region156; } }
+        internal uint[] Alarm3Control { get { return this.Region162; } }
+        internal uint[] Alarm3Delay { get { return this.Region163; } }
+        internal uint[] Alarm3Threshold { get { return this.Region164; } }
+        internal uint[] Alarm4Control { get { return this.Region168; } }
+        internal uint[] Alarm4Delay { get { return this.Region169; } }
+        internal uint[] Alarm4Threshold { get { return this.Region170; } }
+        internal uint[] DaFlags1Address { get { return this.Region093; } }
+        internal uint[] DaFlags2Address { get { return this.Region094; } }
+        internal uint[] DurationLimitAddress { get { return this.Region216; } }
+        internal uint[] UpperLimitAddress { get { return this.Region070; } }
+        internal uint[] LowerLimitAddress { get { return this.Region278; } }
+        internal uint[] RunTimeAddress { get { return this.Region263; } }
+        internal uint[] ProfileNumberAddress { get { return this.Region217; } }
+        // Command register (stop = 6; the only region firmware 247 sets, at 24 like the extended
+        // map's) and the service byte after it (order only).
+        internal uint[] CommandAddress { get { return this.Region240; } }
+        internal uint[] ServiceAddress { get { return this.Region222; } }
+        // TicDevice2 (firmware 11). Info block 0 to 33 is read first; the 10-byte register block
+        // goes to 128 and zeros run from 138 to the checksum at 448; the user record is read to the
+        // word at 638 that follows the config run (ReadResponse covers 512 to 637).
+        internal uint[] HeaderAddress { get { return this.Region059; } }
+        internal uint[] ConfigBlockAddress { get { return this.Region238; } }
+        internal uint[] DataBufferAddress { get { return this.Region277; } }
+        internal uint[] DebuffAddress { get { return this.Region109; } }
+        internal uint[] ChecksumAddress { get { return this.Region282; } }
+        internal uint[] UserRecordAddress { get { return this.Region315; } }
+        // Two alerts as 2-byte control, delay, threshold groups (Region111 to 113 upper, Region162
+        // to 164 lower); minutes since logging start and logged minutes at 130 and 134.
+        internal uint[] Alert1ControlAddress { get { return this.Region111; } }
+        internal uint[] Alert1DelayAddress { get { return this.Region112; } }
+        internal uint[] UpperAlertAddress { get { return this.Region113; } }
+        internal uint[] Alert2ControlAddress { get { return this.Region162; } }
+        internal uint[] Alert2DelayAddress { get { return this.Region163; } }
+        internal uint[] LowerAlertAddress { get { return this.Region164; } }
+        internal uint[] LoggingStartAddress { get { return this.Region260; } }
+        internal uint[] LoggingTimeAddress { get { return this.Region263; } }
+        // Day records of 6 bytes from 768; up to 1096 of them end at 7344, where the trip area
+        // starts: two 4-byte trigger times, trip max and min words, 270 2-byte initial readings
+        // from 7356 (ending 7896), the readings-area pointer and its count, 270 saved readings from
+        // 7902 (ending 8442), and the datalog pointer with the saved count in bytes 4 and 5.
+        internal uint[] DayStatsAddress { get { return this.Region090; } }
+        internal uint[] UpperTriggerTimeAddress { get { return this.Region322; } }
+        internal uint[] LowerTriggerTimeAddress { get { return this.Region172; } }
+        internal uint[] TripMaxTempAddress { get { return this.Region185; } }
+        internal uint[] TripMinTempAddress { get { return this.Region186; } }
+        internal uint[] InitialReadingsAddress { get { return this.Region151; } }
+        internal uint[] ReadingsAreaAddress { get { return this.Region286; } }
+        internal uint[] InitialCountAddress { get { return this.Region284; } }
+        internal uint[] SavedReadingsAddress { get { return this.Region152; } }
+        internal uint[] DatalogPointerAddress { get { return this.Region287; } }
+        internal uint[] SavedCountAddress { get { return this.Region285; } }
+        internal uint[] StopAddress { get { return this.Region240; } }
+        // SensorLoggerBase (firmware 3). Start CRC at 128 covers the 2-byte block at 64 and 130 to
+        // 191; the config checksum at 126 covers 57 to 63 (alert control, two delays, ADC limits)
+        // and 66 to 125 (temperature limits at 84 and 86) besides the battery and date segments.
+        // The stored battery baseline sits inside the start CRC block (189), as the caller says.
+        internal uint[] StartCrc { get { return this.Region282; } }
+        internal uint[] StartCommandBlock { get { return this.Region048; } }
+        internal uint[] ReadingsStart { get { return this.Region192; } }
+        internal uint[] ReadingsEnd { get { return this.Region076; } }
+        internal uint[] AlertControlByte { get { return this.Region055; } }
+        internal uint[] ConsecutiveDelay { get { return this.Region053; } }
+        internal uint[] NonConsecutiveDelay { get { return this.Region052; } }
+        internal uint[] UpperAlertAdc { get { return this.Region324; } }
+        internal uint[] LowerAlertAdc { get { return this.Region174; } }
+        internal uint[] UpperAlertTemp { get { return this.Region323; } }
+        internal uint[] LowerAlertTemp { get { return this.Region173; } }
+        internal uint[] ChecksumBlock { get { return this.Region316; } }
+        internal uint[] Checksum { get { return this.Region315; } }
+        internal uint[] BatteryCapacityStored { get { return this.Region063; } }
+        // Header registers: the feature byte at 31 that the switch-on write sets to 128, and the
+        // command run 204 to 207 (4 bytes read back).
+        internal uint[] FeatureFlags { get { return this.Region235; } }
+        internal uint[] CommandRegister { get { return this.Region240; } }
+        internal uint[] PrepareRegister { get { return this.Region231; } }
+        // Order only: battery byte at 9 (its own segment up to byte 10), install date word at 12
+        // with its segment up to 35, base date word 76, start offset (4-byte seconds) 49, the lease
+        // = the start limit byte 67 and the extension byte before it, the bytes 70 and 71 before
+        // the format byte for pad and alert format.
+        internal uint[] BatteryCapacity { get { return this.Region065; } }
+        internal uint[] BatteryBlockEnd { get { return this.Region084; } }
+        internal uint[] InstalledDate { get { return this.Region056; } }
+        internal uint[] InstalledBlockEnd { get { return this.Region149; } }
+        internal uint[] BaseDate { get { return this.Region275; } }
+        internal uint[] StartOffset { get { return this.Region274; } }
+        internal uint[] LeaseStarts { get { return this.Region317; } }
+        internal uint[] LeaseExtension { get { return this.Region316; } }
+        internal uint[] AlertFormat { get { return this.Region145; } }
+        internal uint[] PadConfig { get { return this.Region083; } }
+        // WifiDeviceConfig (firmware 8, extended map): the 48-byte text blocks from 2304 with the
+        // 2-byte port between the first two, the 50-byte path, the checksum word at 2548, the count
+        // byte right before the SSID slots (33-byte SSID, 32-byte PSK) from 2562. The map sets no
+        // region for the numeric network fields.
+        internal uint[] ServerUrlRange { get { return this.Region179; } }
+        internal uint[] ServerPortRange { get { return this.Region178; } }
+        internal uint[] ServerUserNameRange { get { return this.Region180; } }
+        internal uint[] ServerPasswordRange { get { return this.Region177; } }
+        internal uint[] ServerIdRange { get { return this.Region176; } }
+        internal uint[] UpdatePathRange { get { return this.Region337; } }
+        internal uint[] ChecksumRange { get { return this.Region336; } }
+        internal uint[] WpaCountRange { get { return this.Region273; } }
+        internal uint[] SsidRange { get { return this.Region338; } }
+        internal uint[] WpaPskRange { get { return this.Region340; } }
+        // No loader sets a region for the numeric network fields.
+        internal readonly uint[] NetworkConfigRange = new uint[2];
+        internal readonly uint[] IPAddressRange = new uint[2];
+        internal readonly uint[] NetMaskRange = new uint[2];
+        internal readonly uint[] GatewayRange = new uint[2];
+        internal readonly uint[] PrimaryDnsRange = new uint[2];
+        internal readonly uint[] AlternateDnsRange = new uint[2];
+        internal readonly uint[] MtuRange = new uint[2];
+        internal readonly uint[] AlternateKey1Range = new uint[2];
+        internal readonly uint[] AlternateKey2Range = new uint[2];
+        internal readonly uint[] AlternateKey3Range = new uint[2];
+        internal readonly uint[] AlternateKey4Range = new uint[2];
+        internal readonly uint[] DefaultRoundsRange = new uint[2];
+        internal readonly uint[] WifiPowerRange = new uint[2];
+        internal readonly uint[] ReportIntervalRange = new uint[2];
+        internal readonly uint[] ReportIntervalBatteryRange = new uint[2];
+        // AlertSettingsMapper.ReadLogData (firmware 4, 6, 7, 8 and 12). DA control bytes as
+        // WriteConfiguration writes them; the 6-byte register clock at 0 and wake time at 8; the
+        // 6-byte start date at 202; the last block of the 3440-byte image starts at 3072. The
+        // start-count offset is not matched to a region.
+        internal uint[] FormatVersionRange { get { return this.Region101; } }
+        internal uint[] DataFlagsRange { get { return this.Region085; } }
+        internal uint[] AlertControlRange { get { return this.Region181; } }
+        internal uint[] LControlRange { get { return this.Region144; } }
+        internal uint[] ChannelIdRange { get { return this.Region097; } }
+        internal uint[] DAControlHighRange { get { return this.Region313; } }
+        internal uint[] DAControlLowRange { get { return this.Region314; } }
+        internal uint[] DAControlExtRange { get { return this.Region094; } }
+        internal uint[] LoggerDateRange { get { return this.Region224; } }
+        internal uint[] WakeTimeRange { get { return this.Region236; } }
+        internal uint[] StartDateRange { get { return this.Region274; } }
+        internal uint[] DownloadTimeRange { get { return this.Region080; } }
+        internal uint[] NumReadingsRange { get { return this.Region306; } }
+        internal uint[] LogSizeRange { get { return this.Region154; } }
+        internal uint[] MaxStartsRange { get { return this.Region317; } }
+        internal readonly uint[] StartOffsetRange = new uint[2];
+        internal uint[] TimeZoneRange { get { return this.Region299; } }
+        internal uint[] PaddingEnd { get { return this.Region049; } }
+        // Firmware 4 only: header end (Region197 closes the 34-byte header), clock seconds, start
+        // mode (the byte UsricDevice writes as StartStatusRegister) and next start (4-byte seconds
+        // at 156); the time zone is the same byte (151).
+        internal uint[] ExtendedHeaderRange { get { return this.Region197; } }
+        internal uint[] LoggerSecondsRange { get { return this.Region143; } }
+        internal uint[] StartModeRange { get { return this.Region275; } }
+        internal uint[] NextStartRange { get { return this.Region086; } }
+        internal uint[] TimeZoneV4Range { get { return this.Region299; } }
+        // Six raw 16-bit limits A to F = the thresholds of the six alert groups (A to D only below
+        // level 5); the alarm block starts at the level-dependent block at 256. Calibration date
+        // word and install key as the calibration header holds them.
+        internal uint[] cEA_LowerAlarmLimit { get { return this.Region003; } }
+        internal uint[] cEB_AcceptableAlarmLimit { get { return this.Region007; } }
+        internal uint[] cEC_NormalAlarmLimit { get { return this.Region011; } }
+        internal uint[] cED_AcceptableAlarmLimit { get { return this.Region015; } }
+        internal uint[] cEE_HighAlarmLimit { get { return this.Region019; } }
+        internal uint[] cEF_ErrorAlarmLimit { get { return this.Region022; } }
+        internal uint[] cAlarmBlockStart { get { return this.Region181; } }
+        internal uint[] cCalibratedOn { get { return this.Region076; } }
+        internal uint[] cCalType { get { return this.Region078; } }
+        // Checksummed segments of ReadResponse in address order (order only): 0 to 7, 16 to 31, 48
+        // to 70, 80 to 90, 112 to 125 and the shutdown word at 126 (firmware 7, 8, 12), the port
+        // run 128 to 187 (legacy: to 2 bytes past 184), 192 to 239, the sensor bytes 240 to 243,
+        // the trailer from 1280 to the checksum at 1294; firmware 12 adds the second sensor's alert
+        // groups 1248 to 1279.
+        internal uint[] cPaperpower_tick { get { return this.Region084; } }
+        internal uint[] cCalSoftVersion { get { return this.Region137; } }
+        internal uint[] cCalInstalledDay { get { return this.Region199; } }
+        internal uint[] cCalOptions { get { return this.Region216; } }
+        internal uint[] cAbsoluteWakeTime { get { return this.Region068; } }
+        internal uint[] cRelativeWakeTime { get { return this.Region080; } }
+        internal uint[] cDetailedStatus { get { return this.Region332; } }
+        internal uint[] cTripleMAdcCalC { get { return this.Region327; } }
+        internal uint[] cUserConfigStart { get { return this.Region271; } }
+        internal uint[] cUserConfigEnd { get { return this.Region106; } }
+        internal uint[] cDeviceShutdown { get { return this.Region106; } }
+        internal uint[] cCalChecksumPort { get { return this.Region214; } }
+        internal uint[] cPortConfigEnd { get { return this.Region208; } }
+        internal uint[] cLegacyPortEnd { get { return this.Region210; } }
+        internal uint[] cCalVect_0 { get { return this.Region306; } }
+        internal uint[] cCalVect_63 { get { return this.Region093; } }
+        internal uint[] cSensorBlockStart { get { return this.Region093; } }
+        internal uint[] cSensorBlockEnd { get { return this.Region096; } }
+        internal uint[] cTrailerStart { get { return this.Region150; } }
+        internal uint[] cTAt10ms { get { return this.Region143; } }
+        internal uint[] cCalchecksum { get { return this.Region155; } }
+        internal uint[] cCtripStart { get { return this.Region023; } }
+        internal uint[] cCalEAlarmSSIveryhi { get { return this.Region044; } }
+        // Connect/WriteDeviceHeader (extended map): clock report = the 6-byte register clock,
+        // status write-back register 8, fw 7 second register 32, command register 24; config words
+        // readings 192, end 194, start delay 196, log interval 198, LControl 200, time zone 296,
+        // file control 90, start time 202 (6 bytes), battery byte and date; the byte cleared at 293
+        // is the status byte of the identity block (order only).
+        internal uint[] ReportClock_OutEndPoint { get { return this.Region224; } }
+        internal uint[] Report2_OutEndPoint { get { return this.Region236; } }
+        internal uint[] Report1_OutEndPoint { get { return this.Region243; } }
+        internal uint[] Report8_OutEndPoint { get { return this.Region240; } }
+        internal uint[] ReportE_OutEndPoint { get { return this.Region306; } }
+        internal uint[] Report5_OutEndPoint { get { return this.Region149; } }
+        internal uint[] Report3_OutEndPoint { get { return this.Region276; } }
+        internal uint[] ReportC_OutEndPoint { get { return this.Region156; } }
+        internal uint[] Report4_OutEndPoint { get { return this.Region144; } }
+        internal uint[] ReportD_OutEndPoint { get { return this.Region299; } }
+        internal uint[] ReportF_OutEndPoint { get { return this.Region327; } }
+        internal uint[] Report17_OutEndPoint { get { return this.Region274; } }
+        internal uint[] Report16_InEndPoint { get { return this.Region191; } }
+        internal uint[] Report18_InEndPoint { get { return this.Region318; } }
+        internal uint[] Report2_InEndPoint { get { return this.Region083; } }
+        // Checksum words: start command block (300 to 525) at 526, channel block (21 to 33) at 34,
+        // the ReadResponse checksum at 1294; the 12-byte start and current time go to the trailer
+        // at 1284 before that checksum is written. Counters cleared (order only).
+        internal uint[] Report23_OutEndPoint { get { return this.Region315; } }
+        internal uint[] Report25_OutEndPoint { get { return this.Region217; } }
+        internal uint[] Report10_InEndPoint { get { return this.Region155; } }
+        internal uint[] Report0E_OutEndPoint { get { return this.Region143; } }
+        internal uint[] Report14_OutEndPoint { get { return this.Region139; } }
+        internal uint[] Report10_OutEndPoint { get { return this.Region098; } }
+        internal uint[] Report0_OutEndPoint { get { return this.Region190; } }
+        // The interval byte whose top bit is cleared before the start checksum is rebuilt, as
+        // Product.cs does at LoggingIntervalAddress; the hold-off byte is HoldoffAddress.
+        internal uint[] Report8_InEndPoint { get { return this.Region156; } }
+        internal uint[] Report18_OutEndPoint { get { return this.HoldoffAddress; } }
+        // Not matched to any region of the extended map (left {0, 0}): the read-command flag byte,
+        // the base date, the duration limit, the hold-off partner and the firmware 7 byte.
+        internal readonly uint[] Report1_InEndPoint = new uint[2];
+        internal readonly uint[] Report7_InEndPoint = new uint[2];
+        internal readonly uint[] ReportB_InEndPoint = new uint[2];
+        internal readonly uint[] Report13_InEndPoint = new uint[2];
+        internal readonly uint[] Report20_OutEndPoint = new uint[2];
+        // Firmware 2 and 5 store the start CRC at this address (Region282). TicDevice2 (firmware
+        // 11, the only map with Region322) checksums from it to the start delay against the CRC
+        // at 448, so there the range starts after that CRC.
+        internal uint[] StartCommandAddress { get { return this.Region322[1] != 0 ? this.Region048 : this.Region282; } }
+
+        // AlertSettingsMapper.3.cs (firmware 4, 6, 7, 8, 12: extended map and firmware 4 map)
+        // Alert slots: the 2-byte threshold of each group; from level 5 the groups are 1 + 2 + 2
+        // bytes, so slot i is 5 * i on. Below level 5 and for firmware 4 only the first two slots.
+        internal uint[] AlertLevelAddress { get { return this.Region003; } }
+        internal uint[] SecondAlertLevelAddress { get { return this.Region007; } }
+        internal uint[] Sensor2AlertLevelAddress { get { return this.Region025; } }
+        // Conversion table: id, count (1 byte each), step, cal count, max, min (2 bytes each), then
+        // 2-byte entries; the second sensor's copy at 3184 is each region's successor.
+        internal uint[] TableIdAddress { get { return this.Region288; } }
+        internal uint[] EntryCountAddress { get { return this.Region195; } }
+        internal uint[] StepAddress { get { return this.Region074; } }
+        internal uint[] CalCountAddress { get { return this.Region304; } }
+        internal uint[] MaxValueAddress { get { return this.Region070; } }
+        internal uint[] MinValueAddress { get { return this.Region278; } }
+        internal uint[] TableDataAddress { get { return this.Region046; } }
+        internal uint[] Sensor2TableIdAddress { get { return this.Region289; } }
+        internal uint[] Sensor2EntryCountAddress { get { return this.Region196; } }
+        internal uint[] Sensor2StepAddress { get { return this.Region075; } }
+        internal uint[] Sensor2CalCountAddress { get { return this.Region305; } }
+        internal uint[] Sensor2MaxValueAddress { get { return this.Region071; } }
+        internal uint[] Sensor2MinValueAddress { get { return this.Region279; } }
+        internal uint[] Sensor2TableDataAddress { get { return this.Region047; } }
+        // Corrections right after the calibration points: header, install key, 3-byte items.
+        internal uint[] CalHeaderAddress { get { return this.Region334; } }
+        internal uint[] CalInstallKeyAddress { get { return this.Region078; } }
+        internal uint[] CalDataAddress { get { return this.Region295; } }
+        internal uint[] PasswordAddress { get { return this.Region198; } }
+        internal uint[] UserInfoAddress { get { return this.Region333; } }
+        // AlertSettingsMapper.4.cs and Devices.AlertSettingsMapper.cs (extended map PDF settings)
+        // PDF block 131 to 191 in the order the writer stores it: options, chart scaling, chart
+        // options, chart max and min words, 16-byte password and brand, 4-byte MKT delta H, logo
+        // id, type and address. From the logo size on the match is by order only.
+        internal uint[] PdfOptions { get { return this.Region212; } }
+        internal uint[] ChartYAxisScaling { get { return this.Region204; } }
+        internal uint[] ChartScaling { get { return this.Region204; } }
+        internal uint[] ChartOptions { get { return this.Region201; } }
+        internal uint[] ChartYAxisMax { get { return this.Region202; } }
+        internal uint[] ChartUpperLimit { get { return this.Region202; } }
+        internal uint[] ChartYAxisMin { get { return this.Region203; } }
+        internal uint[] ChartLowerLimit { get { return this.Region203; } }
+        internal uint[] PdfPassword { get { return this.Region213; } }
+        internal uint[] BrandName { get { return this.Region200; } }
+        internal uint[] MktDeltaH { get { return this.Region211; } }
+        internal uint[] LogoId { get { return this.Region207; } }
+        internal uint[] LogoFileType { get { return this.Region206; } }
+        internal uint[] LogoAddress { get { return this.Region205; } }
+        internal uint[] LogoSize { get { return this.Region210; } }
+        internal uint[] FileControl { get { return this.Region208; } }
+        internal uint[] ReportSignature { get { return this.Region214; } }
+        internal uint[] ConfigFlags { get { return this.Region214; } }
+        // The signed quarter-hour time zone byte the device settings use.
+        internal uint[] TimeZone { get { return this.Region299; } }
+        // Bit 7 of each channel's calibration header marks a recalibration.
+        internal uint[] RecalibratedFlag { get { return this.Region192; } }
+        internal uint[] RecalibratedFlag2 { get { return this.Region193; } }
+        // Order only: the register run of the extended map ends with Region243 at 32.
+        internal uint[] ConfigBlock { get { return this.Region243; } }
+        // The CRC of a partial last sector: the 2-byte word of the trailer after the stop pointer,
+        // count and 6-byte time (1280 to 1289), as firmware 4 keeps it beside its header.
+        internal uint[] LastSectorCrc { get { return this.Region215; } }
+        // 4 seconds bytes and 5 zero bytes: the indicator block at 16 (fw 1 to 5 register run);
+        // the extended and firmware 4 maps have none and keep the start time at Region274.
+        internal uint[] StartTimeAddress { get { return this.Region245[1] != 0 ? this.Region245 : this.Region274; } }
+        // TemperatureProtocolBase.cs (firmware 1)
+        // Region097 is the variant-dependent field (bytes 30-31 below format 2, byte 31 from it):
+        // the archive info SetChannelMode clears and then rewrites with the channel ID.
+        internal uint[] cArchiveInfo { get { return this.Region097; } }
+        // The format byte ReadDevice and the file loader pass back as the variant; the data flags.
+        internal uint[] cFormatVersion { get { return this.Region101; } }
+        internal uint[] cDataFlags { get { return this.Region085; } }
+        // 57 to 63: alert control, two delays, ADC upper and lower words; log info word at 64. The
+        // temperature words at 84 and 86 (as SensorLoggerBase's layout for firmware 3).
+        internal uint[] sAlertCtl { get { return this.Region055; } }
+        internal uint[] sConsecAlertDelay { get { return this.Region053; } }
+        internal uint[] sNonConsecAlertDelay { get { return this.Region052; } }
+        internal uint[] sUpperAlert { get { return this.Region324; } }
+        internal uint[] sLowerAlert { get { return this.Region174; } }
+        internal uint[] sUpperAlertTemp { get { return this.Region323; } }
+        internal uint[] sLowerAlertTemp { get { return this.Region173; } }
+        internal uint[] sLogInfo { get { return this.Region048; } }
+        // Start CRC at 128 over the word at 64 and 130 to 191 (calibration header: a nibble above 7
+        // marks recalibration, then the 4-byte points); config CRC at 126 over the settings from
+        // 66.
+        internal uint[] iStartChecksum { get { return this.Region282; } }
+        internal uint[] sStartDateTime { get { return this.Region192; } }
+        internal uint[] sStartOffset { get { return this.Region076; } }
+        internal uint[] iOffsetChecksum { get { return this.Region315; } }
+        internal uint[] sSettingsStart { get { return this.Region316; } }
+        // Weak: by analogy with the firmware 5 alarm CRC segments (16 to 35, then up to the
+        // password).
+        internal uint[] sAcdStart { get { return this.Region199; } }
+        internal uint[] sAcdEnd { get { return this.Region149; } }
+        internal uint[] sSettingsEnd { get { return this.Region198; } }
+        // CalibrationReaderBase.3.cs
+        // The register run of firmware 1 to 5: 4-byte clock at 16, 3-byte start at 20, two bytes;
+        // the FrameFlags status byte at 25.
+        internal uint[] IndicatorAddress { get { return this.Region245; } }
+        internal uint[] StartStatusAddress { get { return this.Region223; } }
+        // The status byte (StatusFlags, bit 0x80 = logging) and the signed quarter-hour time zone.
+        internal uint[] StatusAddress { get { return this.Region175; } }
+        internal uint[] TimeZoneAddress { get { return this.Region299; } }
+        // Start of the log = size of the configuration image.
+        internal uint[] MemorySize { get { return this.Region154; } }
+        // An interval byte above 128 loses its top bit and the start CRC is rebuilt (as
+        // Product.cs).
+        internal uint[] PresetStatusAddress { get { return this.Region156; } }
+        internal uint[] PresetChecksumAddress { get { return this.Region282; } }
+        // Firmware 2: the humidity calibration version byte (130, flags in its top two bits) and
+        // the stop-command CRC at 128.
+        internal uint[] LegacyPresetStatusAddress { get { return this.Region102; } }
+        internal uint[] LegacyPresetChecksumAddress { get { return this.Region105; } }
+        internal uint[] ReadingsLimitAddress { get { return this.Region306; } }
+        // Weak: readings written.
+        internal uint[] RecordCountAddress { get { return this.Region157; } }
+        // Firmware 3 battery: counter byte at 9 (units of 10), install date word at 12 (0.137 per
+        // day), base date word at 76 (0.576 per day).
+        internal uint[] BatteryCounterAddress { get { return this.Region065; } }
+        internal uint[] MinTimeRange { get { return this.Region056; } }
+        internal uint[] MaxTimeRange { get { return this.Region275; } }
+        internal readonly uint[] ElapsedTimeAddress = new uint[2];
+        // The register-run byte at 25 that the start writes its code to; stopping clears it.
+        internal uint[] LoggingFlagAddress { get { return this.Region223; } }
+        internal readonly uint[] PreStartAddress = new uint[2];
+        // TemperatureHumidityLogger.cs (firmware 12)
+        // USricRawAlerts[i] = the threshold word of alert group i; _2 = the second sensor's groups.
+        internal uint[] UpperCurrentAlert { get { return this.Region003; } }
+        internal uint[] LowerCurrentAlert { get { return this.Region007; } }
+        internal uint[] UpperMinMaxLimit { get { return this.Region011; } }
+        internal uint[] UpperNonConsecLimit { get { return this.Region015; } }
+        internal uint[] UpperConsecLimit { get { return this.Region019; } }
+        internal uint[] LowerConsecLimit { get { return this.Region022; } }
+        internal uint[] UpperCurrentAlert_2 { get { return this.Region025; } }
+        internal uint[] LowerCurrentAlert_2 { get { return this.Region029; } }
+        internal uint[] UpperMinMaxLimit_2 { get { return this.Region033; } }
+        internal uint[] UpperNonConsecLimit_2 { get { return this.Region037; } }
+        internal uint[] UpperConsecLimit_2 { get { return this.Region041; } }
+        internal uint[] LowerConsecLimit_2 { get { return this.Region044; } }
+        // Calibration date word and install key of each channel (second channel from 3072).
+        internal uint[] HexSensorCalData { get { return this.Region076; } }
+        internal uint[] HexSensorCalData_2 { get { return this.Region077; } }
+        internal uint[] KeyInstance { get { return this.Region078; } }
+        internal uint[] KeyInstance2 { get { return this.Region079; } }
+        // [1] is the reading size: 2, or 4 for level 12.
+        internal uint[] TestSignature { get { return this.Region154; } }
+        // CalibrationReaderBase.7.cs
+        // Calibration date; firmware 5 ADC count word, battery tempco and count bytes; conversion
+        // table cal count.
+        internal uint[] CalMetaDataOffset { get { return this.Region076; } }
+        internal uint[] ADCTempCalOffset { get { return this.Region048; } }
+        internal uint[] BattCalTempcoOffset { get { return this.Region064; } }
+        internal uint[] BattCalCountOffset { get { return this.Region063; } }
+        internal uint[] CorrCalmetaDataOffset { get { return this.Region304; } }
+        // Firmware 2 humidity calibration: table control 164, version byte 130, date word 162.
+        internal uint[] TableControlOffset { get { return this.Region134; } }
+        internal uint[] HumCalVersionOffset { get { return this.Region102; } }
+        internal uint[] HumCalDateOffset { get { return this.Region131; } }
+        // Day records: 20 bytes from 1024 (fw 9, 10), 6 bytes from 768 (fw 11, at most 1096).
+        internal uint[] MemBaseOffset { get { return this.Region090; } }
+        internal uint[] RecordLengths { get { return this.Region154; } }
+        // Register run: base section from 16, ramp section 16 bytes from 48 (to 0x40), header end
+        // at Region240 (the start the loader takes from AlertSettingsMapper.HeaderLength).
+        internal uint[] BaseHeaderSectionLength { get { return this.Region245; } }
+        internal uint[] RampHeaderSectionOffset { get { return this.Region221; } }
+        internal uint[] HeaderLength { get { return this.Region240; } }
+        // The two running checksum bytes of the active end (24 and 23 in the fw 1 to 5 register
+        // run, the FullChecksumLow/HighRegister pair of firmware 4).
+        internal uint[] StartKeyOffset { get { return this.Region233; } }
+        internal uint[] StopKeyOffset { get { return this.Region234; } }
+        // AlertSettingsMapper.6.cs (extended map second run from 2048)
+        // Five 4-byte fields from 2050 in the order ReadConfigFromMemory reads them.
+        internal uint[] ExtendedFlagRange { get { return this.Region139; } }
+        internal uint[] StartIndexRange { get { return this.Region190; } }
+        internal uint[] EndIndexRange { get { return this.Region104; } }
+        internal uint[] ReadingsWrittenRange { get { return this.Region098; } }
+        internal uint[] ReadingLimitRange { get { return this.Region054; } }
+        // Words around them: flags at 2048, start command at 2070; 4-byte battery date and drain.
+        internal uint[] ClearFlagsRange { get { return this.Region189; } }
+        internal uint[] StartCommandRange { get { return this.Region188; } }
+        internal uint[] BatteryDateRange { get { return this.Region318; } }
+        internal uint[] BatteryDrainRange { get { return this.Region319; } }
+        // The battery byte (units of 10) and the stored baseline (absent from the extended map).
+        internal uint[] BatteryRemainingRange { get { return this.Region065; } }
+        internal uint[] BatteryInitialRange { get { return this.Region063; } }
+        // Last and first reading times (6 bytes in the extended map, 4 in the others).
+        internal uint[] LastReadingTimeRange { get { return this.Region143; } }
+        internal uint[] FirstReadingTimeRange { get { return this.Region274; } }
+        internal uint[] ReadingSize { get { return this.Region154; } }
+        // CalibrationReaderBase.8.cs
+        internal uint[] CalDate { get { return this.Region076; } }
+        // Install key slot = base + 4 * count, key at + 1 (as LoadCalibrationTable): the points and
+        // the header byte that holds the count.
+        internal uint[] CalInstallKey { get { return this.Region050; } }
+        internal uint[] Oem { get { return this.Region192; } }
+        internal uint[] ConsecAlertDelay { get { return this.Region053; } }
+        internal uint[] NonConsAlertDelay { get { return this.Region052; } }
+        internal readonly uint[] First_beta_byte = new uint[2];
+        internal readonly uint[] Last_beta_byte = new uint[2];
+        internal readonly uint[] Sensor0_type = new uint[2];
+        internal readonly uint[] Sensor1_type = new uint[2];
+        internal readonly uint[] Sensor0_type_override = new uint[2];
+        internal readonly uint[] Sensor_config = new uint[2];
+        internal readonly uint[] num_log_blocks = new uint[2];
+        internal readonly uint[] num_sys_blocks = new uint[2];
+        // AlertSettingsMapper.cs
+        // The four checksummed blocks: 528 to 637 (checked at 638), 640 to 893 (894), the second
+        // channel's 3072 to 3181 (3182); firmware 4: 64 to 125 (126).
+        internal uint[] PasswordStart { get { return this.Region048; } }
+        internal uint[] PasswordChecksum { get { return this.Region282; } }
+        internal uint[] UserInfoStart { get { return this.Region288; } }
+        internal uint[] UserInfoChecksum { get { return this.Region300; } }
+        internal uint[] ChannelInfoStart { get { return this.Region049; } }
+        internal uint[] ChannelInfoChecksum { get { return this.Region283; } }
+        internal uint[] BatteryCapacityAddress { get { return this.Region065; } }
+        internal uint[] RatedCapacityAddress { get { return this.Region063; } }
+        // Weak: the 4-byte currents after the battery date and drain.
+        internal uint[] SleepCurrentRange { get { return this.Region320; } }
+        internal uint[] ActiveCurrentRange { get { return this.Region321; } }
+        // CalibrationReaderBase.11.cs
+        internal uint[] LastReadingRange { get { return this.Region143; } }
+        internal uint[] StartReadingRange { get { return this.Region274; } }
+        // Firmware 9 to 11 read the image up to the day records.
+        internal uint[] RecordMemorySize { get { return this.Region090; } }
+        // Weak: firmware 9 and up, 4-byte time at register 2 and the record time after it.
+        internal uint[] CurrentTimeRange { get { return this.Region237; } }
+        internal uint[] LastRecordTimeRange { get { return this.Region238; } }
+        // Firmware 12: the 6-byte date at register 0.
+        internal uint[] StartTimeRange { get { return this.Region224; } }
+        // The 0x570-byte block read after padding to 0x800: 2048 to 3439.
+        internal uint[] ExtendedDataAddress { get { return this.Region189; } }
+        // The same key pair as StartKeyOffset and StopKeyOffset (the same check-byte formula).
+        internal uint[] ChecksumRegisterA { get { return this.Region233; } }
+        internal uint[] ChecksumRegisterB { get { return this.Region234; } }
+        // CalibrationReaderBase.14.cs
+        // Count and index bytes before the 30 x 8-byte day ring (Region090), fw 5 and extended map.
+        internal uint[] DayStatsCountAddress { get { return this.Region082; } }
+        internal uint[] DayStatsIndexAddress { get { return this.Region194; } }
+        internal uint[] CodePageAddress { get { return this.Region183; } }
+        internal uint[] RecordLayout { get { return this.Region154; } }
+        internal readonly uint[] EndPointerAddress = new uint[2];
+        internal readonly uint[] SavedEndPointerAddress = new uint[2];
+        internal readonly uint[] ReadPointerAddress = new uint[2];
+        internal readonly uint[] PrimaryBlockCountAddress = new uint[2];
+        internal readonly uint[] SecondaryBlockCountAddress = new uint[2];
+        // DraveFenHandle.3.cs
+        // Checksum words: config (ReadResponse), start and stop (GetDeviceData bytes 2-3 and 6-7;
+        // firmware 2 stop at 128), firmware 12 read and write commands, firmware 8 WiFi payload.
+        internal uint[] AlarmHighAddress { get { return this.Region315; } }
+        internal uint[] AlarmLowAddress { get { return this.Region282; } }
+        internal uint[] SecondaryLimitAddress { get { return this.Region300; } }
+        internal uint[] HaxoLimitAddress { get { return this.Region105; } }
+        internal uint[] CalibrationInAddress { get { return this.Region283; } }
+        internal uint[] CalibrationOutAddress { get { return this.Region301; } }
+        internal uint[] HumidityCalibrationAddress { get { return this.Region336; } }
+        // The only region the firmware 247 profile sets.
+        internal uint[] FileChannelAddress { get { return this.Region240; } }
+        // CalibrationReaderBase.4.cs
+        internal uint[] CalibrationHeaderAddress { get { return this.Region192; } }
+        internal uint[] CalibrationTableAddress { get { return this.Region050; } }
+        internal uint[] ConversionTableAddress { get { return this.Region046; } }
+        internal uint[] StepRange { get { return this.Region074; } }
+        internal uint[] CalCountRange { get { return this.Region304; } }
+        internal uint[] MaxValueRange { get { return this.Region070; } }
+        internal uint[] MinValueRange { get { return this.Region278; } }
+        // DraveFen.SDK.DraveFenIO.Product.cs
+        // Status byte, interval byte, start-delay word, the register-run status byte, config CRC.
+        internal uint[] Sensor1ConfigAddress { get { return this.Region175; } }
+        internal uint[] LoggingIntervalAddress { get { return this.Region156; } }
+        internal uint[] DelayedStartAddress { get { return this.Region276; } }
+        internal uint[] LogMessageAddress { get { return this.Region223; } }
+        internal uint[] ChannelAlarmsAddress { get { return this.Region315; } }
+        // Weak: the 4-byte start offset.
+        internal uint[] OffsetStartAddress { get { return this.Region274; } }
+        // Stop writes 0 to the byte at 25 that WriteDeviceHeader gives the log message.
+        internal uint[] LoggingControlAddress { get { return this.Region223; } }
+        // DraveFenHandle.4.cs
+        // The same blocks as DraveFenHandle.cs: channel info (15 bytes read on a version 5 channel,
+        // product ID at bytes 11-12), 6-byte info block at Region083 or Region101; firmware 9 to 11
+        // product byte; firmware 12 reads 5 bytes from 31 with the product ID in bytes 1-2.
+        internal uint[] ChannelInfoSection { get { return this.Region142; } }
+        internal uint[] InformationSection { get { return this.Region083; } }
+        internal uint[] InformationSecondSection { get { return this.Region101; } }
+        internal uint[] LPAddr { get { return this.Region216; } }
+        internal uint[] ExtendedInfoSection { get { return this.Region097; } }
+        internal uint[] PasswordLocation { get { return this.Region198; } }
+        internal uint[] PasswordCodePageLocation { get { return this.Region183; } }
+        // CalibrationReaderBase.2.cs
+        // The calibration header: its count nibble is the 9 or 10 the check accepts.
+        internal uint[] MeasurementSize { get { return this.Region192; } }
+        internal uint[] MaximumStartsAllowed { get { return this.Region317; } }
+        internal readonly uint[] CurrentDateAndTime = new uint[2];
+        internal readonly uint[] L = new uint[2];
+        internal readonly uint[] LastCalibrationADCSystemAddress = new uint[2];
+        internal readonly uint[] MainLogPointerAddressBank0 = new uint[2];
+        internal readonly uint[] MainLogPointerAddressBank1 = new uint[2];
+        // CalibrationReaderBase.12.cs
+        // DA control bytes 1 to 3: Region094 (firmware 8) and the byte views Region313/Region314 of
+        // Region045.
+        internal uint[] DAControl1Address { get { return this.Region094; } }
+        internal uint[] DAControl2Address { get { return this.Region313; } }
+        internal uint[] DAControl3Address { get { return this.Region314; } }
+        internal uint[] DataFlagsAddress { get { return this.Region085; } }
+        internal uint[] ChannelIdAddress { get { return this.Region097; } }
+        internal uint[] MaxStartsAddress { get { return this.Region317; } }
+        // DraveFenHandle.cs
+        // Firmware 1, 3, 5: 6 bytes from Region083 (product nibble, format byte at 2, data flags at
+        // 3, sensor byte at 5); firmware 2 has no Region083 and starts at Region101. Firmware 6 to
+        // 8: 15 bytes from Region142, product ID at bytes 11-12 (Region216). Firmware 9 to 11:
+        // 1-byte ID.
+        internal uint[] IdentityReport { get { return this.Region083; } }
+        internal uint[] AltIdentityReport { get { return this.Region101; } }
+        internal uint[] ConfigReport { get { return this.Region142; } }
+        internal uint[] ProductReport { get { return this.Region216; } }
+        // 5 bytes in every map: 4 bytes plus 2 digits, as both callers decode it.
+        internal uint[] SerialReport { get { return this.Region199; } }
+        // CalibrationReaderBase.15.cs
+        // Firmware 2 keeps the temperature and humidity dates at 131 and 162 and the humidity CRC
+        // at 128; the others keep the date word Region076.
+        internal uint[] CalibrationDateAddress { get { return this.Region076[1] != 0 ? this.Region076 : this.Region290; } }
+        internal uint[] SecondaryCalibrationDateAddress { get { return this.Region131; } }
+        internal uint[] StopCommandAddress { get { return this.Region105; } }
+        // The second run of the extended map, written from 2048 up to 3440.
+        internal uint[] RapidAreaAddress { get { return this.Region189; } }
+        internal readonly uint[] PageEraseAddress = new uint[2];
+        // DraveFenHandle.cs (root)
+        // {log start, record size}: 2-byte records, 4 for the 2-channel firmware 2 and level 12.
+        internal uint[] LogLayout { get { return this.Region154; } }
+        // Firmware 1, 3, 5 read 6 bytes from Region083, firmware 2 from Region101; the data flags
+        // byte (bit 4 = LEASED_TRIPS) lies inside them, and is read alone for firmware 6 to 8 and
+        // 12.
+        internal uint[] StatusLocation { get { return this.Region083; } }
+        internal uint[] FallbackStatusLocation { get { return this.Region101; } }
+        internal uint[] FlagsLocation { get { return this.Region085; } }
+        // Firmware 8: the 30 x 8-byte day ring from 1000 ends at 1240, where Region308 starts.
+        internal uint[] ExtendedLayout { get { return this.Region308; } }
+        // DraveFenHandle.2.cs
+        // As DraveFenHandle.5.cs; header byte 4 = the status byte.
+        internal uint[] Capabilities { get { return this.Region216; } }
+        internal uint[] DRevolutionLookup { get { return this.Region083; } }
+        internal uint[] TemperatureIndexLookup { get { return this.Region101; } }
+        internal uint[] ErrorDetectLookup { get { return this.Region175; } }
+        // CalibrationReaderBase.9.cs
+        internal uint[] MemoryLayout { get { return this.Region154; } }
+        // The stored CRC of ReadResponse.
+        internal uint[] SignatureOffset { get { return this.Region315; } }
+        internal readonly uint[] TimestampHighOffset = new uint[2];
+        internal readonly uint[] TimestampRange = new uint[2];
+        // McfDevices30.cs
+        // Weak: the lease word of the firmware 4 map.
+        internal uint[] LeaseRange { get { return this.Region217; } }
+        internal readonly uint[] BatteryThresholdAddress = new uint[2];
+        // The hold-off byte (1 to 15 = prioritise coms) that Configure writes as
+        // Report18_OutEndPoint (10 or 0); no loader sets it.
+        internal readonly uint[] HoldoffAddress = new uint[2];
+        // DraveFenHandle.5.cs
+        // The file loader repeats ReadDevice: product byte or word (Region216), else the 6-byte
+        // block at Region083 or Region101, whose byte is also the firmware 1 variant.
+        internal uint[] fp_ProductID { get { return this.Region216; } }
+        internal uint[] fp_ExtendedProductID { get { return this.Region083; } }
+        internal uint[] fp_BootCode_appRun { get { return this.Region101; } }
+        // CalibrationReaderBase.6.cs
+        internal uint[] RecalibrationFlagAddresses { get { return this.Region192; } }
+        // Firmware 2: bits 0x40 and 0x80 of the humidity calibration version byte.
+        internal uint[] AlternateFlagAddresses { get { return this.Region102; } }
+        // DraveFenHandle.6.cs
+        internal uint[] AddressSize { get { return this.Region199; } }
+        // CalibrationReaderBase.10.cs
+        internal uint[] Parameters { get { return this.Region154; } }
+        // DeviceFileFormat.cs
+        internal readonly uint[] ReverseRangeBounds = new uint[2];
+        #endregion
         /// <summary>
         /// Builds the memory map for one firmware generation and revision. Every region is a
         /// two-element array: index 0 is the start address and index 1 is the length in bytes. A
