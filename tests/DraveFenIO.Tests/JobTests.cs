@@ -8,6 +8,10 @@ using DraveFen.SDK.DraveFenIO;
 using Xunit;
 using Sdk = DraveFen.SDK.DraveFenIO.DraveFenIO;
 
+// The library keeps process-wide state (ReaderOptions, the port lists, handle ids), so the test
+// classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DraveFenIO.Tests
 {
     /// <summary>
