@@ -37,7 +37,12 @@ namespace Devices
             EnsurePendingData();
         }
         internal void ChangeAddresses() { BeginChanges(); }
-        internal void UpdateStatus() { BeginChanges(); }
+
+        /// <summary>
+        /// Drops what was staged but leaves the copy of RawData to the first staged write, so
+        /// edits Connect makes to RawData in between (the cleared logging flag) are carried.
+        /// </summary>
+        internal void UpdateStatus() { PendingData.Clear(); }
 
         /// <summary>
         /// Other names of SetPendingByte: one byte staged at its address.

@@ -6,7 +6,7 @@ namespace Devices
     /// Builds the packets written into the logger's file channel (DraveFenHandle.ReadDeviceProperties).
     /// A packet is its total length, the packet type, the payload and the low byte of the sum of
     /// the bytes before it. The logger answers with the type plus one: a file size request (25)
-    /// gets 26 with the table size in bytes 2 to 5, high first.
+    /// gets 26 with the table size in bytes 2 to 5, low first.
     /// </summary>
     internal static class PacketBuilder
     {

@@ -135,9 +135,15 @@ namespace Devices
             return ReadHumidityTables(ref tables, profile, data);
         }
 
+        internal override DraveFenIO.HumidityTable[] GetTables()
+        {
+            return HumidityTables;
+        }
+
         /// <summary>
-        /// ToAdc and ToRawValue are one conversion under two names, as are AdcToValue and
-        /// FromRawValue; each subclass overrides one name of each pair.
+        /// ToAdc and AdcToValue go through ToRawValue and FromRawValue, the names HumidityCalibration
+        /// overrides; a subclass that overrides ToAdc and AdcToValue instead needs neither. Without
+        /// an override of either name the result is CalibrationBase's zero.
         /// </summary>
         internal override ushort ToAdc(double value, DraveFenIO.SENSOR_SCALE scale, double temperature)
         {
@@ -146,7 +152,7 @@ namespace Devices
 
         internal virtual ushort ToRawValue(double value, DraveFenIO.SENSOR_SCALE scale, double temperature)
         {
-            return ToAdc(value, scale, temperature);
+            return base.ToAdc(value, scale, temperature);
         }
 
         internal override double AdcToValue(ushort adc, DraveFenIO.SENSOR_SCALE scale, double temperature)
@@ -156,7 +162,7 @@ namespace Devices
 
         internal virtual double FromRawValue(ushort rawValue, DraveFenIO.SENSOR_SCALE scale, double temperature)
         {
-            return AdcToValue(rawValue, scale, temperature);
+            return base.AdcToValue(rawValue, scale, temperature);
         }
 
         /// <summary>
