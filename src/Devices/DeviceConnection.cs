@@ -70,9 +70,10 @@ namespace Devices
         /// Writes message.command to the channel named by type (USB: ftdi, HID/LTIHID: the device
         /// path, anything else: port) and reads the reply into message.response until
         /// responseLength bytes are in (0 = until the line goes quiet). A silent line (Alarm6) or a
-        /// reply that does not start with 'Z' (Alarm7) is tried again up to retries times; a reply
-        /// whose code is not replyCode (when nonzero) is the device's error reply (Alarm17, error
-        /// code at byte 3). A closed channel gives Alarm5, a failed FTDI call Alarm10.
+        /// reply that does not start with 'Z' (Alarm7) is sent again, in at most retries attempts in
+        /// all (at least one, so retries = 1 means no second try); a reply whose code is not
+        /// replyCode (when nonzero) is the device's error reply (Alarm17, error code at byte 3). A
+        /// closed channel gives Alarm5, a failed FTDI call Alarm10.
         /// </summary>
         internal AlarmCode SendCommand(DeviceConnection message, ushort retries, INTERFACE_TYPE type, uint responseLength = 0, FTDI ftdi = null, SerialPort port = null, string devicePath = "", byte replyCode = 0)
         {

@@ -372,6 +372,7 @@ namespace DraveFenIO.Tests
             product.AlertDelay[0] = 3;
             product.AlertThreshold[0] = -18.25;
             product.NumOfReadings = 40;
+            product.DAControl = DACONTROL_FLAGS.ENABLE_ALARM;
             Assert.True(control.Serialize(ref doc, product, 3, false, 0));
             XmlElement comm = doc.DocumentElement;
             Assert.Equal("3", comm.GetAttribute("index"));
@@ -391,6 +392,7 @@ namespace DraveFenIO.Tests
             Assert.Equal(3, read.AlertDelay[0]);
             Assert.Equal(-18.25, read.AlertThreshold[0]);
             Assert.Equal(0u, read.NumOfReadings);
+            Assert.Equal(DACONTROL_FLAGS.ENABLE_ALARM, read.DAControl);
         }
     }
 }

@@ -410,7 +410,7 @@ namespace DraveFen.SDK.DraveFenIO {
 			Element.SetAttribute("maximumdurationlimit", DraveFen.MaxDurationLimit.ToString());
 			Element.SetAttribute("maximumstartdelay", DraveFen.MaxStartDelay.ToString());
 			Element.SetAttribute("dayremainlife", DraveFen.DaysRemainLife.ToString());
-			Element.SetAttribute("dacontrolflag", DraveFen.DAControl.ToString());
+			Element.SetAttribute("dacontrolflag", ((ushort)DraveFen.DAControl).ToString());
 			Element.SetAttribute("extraflags", ((uint)DraveFen.ExtraFlags).ToString());
 			Element.SetAttribute("clockoffsetdisplay", DraveFen.DisplayClockOffset.ToString());
 			Element.SetAttribute("codepage", DraveFen.CodePage.ToString());
