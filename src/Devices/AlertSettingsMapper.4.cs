@@ -65,6 +65,7 @@ namespace Devices
             uint wReadingsSetToRead = 0;
             uint wCurrReadingAddr = 0;
             uint wDownloadIndex = 0;
+            bool bCrcFailed = false;
             
             List<DraveFen.SDK.DraveFenIO.SensorReading> vecReadings = new List<DraveFen.SDK.DraveFenIO.SensorReading>();
             List<bool> vecCrcPerSector = new List<bool>();
@@ -201,6 +202,7 @@ namespace Devices
                             }
                             vecCrcPerSector.Add(false);
                             bUseUSBStart = false;
+                            bCrcFailed = true;
                         }
                         else
                         {
@@ -240,12 +242,12 @@ namespace Devices
                 wCurrReadingsAddr = wCurrReadingsAddr + wNumReadingAddrInSector + 1;
             }
 
-            // A nonzero index means at least one sector failed. If the data came from the live
+            // If at least one sector failed and the data came from the live
             // device rather than a file, the window is read again and compared. Any difference
             // sets ReadRepeat and returns an error so the caller downloads again. Because
             // ReadRepeat stays set, this happens at most once, and differing lengths skip the
             // comparison.
-            if (wDownloadIndex != 0)
+            if (bCrcFailed)
             {
                 if (objHandle.HasFile == false)
                 {
@@ -428,12 +430,12 @@ namespace Devices
         //      ref ProductSensor refSensor - The first sensor on the product
         internal override void UpdateSensor(ref DraveFen.SDK.DraveFenIO.ProductSensor refSensor)
         {
+            refSensor.SensorFlags = DraveFen.SDK.DraveFenIO.SENSOR_FLAGS.ACTIVE | DraveFen.SDK.DraveFenIO.SENSOR_FLAGS.CAN_ALERT;
+
             if (ErrorCode == DraveFen.SDK.DraveFenIO.ERROR_CODES.CALIBRATION)
             {
-                refSensor.SensorFlags = DraveFen.SDK.DraveFenIO.SENSOR_FLAGS.CALIBRATION_DAMAGED;
+                refSensor.SensorFlags |= DraveFen.SDK.DraveFenIO.SENSOR_FLAGS.CALIBRATION_DAMAGED;
             }
-
-            refSensor.SensorFlags = DraveFen.SDK.DraveFenIO.SENSOR_FLAGS.ACTIVE | DraveFen.SDK.DraveFenIO.SENSOR_FLAGS.CAN_ALERT;
 
             // Clearing an alert is enabled on revisions above 0.7, major revision 3 or later, or
             // firmware newer than 6.
