@@ -171,6 +171,9 @@ namespace Devices
             {
                 // adjust for start of logged data
                 int nReadPos = bCalBuff.Count - (int)(calStructure.cCalchecksum[0] - calStructure.cTAt10ms[0]);
+                if (this.FirmwareVersion == 12)
+                    nReadPos -= (int)(calStructure.cCalEAlarmSSIveryhi[0] + calStructure.cCalEAlarmSSIveryhi[1] -
+                        calStructure.cCtripStart[0] + 2);
                 byte[] tmp;
                 tmp = ByteConverter.GetByteValue(calStructure, bCalBuff.GetRange(nReadPos, (int)calStructure.cTAt10ms[1]));
                 for (int n = 0; n < calStructure.cTAt10ms[1]; n++)
