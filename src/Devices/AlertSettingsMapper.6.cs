@@ -263,7 +263,7 @@ namespace Devices
 			{
 				if (dateTime2 > DateTime.MinValue)
 				{
-					num7 = (double)num - num6;
+					num7 = (double)num2 - num6;
 					// The estimate is floored at 10, so the stored byte is at least 1. For
 					// example, 1000 - 200 days × 0.576 = 884.8 is stored as 88.
 					if (num7 < 10.0)
