@@ -94,8 +94,8 @@ namespace Devices
                 // 255.
                 try
                 {
-                    SendData(GetMiscUFx.AlertDelayAddr1[0], (byte)prodInfo.AlertDelay[0]);
-                    SendData(GetMiscUFx.AlertDelayAddr2[0], (byte)prodInfo.AlertDelay[1]);
+                    SendData(GetMiscUFx.AlertDelayAddr1[0], checked((byte)prodInfo.AlertDelay[0]));
+                    SendData(GetMiscUFx.AlertDelayAddr2[0], checked((byte)prodInfo.AlertDelay[1]));
                 }
                 catch
                 {
@@ -119,6 +119,8 @@ namespace Devices
                 // below by 0 and above by NO_UPPER_TEMP_LIMIT instead of the temperature limits.
                 int upper = (int)(prodInfo.Sensors[1].MeasurementUnits == SENSOR_SCALE.HUMIDITY ? TEMP_LIMITS.NO_UPPER_TEMP_LIMIT : UpperTempLimit);
                 int lower = (prodInfo.Sensors[1].MeasurementUnits == SENSOR_SCALE.HUMIDITY ? 0 : (int)LowerTempLimit);
+                double upperLimit = (prodInfo.Sensors[1].MeasurementUnits == SENSOR_SCALE.HUMIDITY ? upper : SensorMath.ConvertTemperature(upper, SENSOR_SCALE.CELSIUS, SelectedScale, 3));
+                double lowerLimit = (prodInfo.Sensors[1].MeasurementUnits == SENSOR_SCALE.HUMIDITY ? lower : SensorMath.ConvertTemperature(lower, SENSOR_SCALE.CELSIUS, SelectedScale, 3));
 
                 for (int i = 0; i < prodInfo.AlertControl2.Length; ++i)
                 {
@@ -126,13 +128,13 @@ namespace Devices
                     if (prodInfo.AlertDelay2[i] > prodInfo.MaxReadings - 1u)
                         prodInfo.AlertDelay2[i] = (UInt16)(prodInfo.MaxReadings - 1u);
 
-                    // The comparison converts the limit into the selected scale, but the value
-                    // stored is the unconverted limit in Celsius or humidity units.
-                    if (prodInfo.AlertThreshold2[i] > SensorMath.ConvertTemperature(upper, SENSOR_SCALE.CELSIUS, SelectedScale, 3))
-                        prodInfo.AlertThreshold2[i] = upper;
+                    // Temperature limits are converted into the selected scale; humidity limits
+                    // are used as they are.
+                    if (prodInfo.AlertThreshold2[i] > upperLimit)
+                        prodInfo.AlertThreshold2[i] = upperLimit;
 
-                    if (prodInfo.AlertThreshold2[i] < SensorMath.ConvertTemperature(lower, SENSOR_SCALE.CELSIUS, SelectedScale, 3))
-                        prodInfo.AlertThreshold2[i] = lower;
+                    if (prodInfo.AlertThreshold2[i] < lowerLimit)
+                        prodInfo.AlertThreshold2[i] = lowerLimit;
                 }
 
                 SendData(GetMiscUFx.Sensor2AlertControlAddr1[0], (byte)prodInfo.AlertControl2[0]);
