@@ -84,13 +84,13 @@ namespace Devices
                 // scale before comparing, with the same 3-digit precision used for the thresholds.
                 if( ( productInfo.AlertThreshold[i] > SensorMath.ConvertTemperature((int)UpperTempLimit, DraveFen.SDK.DraveFenIO.SENSOR_SCALE.CELSIUS, SelectedScale, 3 ) ) )
                 {
-                    // When a threshold is out of range, the stored value is the raw limit cast to
-                    // int.
-                    productInfo.AlertThreshold[i] = (int)UpperTempLimit;
+                    // When a threshold is out of range, the stored value is the limit converted to
+                    // the selected scale.
+                    productInfo.AlertThreshold[i] = SensorMath.ConvertTemperature((int)UpperTempLimit, DraveFen.SDK.DraveFenIO.SENSOR_SCALE.CELSIUS, SelectedScale, 3 );
                 }
                 if( ( productInfo.AlertThreshold[i] < SensorMath.ConvertTemperature((int)LowerTempLimit, DraveFen.SDK.DraveFenIO.SENSOR_SCALE.CELSIUS, SelectedScale, 3 ) ) )
                 {
-                    productInfo.AlertThreshold[i] = (int)LowerTempLimit;
+                    productInfo.AlertThreshold[i] = SensorMath.ConvertTemperature((int)LowerTempLimit, DraveFen.SDK.DraveFenIO.SENSOR_SCALE.CELSIUS, SelectedScale, 3 );
                 }
             }
             // A second calibration set means a second sensor is present. Its alerts always use the
@@ -152,11 +152,11 @@ namespace Devices
                     // conversion.
                     if( ( productInfo.AlertThreshold2[i] > SensorMath.ConvertTemperature(upperLimit, secondScale, SelectedScale, 3 ) ) )
                     {
-                        productInfo.AlertThreshold2[i] = upperLimit;
+                        productInfo.AlertThreshold2[i] = SensorMath.ConvertTemperature(upperLimit, secondScale, SelectedScale, 3 );
                     }
                     if( ( productInfo.AlertThreshold2[i] < SensorMath.ConvertTemperature(lowerLimit, secondScale, SelectedScale, 3 ) ) )
                     {
-                        productInfo.AlertThreshold2[i] = lowerLimit;
+                        productInfo.AlertThreshold2[i] = SensorMath.ConvertTemperature(lowerLimit, secondScale, SelectedScale, 3 );
                     }
                 }
             }
