@@ -15,10 +15,9 @@ namespace Devices
         /// <param name="productInfo">the structure with the  product info</param>
         internal virtual void UpdateReadingCount(FirmwareProfile profile, ref ProductInfo productInfo)
         {
-            // Lets a pointer of exactly EndIndex + 1 through unchanged; anything larger is clamped
-            // to EndIndex, so every later formula can assume the pointer lies inside the memory
-            // range.
-            if (ExtendedFlag > EndIndex + 1)
+            // Any pointer beyond EndIndex is clamped to EndIndex, so every later formula can
+            // assume the pointer lies inside the memory range.
+            if (ExtendedFlag > EndIndex)
                 ExtendedFlag = EndIndex;
             bool bAdjustPrestart = false;
             // Parameters[1] must be non-zero, because the integer division on the next line throws
