@@ -212,7 +212,7 @@ namespace Devices
 				}
 				if (FirmwareVersion == 2)
 				{
-					if (!UStatus.HasFlag(AccessFlags.None))
+					if (UStatus != AccessFlags.None)
 					{
 						device.SendAck(profile.ControlRegister[0],
 							4, true);
