@@ -64,6 +64,8 @@ namespace Devices
             if (FirmwareVersion == 2)
             {
                 correctionAddress = profile.LegacyCorrectionRegister[0];
+                correctionFlags = ByteConverter.
+                    ToBytes(RawData[Convert.ToInt32(correctionAddress)]);
             }
 
             #region get calibration
@@ -503,14 +505,15 @@ namespace Devices
                 // the blocks that differ from the memory just read.
                 PendingData.AddRange(product.Memory.Data);
                 DraveFen.SDK.DraveFenIO.ERROR_CODES e = WriteChangedBlocks(handle.Channel, profile);
+                ErrorCode = e;
                 if (includeRegisters)
                 {
                     WriteRegisters(handle.Channel, profile, product.Registers.Data);
                 }
 
             }
-            // The result of WriteChangedBlocks is kept in a local and not returned; the returned
-            // value is the ErrorCode field.
+            // The result of WriteChangedBlocks is stored in the ErrorCode field, which is the
+            // returned value.
             return (ErrorCode);
         }
         
