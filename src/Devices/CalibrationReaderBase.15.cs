@@ -286,6 +286,7 @@ namespace Devices {
                 for (var index = 0; index < PendingData.Count; ++index) {
                     if (PendingData[index] != RawData[index]) {
                         var page = Convert.ToInt32(index / 128);
+                        retried = false;
                         // When memory ends partway through a page, that page cannot be written
                         // whole, so the write is refused.
                         if (PendingData.Count < ((page + 1) * 128)) {
@@ -313,18 +314,17 @@ namespace Devices {
                                     //  This page has failed.  Erase and try again.
                                     ErrorCode = WriteByteAt(serial, EncodeCalibrationIndex(page), profile.PageEraseAddress[0]);
                                     block.Clear();
-                                    // The loop's ++ then runs, so the retry resumes one byte into
+                                    // The loop's ++ then runs, so the retry resumes at the start of
                                     // the page. Each page gets a single retry.
-                                    pageIndex = page * 128;
+                                    pageIndex = page * 128 - 1;
                                     retried = true;
+                                    result = DraveFen.SDK.DraveFenIO.ERROR_CODES.SUCCESS;
                                 } else {
                                     //  can't recover from second fail
                                     ErrorDetails = serial.ErrorDetails;
                                     PendingData.Clear();
                                     return result;
                                 }
-                            } else {
-                                retried = false;
                             }
                         }
                         // Jumps to the last byte of the page, so the scan resumes with the next
