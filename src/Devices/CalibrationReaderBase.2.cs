@@ -145,8 +145,11 @@ namespace Devices
             double sensledratio = Convert.ToDouble(HeaderBytes[14]) / 255.0;
 
             // The ratio of the complements of both header bytes scales a base of 260. If byte 14
-            // is 255, the divisor is zero and the conversion to ushort fails.
-            return Convert.ToUInt16(260.0 * (1.0 - tempratio) / (1.0 - sensledratio));
+            // is 255, the divisor would be zero, so no capacity is reported.
+            if (HeaderBytes[14] == 255)
+                return 0;
+
+            return Convert.ToUInt16(Math.Min(ushort.MaxValue, 260.0 * (1.0 - tempratio) / (1.0 - sensledratio)));
         }
 
 
