@@ -263,7 +263,7 @@ namespace Devices
       {
         // Legacy firmware 2 keeps its preset flags in the top two bits. These are masked off and
         // the checksum is rebuilt from the stop command.
-        if ((ch.LegacyPresetStatusAddress[0] & 0xC0) != 0)
+        if (ch.LegacyPresetStatusAddress[0] > 0)
         {
           byte status = RawData[Convert.ToInt32(ch.LegacyPresetStatusAddress[0])];
           if (status > 63)
