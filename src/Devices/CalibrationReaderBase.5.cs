@@ -164,11 +164,11 @@ namespace Devices
                             // logging is not to continue, a ReadData(1, 2) is sent on the channel
                             // first.
                             if (readLogs && !keepRunning && (LTStatus.HasFlag(StatusFlags.Error) || LTStatus.HasFlag(StatusFlags.Busy))) handle.Channel.ReadData(1, 2);
-                            if (!ReadRepeat)
+                            if (!ReadRepeat && celeraLogSize <= ushort.MaxValue)
                             {
                                 // The normal path reads everything in one request. The size is
-                                // converted to UInt16, so a log size above 65535 throws an
-                                // OverflowException here.
+                                // converted to UInt16, so a log size above 65535 uses the
+                                // block-wise path instead.
                                 RawData = device.ReadRecords(0, Convert.ToUInt16(celeraLogSize), handle, 2, 0, default(DraveFen.SDK.DraveFenIO.INTERFACE_SPEED), false);
                             }
                             else
@@ -259,7 +259,7 @@ namespace Devices
                 {
                     if (!ReadRepeat && dataReady)
                     {
-                        ushort checkLength = Convert.ToUInt16(celeraLogSize);
+                        ushort checkLength = Convert.ToUInt16(Math.Min(celeraLogSize, 192u));
                         if (checkLength > 192)
                             checkLength = 192;
                         try
