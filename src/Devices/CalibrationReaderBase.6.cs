@@ -107,7 +107,7 @@ namespace Devices
                         continue;
                     }
 
-                    if (endOfReadings == ExtendedFlag && (endOfReadings & (valueNum - 1)) > 0 && endOfReadings != ReadingLimit)
+                    if (endOfReadings == ExtendedFlag && (endOfReadings % valueNum) > 0 && endOfReadings != ReadingLimit)
                     {
                         endOfReadings += nextch;
                         continue;
@@ -435,7 +435,8 @@ namespace Devices
                 {
                     PInfo.NumStartedReadings = Convert.ToUInt32(rListSR.Count);
                     PInfo.NumOfReadings = PInfo.NumStartedReadings;
-                    PInfo.RecordStart = rListSR[0].TimeStamp;
+                    if (rListSR.Count > 0)
+                        PInfo.RecordStart = rListSR[0].TimeStamp;
                 }
 
                 if (PInfo.NumOfReadings == PInfo.NumPrestartReadings)
@@ -443,7 +444,8 @@ namespace Devices
                     PInfo.NumPrestartReadings = Convert.ToUInt32(rListSR.Count);
                     PInfo.NumOfReadings = PInfo.NumPrestartReadings;
                 }
-                PInfo.FirstReading = rListSR[0].TimeStamp;
+                if (rListSR.Count > 0)
+                    PInfo.FirstReading = rListSR[0].TimeStamp;
             }
 
             PInfo.Readings.AddRange(rListSR);
