@@ -1036,7 +1036,7 @@ namespace Devices
 			DraveFen.SDK.DraveFenIO.ERROR_CODES result;
 			try
 			{
-				using (FileStream fileStream = new FileStream(filePath, FileMode.OpenOrCreate, FileAccess.Write))
+				using (FileStream fileStream = new FileStream(filePath, FileMode.Create, FileAccess.Write))
 				{
 					using (BinaryWriter binaryWriter = new BinaryWriter(fileStream))
 					{
@@ -1071,7 +1071,7 @@ namespace Devices
 			list.AddRange(data);
 			try
 			{
-				using (FileStream fileStream = new FileStream(filePath, FileMode.OpenOrCreate, FileAccess.Write))
+				using (FileStream fileStream = new FileStream(filePath, FileMode.Create, FileAccess.Write))
 				{
 					using (BinaryWriter binaryWriter = new BinaryWriter(fileStream))
 					{
