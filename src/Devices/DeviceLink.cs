@@ -182,7 +182,7 @@ namespace Devices
 			// The reply must begin with the bytes 0x5A, 0x77, 0x07; any other header reports
 			// Alarm14 and skips the speed reset timer, although CurrentSpeed has already been
 			// changed.
-			if (check [0] != 0x5A || check [1] != 0x77 || check [2] != 0x07)
+			if (check.Count < 3 || check [0] != 0x5A || check [1] != 0x77 || check [2] != 0x07)
 				return	AlarmCode.Alarm14;
 			
 			
