@@ -281,11 +281,11 @@ namespace Devices
 					else
 					{
 						TimeSpan ts = TimeSpan.FromSeconds(ByteConverter.ToUInt32(ByteConverter.SwapEndian(DataBuffer.GetRange(Convert.ToInt32(profile.LoggerSecondsRange[0]), Convert.ToInt32(profile.LoggerSecondsRange[1])).ToArray())));
-						LoggerDate = ProductTimeStart + ts;
+						product.Downloaded = ProductTimeStart + ts;
 						if (product.Downloaded == DateTime.MinValue)
 						{
 							TimeSpan ts2 = TimeSpan.FromSeconds(ByteConverter.ToUInt32(ByteConverter.SwapEndian(ExtendedRawData.GetRange(Convert.ToInt32(profile.DownloadTimeRange[0]), Convert.ToInt32(profile.DownloadTimeRange[1])).ToArray())));
-							LoggerDate = ProductTimeStart + ts2;
+							product.Downloaded = ProductTimeStart + ts2;
 						}
 					}
 				}
