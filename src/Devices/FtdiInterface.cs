@@ -235,7 +235,7 @@ namespace Devices
         }
         internal override bool IsOpen()
         {
-            return this.Device.IsOpen;
+            return this.Device != null && this.Device.IsOpen;
         }
         /// <summary>
         /// Unlike the other callers, it does not dispose the connection; the caller still owns it
