@@ -66,7 +66,7 @@ namespace Devices {
 				if( calibrationPointCount == (Byte) 1 ) {
 						calibrationPointCount++;
 				}}
-			if( HumidityTables[0].RHCount2 != (int) 0 ) {
+			if( HumidityTables[0].RHCount3 != (int) 0 ) {
 				if( calibrationPointCount == (Byte) 2 ) {
 					if( HumidityTables[0].RHValue3 != (double) 0 ) {
 						calibrationPointCount++;
