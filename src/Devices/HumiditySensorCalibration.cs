@@ -236,8 +236,9 @@ namespace Devices
             }
             else
             {
-                // With two or more tables only the second is fitted here, and the instance
-                // coefficients end up holding its values.
+                // With two or more tables both are fitted here, and the instance
+                // coefficients end up holding the second table's values.
+                CalculateCoefficients(HumidityTables[0]);
                 CalculateCoefficients(HumidityTables[1]);
             }
 
