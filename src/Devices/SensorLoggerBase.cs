@@ -143,9 +143,9 @@ namespace Devices
             // running or idle; the time since the base date adds a further 0.576 per day below.
             daysStopped = ((productData.Downloaded - dtInstalled).TotalDays) * 0.137;
             var daysInTransit = 0.0;
-            // When the base date is unset, GetBaseDate returns DateTime.Now, and this comparison
-            // skips the in-use loss for that case.
-            if (dtStopped != DateTime.Now)
+            // When the base date is unset, GetBaseDate returns DateTime.Now, normally later than
+            // the download time, and this comparison skips the in-use loss for that case.
+            if (dtStopped < productData.Downloaded)
             {
                 daysInTransit = ((productData.Downloaded - dtStopped).TotalDays) * 0.576;
             }
