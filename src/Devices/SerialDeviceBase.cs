@@ -570,13 +570,13 @@ namespace Devices
 					list2 = ExchangeFrame(cb, Convert.ToUInt32(b2 + 11), retries, b);
 					cb.Dispose();
 					// A reply of the wrong length is skipped without adding data. The read stops
-					// only when the error code from the bytes gathered so far is nonzero;
+					// only when the error code from that reply is nonzero;
 					// otherwise the address still advances past the missing chunk.
 					if (list2.Count == b2 + 11)
 					{
 						list.AddRange(list2.GetRange(7, (int)b2));
 					}
-					else if ((int)ByteConverter.GetErrorCode(this, list) != 0)
+					else if ((int)ByteConverter.GetErrorCode(this, list2) != 0)
 					{
 						return list;
 					}
