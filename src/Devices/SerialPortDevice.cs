@@ -294,7 +294,7 @@ namespace Devices
                     Port.BaudRate = Convert.ToInt32(CurrentSpeed);
                 Transfer(connection, 1, 15);
                 connection.Dispose();
-                return true;
+                return LastCommError == AlarmCode.Alarm0;
             }
             catch
             {
@@ -313,8 +313,6 @@ namespace Devices
 
         internal override AlarmCode SetSpeed(DraveFen.SDK.DraveFenIO.INTERFACE_SPEED speed, byte baudCode = 0, byte duration = 0)
         {
-            PreviousSpeed = CurrentSpeed;
-            CurrentSpeed = (int)speed;
             if (baudCode == 0)
                 baudCode = GetBaudCode(speed);
             DeviceConnection connection;
@@ -330,6 +328,8 @@ namespace Devices
                 if (output[0] != 'Z' || output[1] != 'w' || output[2] != 7)
                     return AlarmCode.Alarm14;
                 Port.BaudRate = Convert.ToInt32(speed);
+                PreviousSpeed = CurrentSpeed;
+                CurrentSpeed = (int)speed;
                 Thread.Sleep(20);
             }
             catch
