@@ -921,6 +921,7 @@ namespace Devices
 		{
 			DraveFen.SDK.DraveFenIO.ALERT_CONTROL alertControl = product.AlertControl[alarmIndex];
 			ushort delay = product.AlertDelay[alarmIndex];
+			int occurancesBefore = product.Sensors[sensorIndex].Statistics[statisticIndex].AlarmStatistics[alarmIndex].Occurances;
 			if (sensorIndex == 1)
 			{
 				alertControl = product.AlertControl2[alarmIndex];
@@ -944,7 +945,7 @@ namespace Devices
 			{
 				product.Sensors[sensorIndex].Statistics[statisticIndex].AlarmStatistics[alarmIndex].Occurances++;
 			}
-			if (product.Sensors[sensorIndex].Statistics[statisticIndex].AlarmStatistics[alarmIndex].Occurances == 1u)
+			if (product.Sensors[sensorIndex].Statistics[statisticIndex].AlarmStatistics[alarmIndex].Occurances == 1u && occurancesBefore == 0)
 			{
 				product.Sensors[sensorIndex].Statistics[statisticIndex].AlarmStatistics[alarmIndex].AlarmTriggered = timeStamp;
 			}
@@ -1047,8 +1048,7 @@ namespace Devices
 					continue;
 				}
 				// This filter does not match AccumulateReading exactly: disconnected readings are
-				// skipped here even when accumulated there, and the values are in raw sensor
-				// units, not the user scale.
+				// skipped here even when accumulated there.
 				if (!product.Readings[i].ReadingAttributes[sensorIndex].HasFlag(DraveFen.SDK.DraveFenIO.READING_ATTRIBUTES.INVALID) && !product.Readings[i].ReadingAttributes[sensorIndex].HasFlag(DraveFen.SDK.DraveFenIO.READING_ATTRIBUTES.SENSOR_DISCONNECT))
 				{
 					double value = product.Readings[i].Reading[sensorIndex];
@@ -1076,7 +1076,7 @@ namespace Devices
 					}
 					if (product.DeviceModel != DraveFen.SDK.DraveFenIO.DEVICE_TYPE.USRIC || product.DeviceType == DraveFen.SDK.DraveFenIO.DEVICE_TYPE.USRIC4P)
 					{
-						value = Math.Round(value, 1);
+						value = Math.Round(SensorMath.ConvertTemperature(value, product.Sensors[sensorIndex].MeasurementUnits, product.Sensors[sensorIndex].Statistics[statisticIndex].UserScale, 3), 1);
 					}
 					product.Sensors[sensorIndex].Statistics[statisticIndex].StandDevSampleBased += Math.Pow(value - product.Sensors[sensorIndex].Statistics[statisticIndex].Average, 2.0);
 				}
