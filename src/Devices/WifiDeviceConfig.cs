@@ -239,9 +239,9 @@ namespace Devices {
                 }
             }
 
-            // The stored count is the full list size, not c. Entries that were skipped or cleared
-            // still count, and the count is not capped at 20 here.
-            WriteByte(profile.WpaCountRange[0], (byte)productInfo.NetworkInfo.WPASettings.Count);
+            // The stored count is c, the number of slots actually packed. Entries that were
+            // skipped or cleared do not count, and c never exceeds 20.
+            WriteByte(profile.WpaCountRange[0], (byte)c);
             // Runs last because the checksum is computed over the pending bytes, which must
             // already hold every field written above.
             WriteBytes(profile.ChecksumRange[0], BuildPayload(profile, true));
