@@ -835,6 +835,7 @@ namespace Devices
                 {
                     productInfo.NumOfReadings = ExtendedFlag - (stopBlock / memBlocksPerMaxLogInterval);
                     productInfo.NumPrestartReadings = EndIndex - numOfReadings - ((stopBlock / memBlocksPerMaxLogInterval) + 1) * readingsPerMemBlock;
+                    productInfo.NumStartedReadings = productInfo.NumOfReadings;
                 }
             }
             else /* log wrapped */
