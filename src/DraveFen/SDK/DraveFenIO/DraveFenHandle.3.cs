@@ -105,9 +105,9 @@ namespace DraveFen.SDK.DraveFenIO
                 Device.StageBlock(FirmwareInfo.AlarmLowAddress[0], config.GetRange(2, 2).ToArray());
             }
 
-            // The secondary and calibration section needs at least eight bytes. A list of four
-            // bytes or fewer skips it and ends the report after the low alarm.
-            if (config.Count > 4)
+            // The secondary and calibration section needs at least eight bytes. A list of fewer
+            // than eight bytes skips it and ends the report after the low alarm.
+            if (config.Count > 7)
             {
                 //check the model and the high / low valid
                 if (Device.DeviceModel == DEVICE_TYPE.HAXO8)
@@ -208,9 +208,9 @@ namespace DraveFen.SDK.DraveFenIO
             if (ErrorCode != ERROR_CODES.SUCCESS)
                 return ErrorCode;
 
-            if (Device.FirmwareVersion != 0)
+            if (Device == null || Device.FirmwareVersion != 0)
             {
-                if (Device.FirmwareVersion < 9)
+                if (Device == null || Device.FirmwareVersion < 9)
                 {
                     //get the device info
                     if (Device == null)
@@ -232,6 +232,9 @@ namespace DraveFen.SDK.DraveFenIO
                                 return ErrorCode;
                         }
                     }
+
+                    if (Device.FirmwareVersion == 0 || Device.FirmwareVersion > 8)
+                        return ErrorCode;
 
                     // counter is the number of readings and startcounter the first ADC value. For
                     // example, a first point at ADC 100 and a last at 4100 give 4000 readings for
