@@ -43,7 +43,7 @@ namespace DraveFen.SDK.DraveFenIO
                         return ErrorCode;
                     }
                 }
-                else if (responseData.Length < 21)
+                if (responseData.Length < 21)
                 {
                     RecordCommError();
                     ErrorCode = MapCommError(Channel.LastCommError);
@@ -173,8 +173,12 @@ namespace DraveFen.SDK.DraveFenIO
                         17,
                         2);
 
+                        if (ByteConverter.GetErrorCode(this) != 0)
+                        {
+                            return ErrorCode;
+                        }
+
                         // Same bit-15 clearing as for the version 5 channel, using bytes 1 and 2.
-                        // No error check follows this read before chInfo is indexed.
                         productID = Convert.ToUInt16((chInfo[2] << 8) + chInfo[1] & 0xffff7fff);
 
                     }
@@ -527,8 +531,8 @@ namespace DraveFen.SDK.DraveFenIO
                 a_DraveFenTransfer.Memory.Count = Convert.ToUInt32(a_DraveFenTransfer.Memory.Data.Count);
                 a_DraveFenTransfer.Registers.Data = Device.DataBuffer;
                 a_DraveFenTransfer.Registers.Count = Convert.ToUInt32(a_DraveFenTransfer.Registers.Data.Count);
-                a_DraveFenTransfer.Status.Count = Convert.ToUInt32(a_DraveFenTransfer.Status.Data.Count);
                 a_DraveFenTransfer.Status.Data.AddRange(Device.HeaderBytes);
+                a_DraveFenTransfer.Status.Count = Convert.ToUInt32(a_DraveFenTransfer.Status.Data.Count);
             }
             catch
             {
