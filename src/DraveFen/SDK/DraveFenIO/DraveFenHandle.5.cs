@@ -396,7 +396,9 @@ namespace DraveFen.SDK.DraveFenIO {
 				if (ErrorCode == ERROR_CODES.SUCCESS || ErrorCode == ERROR_CODES.MEMORY_CHECKSUM_ERROR)
 				{
 					connectedProductKey = filePath;
-					ErrorCode = UserServer.UpdateUserName(filePath);
+					var updateResult = UserServer.UpdateUserName(filePath);
+					if (ErrorCode == ERROR_CODES.SUCCESS)
+						ErrorCode = updateResult;
 				}
 
 				return ErrorCode;
