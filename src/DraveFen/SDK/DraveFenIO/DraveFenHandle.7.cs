@@ -361,7 +361,7 @@ namespace DraveFen.SDK.DraveFenIO
                 ErrorCode = ERROR_CODES.AUTHORISATION_FAILED;
                 return ErrorCode;
             }
-            if (Device.FromFile)
+            if (Device != null && Device.FromFile)
             {
                 ErrorCode = ERROR_CODES.DEVICE_NOT_FOUND;
                 return ErrorCode;
@@ -425,7 +425,7 @@ namespace DraveFen.SDK.DraveFenIO
             ErrorCode = CheckAccess(false);
             if (ErrorCode != ERROR_CODES.SUCCESS)
                 return ErrorCode;
-            if (Device.FromFile)
+            if (Device == null || Device.FromFile)
             {
                 ErrorCode = ERROR_CODES.DEVICE_NOT_FOUND;
                 return ErrorCode;
@@ -511,7 +511,7 @@ namespace DraveFen.SDK.DraveFenIO
             ErrorCode = CheckAccess(false);
             if (ErrorCode != ERROR_CODES.SUCCESS)
                 return ErrorCode;
-            if (Device.FromFile)
+            if (Device != null && Device.FromFile)
             {
                 ErrorCode = ERROR_CODES.DEVICE_NOT_FOUND;
                 return ErrorCode;
