@@ -233,6 +233,7 @@ namespace DraveFen.SDK.DraveFenIO
                                 else if (pendingFilePath != string.Empty)
                                 {
                                     Signatures.Add(signature);
+                                    ErrorCode = ERROR_CODES.SUCCESS;
                                     return ErrorCode;
                                 }
                                 else
