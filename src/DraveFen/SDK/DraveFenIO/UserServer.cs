@@ -1141,32 +1141,32 @@ namespace DraveFen.SDK.DraveFenIO
 
             if (iIndex > signature.Length)
             { return false; }
-            _User.UserName = Encoding.Unicode.GetString(signature, iIndex, 128);
+            _User.UserName = Encoding.Unicode.GetString(signature, iIndex, 128).TrimEnd('\0');
             iIndex += 128;
 
             if (iIndex > signature.Length)
             { return false; }
-            _User.FullName = Encoding.Unicode.GetString(signature, iIndex, 512);
+            _User.FullName = Encoding.Unicode.GetString(signature, iIndex, 512).TrimEnd('\0');
             iIndex += 512;
 
             if (iIndex > signature.Length)
             { return false; }
-            _User.Description = Encoding.Unicode.GetString(signature, iIndex, 512);
+            _User.Description = Encoding.Unicode.GetString(signature, iIndex, 512).TrimEnd('\0');
             iIndex += 512;
 
             if (iIndex > signature.Length)
             { return false; }
-            _User.Email = Encoding.Unicode.GetString(signature, iIndex, 512);
+            _User.Email = Encoding.Unicode.GetString(signature, iIndex, 512).TrimEnd('\0');
             iIndex += 512;
 
             if (iIndex > signature.Length)
             { return false; }
-            _User.Password = Encoding.Unicode.GetString(signature, iIndex, 64);
+            _User.Password = Encoding.Unicode.GetString(signature, iIndex, 64).TrimEnd('\0');
             iIndex += 64;
 
             if (iIndex > signature.Length)
             { return false; }
-            _User.Issuer = Encoding.Unicode.GetString(signature, iIndex, 512);
+            _User.Issuer = Encoding.Unicode.GetString(signature, iIndex, 512).TrimEnd('\0');
             iIndex += 512;
 
             if (iIndex > signature.Length)
