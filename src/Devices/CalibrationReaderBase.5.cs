@@ -96,7 +96,7 @@ namespace Devices
                         }
                         if (FirmwareVersion == 2)
                         {
-                            if (!UStatus.HasFlag(AccessFlags.None))
+                            if (UStatus != AccessFlags.None)
                             {
                                 device.SendAck(profile.ControlRegister[0], 4, true);
                                 result = ParseStatusReply(device);
