@@ -1008,15 +1008,14 @@ namespace Devices
             for (int i = 0; i < productInfo.AlertControl.Length; i++)
             {
                 // Delays are limited to one byte and thresholds to the sensor range converted to
-                // the selected scale. When clamped, a threshold is set to the limit value in
-                // Celsius.
+                // the selected scale. When clamped, a threshold is set to that converted limit.
                 if (productInfo.AlertDelay[i] > 0xff)
                     productInfo.AlertDelay[i] = 0xff;
 
                 if (productInfo.AlertThreshold[i] > SensorMath.ConvertTemperature((int)(UpperTempLimit), DraveFen.SDK.DraveFenIO.SENSOR_SCALE.CELSIUS, SelectedScale, 3))
-                    productInfo.AlertThreshold[i] = (int)(UpperTempLimit);
+                    productInfo.AlertThreshold[i] = SensorMath.ConvertTemperature((int)(UpperTempLimit), DraveFen.SDK.DraveFenIO.SENSOR_SCALE.CELSIUS, SelectedScale, 3);
                 if (productInfo.AlertThreshold[i] < SensorMath.ConvertTemperature((int)(LowerTempLimit), DraveFen.SDK.DraveFenIO.SENSOR_SCALE.CELSIUS, SelectedScale, 3))
-                    productInfo.AlertThreshold[i] = (int)(LowerTempLimit);
+                    productInfo.AlertThreshold[i] = SensorMath.ConvertTemperature((int)(LowerTempLimit), DraveFen.SDK.DraveFenIO.SENSOR_SCALE.CELSIUS, SelectedScale, 3);
             }
 
             // Configuration of Alert
@@ -1110,9 +1109,9 @@ namespace Devices
                     productInfo.AlertDelay[i] = 0xff;
 
                 if (productInfo.AlertThreshold[i] > SensorMath.ConvertTemperature((int)(UpperTempLimit), DraveFen.SDK.DraveFenIO.SENSOR_SCALE.CELSIUS, SelectedScale, 3))
-                    productInfo.AlertThreshold[i] = (int)(UpperTempLimit);
+                    productInfo.AlertThreshold[i] = SensorMath.ConvertTemperature((int)(UpperTempLimit), DraveFen.SDK.DraveFenIO.SENSOR_SCALE.CELSIUS, SelectedScale, 3);
                 if (productInfo.AlertThreshold[i] < SensorMath.ConvertTemperature((int)(LowerTempLimit), DraveFen.SDK.DraveFenIO.SENSOR_SCALE.CELSIUS, SelectedScale, 3))
-                    productInfo.AlertThreshold[i] = (int)(LowerTempLimit);
+                    productInfo.AlertThreshold[i] = SensorMath.ConvertTemperature((int)(LowerTempLimit), DraveFen.SDK.DraveFenIO.SENSOR_SCALE.CELSIUS, SelectedScale, 3);
             }
         }
 
