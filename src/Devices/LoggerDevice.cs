@@ -577,12 +577,12 @@ namespace Devices
             WriteMemory(Func_Data.Alarm1Control[0], (byte)log_info.AlertControl[0]);
             WriteMemory(Func_Data.Alarm2Control[0], (byte)log_info.AlertControl[1]);
 
-            // AlertDelay values above 255 or negative throw OverflowException from the byte cast
-            // only in a checked context; any exception here falls back to 255 for both delays.
+            // AlertDelay values above 255 throw OverflowException from the checked byte cast;
+            // any exception here falls back to 255 for both delays.
             try
             {
-                WriteMemory(Func_Data.Alarm1Delay[0], (byte)log_info.AlertDelay[0]);
-                WriteMemory(Func_Data.Alarm2Delay[0], (byte)log_info.AlertDelay[1]);
+                WriteMemory(Func_Data.Alarm1Delay[0], checked((byte)log_info.AlertDelay[0]));
+                WriteMemory(Func_Data.Alarm2Delay[0], checked((byte)log_info.AlertDelay[1]));
             }
             catch
             {
