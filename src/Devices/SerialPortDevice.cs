@@ -261,7 +261,7 @@ namespace Devices
 
         internal override bool IsOpen()
         {
-            return Port.IsOpen;
+            return Port != null && Port.IsOpen;
         }
 
         internal override List<byte> ExchangeFrame(DeviceConnection connection, uint replyLength, ushort retries, byte flags = 0)
