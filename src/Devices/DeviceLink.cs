@@ -152,11 +152,6 @@ namespace Devices
 
 		internal override AlarmCode SetSpeed(DraveFen.SDK.DraveFenIO.INTERFACE_SPEED speed , byte baudCode = 0 , byte resetDelay = 0 )
 		{	
-			// Both speeds are updated before the reply is checked, so a rejected reply still
-			// leaves CurrentSpeed at the requested value.
-			PreviousSpeed = CurrentSpeed;								//remember previous speed
-			CurrentSpeed = (int) speed;	//update speed to what is to be set
-			
 			// A zero baudCode means none was given, so the code is derived from the requested
 			// speed.
 			if (baudCode == 0)
@@ -180,10 +175,12 @@ namespace Devices
 			msg.Dispose();
 			
 			// The reply must begin with the bytes 0x5A, 0x77, 0x07; any other header reports
-			// Alarm14 and skips the speed reset timer, although CurrentSpeed has already been
-			// changed.
+			// Alarm14 and leaves both speeds and the speed reset timer as they were.
 			if (check.Count < 3 || check [0] != 0x5A || check [1] != 0x77 || check [2] != 0x07)
 				return	AlarmCode.Alarm14;
+			
+			PreviousSpeed = CurrentSpeed;								//remember previous speed
+			CurrentSpeed = (int) speed;	//update speed to what is to be set
 			
 			
 			if (resetDelay != 0)

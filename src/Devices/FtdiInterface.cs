@@ -256,8 +256,8 @@ namespace Devices
             }
         }
         /// <summary>
-        /// A single try with one retry; it returns true even when Transfer sets an error, so
-        /// LastCommError must be checked for the outcome.
+        /// A single try with one retry; it returns true only when Transfer leaves no error in
+        /// LastCommError.
         /// </summary>
         internal override bool Verify()
         {
@@ -272,7 +272,7 @@ namespace Devices
 
                 this.Transfer(connection, 1, 0x0f, 0);
                 connection.Dispose();
-                return true;
+                return this.LastCommError == AlarmCode.Alarm0;
             }
             catch
             {
@@ -373,8 +373,6 @@ namespace Devices
         /// </summary>
         internal override AlarmCode SetSpeed(DraveFen.SDK.DraveFenIO.INTERFACE_SPEED speed, byte baudCode = 0, byte resetDelay = 0)
         {
-            this.PreviousSpeed = this.CurrentSpeed;
-            this.CurrentSpeed = ((int)(speed));
             // A baudCode of 0 means the code is derived from the requested speed.
             if ((baudCode == 0))
             {
@@ -398,6 +396,9 @@ namespace Devices
                 connection.Dispose();
                 return this.LastCommError;
             }
+
+            this.PreviousSpeed = this.CurrentSpeed;
+            this.CurrentSpeed = ((int)(speed));
             if ((resetDelay != 0))
             {
                 // resetDelay counts 500 ms units, so resetDelay 4 schedules RestoreSpeed after

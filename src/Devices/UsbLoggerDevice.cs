@@ -166,8 +166,6 @@ namespace Devices
         /// </summary>
         internal override AlarmCode SetSpeed(INTERFACE_SPEED speed, byte baudCode = 0, byte resetDelay = 0)
         {
-            PreviousSpeed = CurrentSpeed;
-            CurrentSpeed = (int)speed;
             if (baudCode == 0)
             {
                 baudCode = GetBaudCode(speed);
@@ -183,6 +181,8 @@ namespace Devices
             {
                 return AlarmCode.Alarm14;
             }
+            PreviousSpeed = CurrentSpeed;
+            CurrentSpeed = (int)speed;
             if (resetDelay != 0)
             {
                 ResetSpeed = DateTime.Now.AddMilliseconds(500 * resetDelay);
