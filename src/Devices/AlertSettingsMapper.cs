@@ -115,7 +115,7 @@ namespace Devices
       DateTime baseDate = GetBaseDate(profile);
       if (baseDate == DateTime.MinValue)
       {
-        baseDate = DateTime.Now;
+        baseDate = productInfo.Downloaded;
       }
       if (batteryDate != DateTime.MinValue && baseDate != DateTime.MinValue && baseDate < batteryDate)
       {
