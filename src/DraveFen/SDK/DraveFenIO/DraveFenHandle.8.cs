@@ -262,7 +262,7 @@ namespace DraveFen.SDK.DraveFenIO
 			if (ErrorCode != ERROR_CODES.SUCCESS)
 				return ErrorCode;
 
-			if (Device.FromFile)
+			if (Device != null && Device.FromFile)
 			{
 				ErrorCode = ERROR_CODES.DEVICE_NOT_FOUND;
 				return ErrorCode;
@@ -290,14 +290,12 @@ namespace DraveFen.SDK.DraveFenIO
 			if (ErrorCode != ERROR_CODES.SUCCESS)
 				return ErrorCode;
 
-			if (Device.FromFile)
+			if (Device != null && Device.FromFile)
 			{
 				ErrorCode = ERROR_CODES.DEVICE_NOT_FOUND;
 				return ErrorCode;
 			}
 			ProductInfo TempProductInfo = new ProductInfo();
-			// The null check on Device comes after Device.FromFile has already been read above, so
-			// by this point Device is already expected to be non-null.
 			if (Device == null)
 			{
 				ErrorCode = LoadProductInfo(ref TempProductInfo, false, false);
