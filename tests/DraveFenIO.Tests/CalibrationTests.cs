@@ -137,6 +137,16 @@ namespace DraveFenIO.Tests
             points.TableCount = 1;
             Assert.Equal(50.0, points.CalibratePointMode2(2000, SENSOR_SCALE.HUMIDITY, 35.0));
             Assert.Equal(2000, points.ToAdc(50.0, SENSOR_SCALE.HUMIDITY, 35.0));
+
+            // Two stored tables (25 C and 45 C, words big-endian in tenths): at 25 C the first
+            // table alone converts, as it does for a sensor that stores only that table.
+            FirmwareProfile twoTables = new FirmwareProfile(0, 0, ref supported);
+            twoTables.HumCalEnd[0] = 28;
+            List<byte> stored = new List<byte> { 0, 250, 11, 184, 2, 238, 7, 208, 2, 8, 3, 232, 0, 250,
+                1, 194, 12, 128, 2, 238, 8, 152, 2, 8, 4, 176, 0, 250 };
+            ushort expected = new HumiditySensorCalibration(twoTables, stored.GetRange(0, 14)).ToAdc(50.0, SENSOR_SCALE.CELSIUS, 25.0);
+            Assert.NotEqual(0, expected);
+            Assert.Equal(expected, new HumiditySensorCalibration(twoTables, stored).ToAdc(50.0, SENSOR_SCALE.CELSIUS, 25.0));
         }
     }
 }

@@ -265,6 +265,14 @@ namespace DraveFenIO.Tests
             Assert.Equal(ERROR_CODES.SUCCESS, Sdk.LT_ResetData(handle));
             Assert.Equal(DEVICE_TYPE.UNDEFINED, handle.Product.DeviceType);
             Sdk.LT_Close(handle);
+
+            // Saving over a longer file leaves none of the old file behind.
+            File.WriteAllBytes(saved, new byte[300]);
+            FileData fileData = new FileData();
+            fileData.FileHeader.Data.AddRange(new byte[] { 1, 2, 3 });
+            Assert.Equal(ERROR_CODES.SUCCESS, new DeviceFileFormat().WriteFileData(saved, fileData));
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(saved));
+            File.Delete(saved);
         }
 
         [Fact]
@@ -287,6 +295,27 @@ namespace DraveFenIO.Tests
             Assert.Equal(ERROR_CODES.COMMS_ERROR, Sdk.LT_GetDaySummaryIsoTag(handle, ref isoTag));
             // A handle with no channel at all has no unit.
             Assert.Equal(ERROR_CODES.DEVICE_NOT_FOUND, Sdk.LT_GetDaySummaryTRID(Sdk.LT_OpenAccess(), ref trid));
+
+            // Readings of 10 and 20 C shown in Fahrenheit: 50 and 68 F about an average of 59 F.
+            Sdk.LT_ReadFileData(handle, SavedFiles.Firmware1Usb(), SENSOR_SCALE.FAHRENHEIT);
+            Assert.Equal(SENSOR_SCALE.FAHRENHEIT, handle.CurrentScale);
+            ProductSensor sensor = new ProductSensor();
+            sensor.MeasurementUnits = SENSOR_SCALE.CELSIUS;
+            sensor.UpperLimit = 100;
+            sensor.LowerLimit = -40;
+            handle.Product = new ProductInfo();
+            handle.Product.Sensors.Add(sensor);
+            foreach (double celsius in new[] { 10.0, 20.0 })
+            {
+                SensorReading reading = new SensorReading();
+                reading.Reading.Add(celsius);
+                reading.ReadingAttributes.Add(0);
+                handle.Product.Readings.Add(reading);
+            }
+            handle.Product.NumStartedReadings = 2;
+            Assert.Equal(ERROR_CODES.SUCCESS, Sdk.LT_GenerateStatistics(handle, ref info, false));
+            Assert.Equal(59.0, info.Sensors[0].Statistics[0].Average);
+            Assert.Equal(9.0, info.Sensors[0].Statistics[0].StandDevPopulationBased, 6);
             Sdk.LT_Close(handle);
         }
 
