@@ -548,7 +548,7 @@ namespace Devices
         internal uint[] CalInstallKeyRegister { get { return this.Region078; } }
         internal uint[] CalDataRegister { get { return this.Region295; } }
 
-        // CalibrationReaderBase.13.cs (the calibration writer of every generation)
+        // CalibrationReaderBase.CalibrationWrite.cs (the calibration writer of every generation)
         // Calibration block (Region048 to Region076, checksum Region282) and conversion table
         // (Region288 to Region046, checksum Region300): point count byte, 4-byte points, then the
         // correction count, install key and 3-byte corrections (5 slots = 15 bytes, 4 for firmware
@@ -1085,7 +1085,7 @@ namespace Devices
         internal uint[] sAcdStart { get { return this.Region199; } }
         internal uint[] sAcdEnd { get { return this.Region149; } }
         internal uint[] sSettingsEnd { get { return this.Region198; } }
-        // CalibrationReaderBase.3.cs
+        // CalibrationReaderBase.Programming.cs
         // The register run of firmware 1 to 5: 4-byte clock at 16, 3-byte start at 20, two bytes;
         // the FrameFlags status byte at 25.
         internal uint[] IndicatorAddress { get { return this.Region245; } }
@@ -1136,7 +1136,7 @@ namespace Devices
         internal uint[] KeyInstance2 { get { return this.Region079; } }
         // [1] is the reading size: 2, or 4 for level 12.
         internal uint[] TestSignature { get { return this.Region154; } }
-        // CalibrationReaderBase.7.cs
+        // CalibrationReaderBase.CalibrationRead.cs
         // Calibration date; firmware 5 ADC count word, battery tempco and count bytes; conversion
         // table cal count.
         internal uint[] CalMetaDataOffset { get { return this.Region076; } }
@@ -1179,7 +1179,7 @@ namespace Devices
         internal uint[] LastReadingTimeRange { get { return this.Region143; } }
         internal uint[] FirstReadingTimeRange { get { return this.Region274; } }
         internal uint[] ReadingSize { get { return this.Region154; } }
-        // CalibrationReaderBase.8.cs
+        // CalibrationReaderBase.Sensors.cs
         internal uint[] CalDate { get { return this.Region076; } }
         // Install key slot = base + 4 * count, key at + 1 (as LoadCalibrationTable): the points and
         // the header byte that holds the count.
@@ -1209,7 +1209,7 @@ namespace Devices
         // Weak: the 4-byte currents after the battery date and drain.
         internal uint[] SleepCurrentRange { get { return this.Region320; } }
         internal uint[] ActiveCurrentRange { get { return this.Region321; } }
-        // CalibrationReaderBase.11.cs
+        // CalibrationReaderBase.MemoryRead.cs
         internal uint[] LastReadingRange { get { return this.Region143; } }
         internal uint[] StartReadingRange { get { return this.Region274; } }
         // Firmware 9 to 11 read the image up to the day records.
@@ -1224,7 +1224,7 @@ namespace Devices
         // The same key pair as StartKeyOffset and StopKeyOffset (the same check-byte formula).
         internal uint[] ChecksumRegisterA { get { return this.Region233; } }
         internal uint[] ChecksumRegisterB { get { return this.Region234; } }
-        // CalibrationReaderBase.14.cs
+        // CalibrationReaderBase.UserMemory.cs
         // Count and index bytes before the 30 x 8-byte day ring (Region090), fw 5 and extended map.
         internal uint[] DayStatsCountAddress { get { return this.Region082; } }
         internal uint[] DayStatsIndexAddress { get { return this.Region194; } }
@@ -1247,7 +1247,7 @@ namespace Devices
         internal uint[] HumidityCalibrationAddress { get { return this.Region336; } }
         // The only region the firmware 247 profile sets.
         internal uint[] FileChannelAddress { get { return this.Region240; } }
-        // CalibrationReaderBase.4.cs
+        // CalibrationReaderBase.CalibrationTables.cs
         internal uint[] CalibrationHeaderAddress { get { return this.Region192; } }
         internal uint[] CalibrationTableAddress { get { return this.Region050; } }
         internal uint[] ConversionTableAddress { get { return this.Region046; } }
@@ -1277,7 +1277,7 @@ namespace Devices
         internal uint[] ExtendedInfoSection { get { return this.Region097; } }
         internal uint[] PasswordLocation { get { return this.Region198; } }
         internal uint[] PasswordCodePageLocation { get { return this.Region183; } }
-        // CalibrationReaderBase.2.cs
+        // CalibrationReaderBase.Initialization.cs
         // The calibration header: its count nibble is the 9 or 10 the check accepts.
         internal uint[] MeasurementSize { get { return this.Region192; } }
         internal uint[] MaximumStartsAllowed { get { return this.Region317; } }
@@ -1286,7 +1286,7 @@ namespace Devices
         internal readonly uint[] LastCalibrationADCSystemAddress = new uint[2];
         internal readonly uint[] MainLogPointerAddressBank0 = new uint[2];
         internal readonly uint[] MainLogPointerAddressBank1 = new uint[2];
-        // CalibrationReaderBase.12.cs
+        // CalibrationReaderBase.Configuration.cs
         // DA control bytes 1 to 3: Region094 (firmware 8) and the byte views Region313/Region314 of
         // Region045.
         internal uint[] DAControl1Address { get { return this.Region094; } }
@@ -1306,7 +1306,7 @@ namespace Devices
         internal uint[] ProductReport { get { return this.Region216; } }
         // 5 bytes in every map: 4 bytes plus 2 digits, as both callers decode it.
         internal uint[] SerialReport { get { return this.Region199; } }
-        // CalibrationReaderBase.15.cs
+        // CalibrationReaderBase.DeviceWrite.cs
         // Firmware 2 keeps the temperature and humidity dates at 131 and 162 and the humidity CRC
         // at 128; the others keep the date word Region076.
         internal uint[] CalibrationDateAddress { get { return this.Region076[1] != 0 ? this.Region076 : this.Region290; } }
@@ -1332,7 +1332,7 @@ namespace Devices
         internal uint[] DRevolutionLookup { get { return this.Region083; } }
         internal uint[] TemperatureIndexLookup { get { return this.Region101; } }
         internal uint[] ErrorDetectLookup { get { return this.Region175; } }
-        // CalibrationReaderBase.9.cs
+        // CalibrationReaderBase.MemoryHelpers.cs
         internal uint[] MemoryLayout { get { return this.Region154; } }
         // The stored CRC of ReadResponse.
         internal uint[] SignatureOffset { get { return this.Region315; } }
@@ -1351,13 +1351,13 @@ namespace Devices
         internal uint[] fp_ProductID { get { return this.Region216; } }
         internal uint[] fp_ExtendedProductID { get { return this.Region083; } }
         internal uint[] fp_BootCode_appRun { get { return this.Region101; } }
-        // CalibrationReaderBase.6.cs
+        // CalibrationReaderBase.Readings.cs
         internal uint[] RecalibrationFlagAddresses { get { return this.Region192; } }
         // Firmware 2: bits 0x40 and 0x80 of the humidity calibration version byte.
         internal uint[] AlternateFlagAddresses { get { return this.Region102; } }
         // DraveFenHandle.6.cs
         internal uint[] AddressSize { get { return this.Region199; } }
-        // CalibrationReaderBase.10.cs
+        // CalibrationReaderBase.ReadingCount.cs
         internal uint[] Parameters { get { return this.Region154; } }
         // DeviceFileFormat.cs
         internal readonly uint[] ReverseRangeBounds = new uint[2];
