@@ -387,7 +387,7 @@ namespace Devices
         // generations whose loaders set different regions, the getter picks by which region the
         // loaded map sets. A name that no loader sets for any generation that uses it keeps a
         // {0, 0} array of its own, as a field the map lacks.
-        // AlertSettingsMapper.7.cs and AlertSettingsMapper.8.cs (firmware 6, 7, 8 and 12)
+        // AlertSettingsMapper.AlertWrite.cs and AlertSettingsMapper.AlertRead.cs (firmware 6, 7, 8 and 12)
         // Alert groups of LoadExtendedMap: Region001 to Region022 hold six control, delay and
         // threshold groups of the main sensor (1 + 1 + 2 bytes below level 5, 1 + 2 + 2 from level
         // 5); only the higher layout sets the fifth and sixth groups, so a zero sixth control
@@ -992,7 +992,7 @@ namespace Devices
         // at 448, so there the range starts after that CRC.
         internal uint[] StartCommandAddress { get { return this.Region322[1] != 0 ? this.Region048 : this.Region282; } }
 
-        // AlertSettingsMapper.3.cs (firmware 4, 6, 7, 8, 12: extended map and firmware 4 map)
+        // AlertSettingsMapper.SensorTables.cs (firmware 4, 6, 7, 8, 12: extended map and firmware 4 map)
         // Alert slots: the 2-byte threshold of each group; from level 5 the groups are 1 + 2 + 2
         // bytes, so slot i is 5 * i on. Below level 5 and for firmware 4 only the first two slots.
         internal uint[] AlertLevelAddress { get { return this.Region003; } }
@@ -1020,7 +1020,7 @@ namespace Devices
         internal uint[] CalDataAddress { get { return this.Region295; } }
         internal uint[] PasswordAddress { get { return this.Region198; } }
         internal uint[] UserInfoAddress { get { return this.Region333; } }
-        // AlertSettingsMapper.4.cs and Devices.AlertSettingsMapper.cs (extended map PDF settings)
+        // AlertSettingsMapper.Readings.cs and AlertSettingsMapper.PdfConfig.cs (extended map PDF settings)
         // PDF block 131 to 191 in the order the writer stores it: options, chart scaling, chart
         // options, chart max and min words, 16-byte password and brand, 4-byte MKT delta H, logo
         // id, type and address. From the logo size on the match is by order only.
@@ -1160,7 +1160,7 @@ namespace Devices
         // run, the FullChecksumLow/HighRegister pair of firmware 4).
         internal uint[] StartKeyOffset { get { return this.Region233; } }
         internal uint[] StopKeyOffset { get { return this.Region234; } }
-        // AlertSettingsMapper.6.cs (extended map second run from 2048)
+        // AlertSettingsMapper.ReadingCount.cs (extended map second run from 2048)
         // Five 4-byte fields from 2050 in the order ReadConfigFromMemory reads them.
         internal uint[] ExtendedFlagRange { get { return this.Region139; } }
         internal uint[] StartIndexRange { get { return this.Region190; } }
