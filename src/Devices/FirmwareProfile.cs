@@ -1235,7 +1235,7 @@ namespace Devices
         internal readonly uint[] ReadPointerAddress = new uint[2];
         internal readonly uint[] PrimaryBlockCountAddress = new uint[2];
         internal readonly uint[] SecondaryBlockCountAddress = new uint[2];
-        // DraveFenHandle.3.cs
+        // DraveFenHandle.Reports.cs
         // Checksum words: config (ReadResponse), start and stop (GetDeviceData bytes 2-3 and 6-7;
         // firmware 2 stop at 128), firmware 12 read and write commands, firmware 8 WiFi payload.
         internal uint[] AlarmHighAddress { get { return this.Region315; } }
@@ -1266,7 +1266,7 @@ namespace Devices
         internal uint[] OffsetStartAddress { get { return this.Region274; } }
         // Stop writes 0 to the byte at 25 that WriteDeviceHeader gives the log message.
         internal uint[] LoggingControlAddress { get { return this.Region223; } }
-        // DraveFenHandle.4.cs
+        // DraveFenHandle.ProductInfo.cs
         // The same blocks as DraveFenHandle.cs: channel info (15 bytes read on a version 5 channel,
         // product ID at bytes 11-12), 6-byte info block at Region083 or Region101; firmware 9 to 11
         // product byte; firmware 12 reads 5 bytes from 31 with the product ID in bytes 1-2.
@@ -1326,8 +1326,8 @@ namespace Devices
         internal uint[] FlagsLocation { get { return this.Region085; } }
         // Firmware 8: the 30 x 8-byte day ring from 1000 ends at 1240, where Region308 starts.
         internal uint[] ExtendedLayout { get { return this.Region308; } }
-        // DraveFenHandle.2.cs
-        // As DraveFenHandle.5.cs; header byte 4 = the status byte.
+        // DraveFenHandle.ConnectByType.cs
+        // As DraveFenHandle.FileLoading.cs; header byte 4 = the status byte.
         internal uint[] Capabilities { get { return this.Region216; } }
         internal uint[] DRevolutionLookup { get { return this.Region083; } }
         internal uint[] TemperatureIndexLookup { get { return this.Region101; } }
@@ -1345,7 +1345,7 @@ namespace Devices
         // The hold-off byte (1 to 15 = prioritise coms) that Configure writes as
         // Report18_OutEndPoint (10 or 0); no loader sets it.
         internal readonly uint[] HoldoffAddress = new uint[2];
-        // DraveFenHandle.5.cs
+        // DraveFenHandle.FileLoading.cs
         // The file loader repeats ReadDevice: product byte or word (Region216), else the 6-byte
         // block at Region083 or Region101, whose byte is also the firmware 1 variant.
         internal uint[] fp_ProductID { get { return this.Region216; } }
@@ -1355,7 +1355,7 @@ namespace Devices
         internal uint[] RecalibrationFlagAddresses { get { return this.Region192; } }
         // Firmware 2: bits 0x40 and 0x80 of the humidity calibration version byte.
         internal uint[] AlternateFlagAddresses { get { return this.Region102; } }
-        // DraveFenHandle.6.cs
+        // DraveFenHandle.Initialize.cs
         internal uint[] AddressSize { get { return this.Region199; } }
         // CalibrationReaderBase.ReadingCount.cs
         internal uint[] Parameters { get { return this.Region154; } }
