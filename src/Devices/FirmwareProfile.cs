@@ -471,7 +471,7 @@ namespace Devices
         internal uint[] MiscSettingAddr { get { return this.Region236; } }
         internal uint[] Str_Addr { get { return this.Region243; } }
 
-        // usricdevice.cs (UsricDevice, firmware 4)
+        // UsricDevice.cs (firmware 4)
         // Firmware 4 groups are 1 + 2 + 2 + 2 bytes from 162: control, delay, then Region004 (the
         // raw ADC word, used only here) before the threshold.
         internal uint[] AlertControl1Register { get { return this.Region001; } }
