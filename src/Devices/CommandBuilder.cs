@@ -53,7 +53,7 @@ namespace Devices
         /// The cradle's status request (ReadData); value 0 only reads, a nonzero value is passed on
         /// as the alarm byte.
         /// </summary>
-        internal static DeviceConnection BuildSetAlarm(byte value)
+        internal static DeviceConnection BuildReadStatus(byte value)
         {
             return Frame(ReadStatus, value);
         }
@@ -71,7 +71,7 @@ namespace Devices
         /// Switches the logger link to baudCode; after resetDelay half seconds (0 = never) the
         /// cradle falls back to the previous rate.
         /// </summary>
-        internal static DeviceConnection BuildSetBuzzer(byte baudCode, int resetDelay)
+        internal static DeviceConnection BuildSetSpeed(byte baudCode, int resetDelay)
         {
             return Frame(SetSpeed, baudCode, Convert.ToByte(resetDelay));
         }
@@ -88,7 +88,7 @@ namespace Devices
         /// Reads length records from address; the reply echoes both ahead of the data, which so
         /// starts at byte 9.
         /// </summary>
-        internal static DeviceConnection BuildSetLightSchedule(byte[] address, byte[] length)
+        internal static DeviceConnection BuildReadRecords(byte[] address, byte[] length)
         {
             return Frame(ReadRecords, Join(address, length));
         }
@@ -101,17 +101,17 @@ namespace Devices
         /// <summary>
         /// Short read of length bytes at a one-byte address.
         /// </summary>
-        internal static DeviceConnection BuildSetPair(byte address, byte length)
+        internal static DeviceConnection BuildReadShortAddress(byte address, byte length)
         {
             return Frame(ReadShortAddress, address, length);
         }
 
-        internal static DeviceConnection BuildSetPairedMode(byte[] address, byte length)
+        internal static DeviceConnection BuildReadPaired(byte[] address, byte length)
         {
             return Frame(ReadPaired, Join(address, new byte[] { length }));
         }
 
-        internal static DeviceConnection BuildSetSecondaryMode(byte[] address, byte length)
+        internal static DeviceConnection BuildReadSecondary(byte[] address, byte length)
         {
             return Frame(ReadSecondary, Join(address, new byte[] { length }));
         }
@@ -120,7 +120,7 @@ namespace Devices
         /// Long read: the packet type, the address (4 bytes, high first) and the length (2 bytes,
         /// high first); the reply echoes type and address, so the data starts at byte 8.
         /// </summary>
-        internal static DeviceConnection BuildSetConfiguration(uint address, ushort length, PacketType type)
+        internal static DeviceConnection BuildReadBlock(uint address, ushort length, PacketType type)
         {
             return Frame(ReadBlock, Convert.ToByte(type), (byte)(address >> 24), (byte)(address >> 16), (byte)(address >> 8), (byte)address, (byte)(length >> 8), (byte)length);
         }

@@ -116,7 +116,7 @@ namespace Devices
 
 		internal override byte[] ReadData(byte alarm = 0, UInt16 dataType = 2)
 		{
-			DeviceConnection MData = CommandBuilder.BuildSetAlarm (alarm);
+			DeviceConnection MData = CommandBuilder.BuildReadStatus (alarm);
 			Transfer (MData,		/*DataType (UInt16)*/	dataType,		/*Command*/			23,				System.Convert.ToByte ('k'));
 
 			// The response is copied into a new array before MData is disposed.
@@ -159,7 +159,7 @@ namespace Devices
 				baudCode = GetBaudCode (speed );
 			}
 
-			DeviceConnection msg = CommandBuilder.BuildSetBuzzer (baudCode,
+			DeviceConnection msg = CommandBuilder.BuildSetSpeed (baudCode,
 				resetDelay );
 			
 			

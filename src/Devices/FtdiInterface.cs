@@ -206,7 +206,7 @@ namespace Devices
         /// </summary>
         internal override byte[] ReadData(byte value = 0, ushort retries = 2)
         {
-            DeviceConnection connection = CommandBuilder.BuildSetAlarm(value);
+            DeviceConnection connection = CommandBuilder.BuildReadStatus(value);
             try
             {
                 this.Transfer(connection, retries, 0x17, Convert.ToByte(0x6b));
@@ -379,7 +379,7 @@ namespace Devices
                 baudCode = this.GetBaudCode(speed);
             }
 
-            DeviceConnection connection = CommandBuilder.BuildSetBuzzer(baudCode, 4);
+            DeviceConnection connection = CommandBuilder.BuildSetSpeed(baudCode, 4);
             this.Transfer(connection, 2, 0, 0);
             // The host rate is switched even if the transfer above failed; a baud failure is
             // reported as Alarm10, ahead of the transfer error.

@@ -553,19 +553,19 @@ namespace Devices
 					if (register == RegisterIndex.Register1)
 					{
 						b = Convert.ToByte(253);
-						cb = CommandBuilder.BuildSetPairedMode(f, b2);
+						cb = CommandBuilder.BuildReadPaired(f, b2);
 					}
 					else if ((int)register == 0 || register == RegisterIndex.Register5)
 					{
 						b = Convert.ToByte(251);
-						cb = CommandBuilder.BuildSetSecondaryMode(f, b2);
+						cb = CommandBuilder.BuildReadSecondary(f, b2);
 					}
 					else
 					{
 						b = Convert.ToByte(187);
 						// This branch sends only the low byte of address, so addresses above 255
 						// fail Convert.ToByte with an OverflowException.
-						cb = CommandBuilder.BuildSetPair(Convert.ToByte(address), b2);
+						cb = CommandBuilder.BuildReadShortAddress(Convert.ToByte(address), b2);
 					}
 					list2 = ExchangeFrame(cb, Convert.ToUInt32(b2 + 11), retries, b);
 					cb.Dispose();
@@ -652,7 +652,7 @@ namespace Devices
 					}
 					DeviceConnection cb2 = null;
 					b = Convert.ToByte(209);
-					cb2 = CommandBuilder.BuildSetConfiguration(num3, val, packetType);
+					cb2 = CommandBuilder.BuildReadBlock(num3, val, packetType);
 					List<byte> list3 = new List<byte>();
 					list3 = ExchangeFrame(cb2, Convert.ToUInt32(val), retries, b);
 					cb2.Dispose();
@@ -924,7 +924,7 @@ namespace Devices
 					AlarmCode ac = SetSpeed(speed, 0, (byte)(b * 2));
 				}
 			}
-			connection = CommandBuilder.BuildSetLightSchedule(pbWriteBuff, ByteConverter.ToBytes(length, false));
+			connection = CommandBuilder.BuildReadRecords(pbWriteBuff, ByteConverter.ToBytes(length, false));
 			connection.TimeOutDelay = Convert.ToUInt32(800 + b * 100);
 			Transfer(connection, retries, 0u, 0);
 			if ((int)LastCommError != 0)
@@ -944,7 +944,7 @@ namespace Devices
 
 		internal virtual List<byte> ReadPages(uint address, ushort length)
 		{
-			DeviceConnection connection = CommandBuilder.BuildSetLightSchedule(ByteConverter.ToBytes(address, false), ByteConverter.ToBytes(length, false));
+			DeviceConnection connection = CommandBuilder.BuildReadRecords(ByteConverter.ToBytes(address, false), ByteConverter.ToBytes(length, false));
 			byte b = CalculateTimeout(length, INTERFACE_SPEED.UNDEFINED);
 			connection.TimeOutDelay = Convert.ToUInt32(800 + b * 100);
 			Transfer(connection, 1, 0u, 0);
@@ -1046,7 +1046,7 @@ namespace Devices
 		/// </summary>
 		internal virtual byte[] ReadData(byte value = 0, ushort retries = 2)
 		{
-			DeviceConnection connection = CommandBuilder.BuildSetAlarm(value);
+			DeviceConnection connection = CommandBuilder.BuildReadStatus(value);
 			try
 			{
 				Transfer(connection, retries, 23u, Convert.ToByte('k'));

@@ -230,7 +230,7 @@ namespace Devices
         internal override byte[] ReadData(byte alarm = 0, ushort retries = 2)
         {
             DeviceConnection connection;
-            connection = CommandBuilder.BuildSetAlarm(alarm);
+            connection = CommandBuilder.BuildReadStatus(alarm);
             try
             {
                 if (!Port.IsOpen)
@@ -316,7 +316,7 @@ namespace Devices
             if (baudCode == 0)
                 baudCode = GetBaudCode(speed);
             DeviceConnection connection;
-            connection = CommandBuilder.BuildSetBuzzer(baudCode, duration);
+            connection = CommandBuilder.BuildSetSpeed(baudCode, duration);
             try
             {
                 //first set the logger speed

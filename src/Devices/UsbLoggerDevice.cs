@@ -170,7 +170,7 @@ namespace Devices
             {
                 baudCode = GetBaudCode(speed);
             }
-            DeviceConnection connection = CommandBuilder.BuildSetBuzzer(baudCode, resetDelay);
+            DeviceConnection connection = CommandBuilder.BuildSetSpeed(baudCode, resetDelay);
             List<byte> reply = ExchangeFrame(connection, 12u, 2);
             connection.Dispose();
             if (LastCommError != AlarmCode.Alarm0)

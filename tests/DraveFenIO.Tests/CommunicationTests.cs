@@ -35,15 +35,15 @@ namespace DraveFenIO.Tests
                 new object[] { CommandBuilder.BuildSendDataBlock5(Address, Data), 0xE1 },
                 new object[] { CommandBuilder.BuildSendDataBlock8(Address, Data), 0xE1 },
                 new object[] { CommandBuilder.BuildSendDataBlock10(Address, Data), 0xE1 },
-                new object[] { CommandBuilder.BuildSetPairedMode(Address, 12), 253 },
-                new object[] { CommandBuilder.BuildSetSecondaryMode(Address, 12), 251 },
-                new object[] { CommandBuilder.BuildSetPair(0x40, 12), 187 },
-                new object[] { CommandBuilder.BuildSetConfiguration(0x01020304, 300, PacketType.Hello), 209 },
+                new object[] { CommandBuilder.BuildReadPaired(Address, 12), 253 },
+                new object[] { CommandBuilder.BuildReadSecondary(Address, 12), 251 },
+                new object[] { CommandBuilder.BuildReadShortAddress(0x40, 12), 187 },
+                new object[] { CommandBuilder.BuildReadBlock(0x01020304, 300, PacketType.Hello), 209 },
                 new object[] { CommandBuilder.BuildSetSignal(0x40, 128, true), 201 },
                 new object[] { CommandBuilder.BuildResetDevice(), 219 },
                 new object[] { CommandBuilder.BuildSetMode(4), 171 },
-                new object[] { CommandBuilder.BuildSetAlarm(0), 'k' },
-                new object[] { CommandBuilder.BuildSetBuzzer(53, 8), 'w' },
+                new object[] { CommandBuilder.BuildReadStatus(0), 'k' },
+                new object[] { CommandBuilder.BuildSetSpeed(53, 8), 'w' },
             };
             foreach (object[] c in cases)
             {
@@ -62,13 +62,13 @@ namespace DraveFenIO.Tests
             // Long read: type, address and length high first; a ParityMark Status read adds
             // 0xA1000000 to the address, which so leads the frame.
             Assert.Equal(new byte[] { (byte)PacketType.Status, 0xA1, 0x00, 0x12, 0x34, 0x01, 0x2C },
-                Payload(CommandBuilder.BuildSetConfiguration(2701131776u + 0x1234, 300, PacketType.Status)));
+                Payload(CommandBuilder.BuildReadBlock(2701131776u + 0x1234, 300, PacketType.Status)));
             Assert.Equal(new byte[] { 0xA1, 0x02, 0x03, 0x04, 0x10, 0x20, 0x30 }, Payload(CommandBuilder.BuildSendFrameEa(Address, Data)));
             Assert.Equal(new byte[] { 0x40, 0x10, 0x20, 0x30 }, Payload(CommandBuilder.BuildSendFrameCa(0x40, Data)));
-            Assert.Equal(new byte[] { 0xA1, 0x02, 0x03, 0x04, 12 }, Payload(CommandBuilder.BuildSetPairedMode(Address, 12)));
+            Assert.Equal(new byte[] { 0xA1, 0x02, 0x03, 0x04, 12 }, Payload(CommandBuilder.BuildReadPaired(Address, 12)));
             Assert.Equal(new byte[] { 0x40, 128, 1 }, Payload(CommandBuilder.BuildSetSignal(0x40, 128, true)));
-            Assert.Equal(new byte[] { 53, 8 }, Payload(CommandBuilder.BuildSetBuzzer(53, 8)));
-            Assert.Equal(new byte[] { 0xA1, 0x02, 0x03, 0x04, 0x01, 0x2C }, Payload(CommandBuilder.BuildSetLightSchedule(Address, new byte[] { 0x01, 0x2C })));
+            Assert.Equal(new byte[] { 53, 8 }, Payload(CommandBuilder.BuildSetSpeed(53, 8)));
+            Assert.Equal(new byte[] { 0xA1, 0x02, 0x03, 0x04, 0x01, 0x2C }, Payload(CommandBuilder.BuildReadRecords(Address, new byte[] { 0x01, 0x2C })));
 
             // Data blocks lead with their register; the wrapped block 3 carries the data's length
             // and sum around it.
