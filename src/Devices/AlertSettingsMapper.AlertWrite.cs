@@ -214,7 +214,7 @@ namespace Devices
                         UFxBits &= StatusFlags.Warning;
                     }
 
-                    ERROR_CODES Status = device.SetAlarm(GetMiscUFx.MiscSettingAddr[0], (byte)UFxBits, 2);
+                    ERROR_CODES Status = device.WriteMemoryByte(GetMiscUFx.MiscSettingAddr[0], (byte)UFxBits, 2);
 
                     if (Status == ERROR_CODES.SUCCESS)
                     {
@@ -224,7 +224,7 @@ namespace Devices
                         if (FirmwareVersion > 6)
                         {
                             // Writes 0 to this register for a forced stop and 1 otherwise.
-                            Status = device.SetAlarm(GetMiscUFx.Str_Addr[0], (byte)(forced ? 0 : 1), 2);
+                            Status = device.WriteMemoryByte(GetMiscUFx.Str_Addr[0], (byte)(forced ? 0 : 1), 2);
                             if (Status == ERROR_CODES.SUCCESS)
                                 StoppedLogging = true;
                         }

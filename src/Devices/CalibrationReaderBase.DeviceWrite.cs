@@ -342,7 +342,7 @@ namespace Devices {
             return result;
         }
         internal DraveFen.SDK.DraveFenIO.ERROR_CODES WriteByteAt(SerialDeviceBase serial, byte value, uint address) {
-            return serial.SetMode(address, value, 2);
+            return serial.WriteShortAddressByte(address, value, 2);
         }
         internal DraveFen.SDK.DraveFenIO.ERROR_CODES WriteBytesAt(SerialDeviceBase serial, List<byte> data, uint address) {
             return serial.WriteCommand(address, data, ReadMode.Continuous, 2);

@@ -997,7 +997,7 @@ namespace Devices
 			return ByteConverter.GetErrorCode(this, list);
 		}
 
-		internal virtual ERROR_CODES SetAlarm(uint address, byte value, ushort retries = 2)
+		internal virtual ERROR_CODES WriteMemoryByte(uint address, byte value, ushort retries = 2)
 		{
 			byte[] array = new byte[1] { value };
 			List<byte> list = new List<byte>();
@@ -1013,7 +1013,7 @@ namespace Devices
 			return ByteConverter.GetErrorCode(this, list);
 		}
 
-		internal virtual ERROR_CODES SetMode(uint address, byte value, ushort retries = 2)
+		internal virtual ERROR_CODES WriteShortAddressByte(uint address, byte value, ushort retries = 2)
 		{
 			byte[] array = new byte[1] { value };
 			List<byte> list = new List<byte>();
@@ -1028,7 +1028,7 @@ namespace Devices
 		/// </summary>
 		internal ERROR_CODES WriteByte(uint address, byte value, ushort retries = 2)
 		{
-			return SetAlarm(address, value, retries);
+			return WriteMemoryByte(address, value, retries);
 		}
 
 		/// <summary>
@@ -1036,7 +1036,7 @@ namespace Devices
 		/// </summary>
 		internal ERROR_CODES WriteCommandByte(uint address, byte value, ushort retries = 2)
 		{
-			return SetMode(address, value, retries);
+			return WriteShortAddressByte(address, value, retries);
 		}
 
 		/// <summary>

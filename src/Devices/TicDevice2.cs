@@ -700,7 +700,7 @@ namespace Devices
             // this returns FAILURE without touching the device.
             if (HeaderBytes[3] == 0x01)
             {
-                ErrorCode = cctl.SetMode(cnv.StopAddress[0], 6, 2); // stop delay
+                ErrorCode = cctl.WriteShortAddressByte(cnv.StopAddress[0], 6, 2); // stop delay
                 if (ErrorCode != DraveFen.SDK.DraveFenIO.ERROR_CODES.SUCCESS)
                 {
                     ErrorDetails = ResourceStrings.GetString(2871);
