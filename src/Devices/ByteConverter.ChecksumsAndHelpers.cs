@@ -500,20 +500,20 @@ namespace Devices
         /// </summary>
         internal static void ClaimPort(string portName)
         {
-            lock (DeviceConstants.PendingMessages)
+            lock (DeviceConstants.PortsInUse)
             {
-                if (!DeviceConstants.PendingMessages.Contains(portName))
+                if (!DeviceConstants.PortsInUse.Contains(portName))
                 {
-                    DeviceConstants.PendingMessages.Add(portName);
+                    DeviceConstants.PortsInUse.Add(portName);
                 }
             }
         }
 
         internal static void ReleasePort(string portName)
         {
-            lock (DeviceConstants.PendingMessages)
+            lock (DeviceConstants.PortsInUse)
             {
-                DeviceConstants.PendingMessages.Remove(portName);
+                DeviceConstants.PortsInUse.Remove(portName);
             }
         }
 

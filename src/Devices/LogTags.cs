@@ -398,7 +398,7 @@ namespace Devices
 
 		internal const string ServiceName = "DraveFen_0x04030xEA30";
 
-		internal static readonly ushort BaudDivisor = 10746;
+		internal static readonly ushort HidVendorId = 10746;
 
 		/// <summary>
 		/// These statics are mutable and shared by every device instance in the process.
@@ -420,6 +420,6 @@ namespace Devices
 		/// </summary>
 		internal static string DefaultName = ResourceStrings.GetString(9364);
 
-		internal static List<string> PendingMessages = new List<string>();
+		internal static List<string> PortsInUse = new List<string>();
 	}
 }

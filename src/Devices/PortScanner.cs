@@ -175,7 +175,7 @@ namespace Devices
                         // Excluded ports are not opened at all, which leaves a device that is in
                         // use elsewhere undisturbed, but they are still listed with a generic
                         // device type.
-                        foreach( var ex in DeviceConstants.PendingMessages){
+                        foreach( var ex in DeviceConstants.PortsInUse){
                             if (port_names[i] == ex){
                                 bSysExcl = true;
                             }
@@ -345,7 +345,7 @@ namespace Devices
                             {
                                 HIDApi.Attributes.Size = Marshal.SizeOf(HIDApi.Attributes);
                                 bSuccess = NativeMethods.HidD_GetAttributes(NewHIDHandle, ref HIDApi.Attributes);
-                                if ((bSuccess) && (HIDApi.Attributes.VendorId == DeviceConstants.BaudDivisor))
+                                if ((bSuccess) && (HIDApi.Attributes.VendorId == DeviceConstants.HidVendorId))
                                 {
                                     // The mask 0x2FFF clears bits 12, 14 and 15 before the
                                     // compare, so product codes such as 0x3000 or 0x8000 also
