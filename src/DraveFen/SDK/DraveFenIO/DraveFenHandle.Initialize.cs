@@ -171,13 +171,13 @@ namespace DraveFen.SDK.DraveFenIO
         }
 
         DeviceStatus INew = new DeviceStatus(CheckBuf);
-        bool TouchDebugger = false;
-        new FirmwareProfile(INew.Firmware, INew.MajorRev, ref TouchDebugger, 255);
+        bool supported = false;
+        new FirmwareProfile(INew.Firmware, INew.MajorRev, ref supported, 255);
 
         RegisterIndex ProfileBuf = RegisterIndex.Register0;
-        // TouchDebugger is set by the FirmwareProfile constructor; only a recognised profile
+        // supported is set by the FirmwareProfile constructor; only a recognised profile
         // allows the memory read.
-        if (TouchDebugger == true)
+        if (supported == true)
         {
           // The register checks run in order and later matches overwrite earlier ones. Firmware 9
           // to 11 maps to Register1; 4, 6 to 8 and 12 map to Register5; anything else stays
@@ -262,11 +262,11 @@ namespace DraveFen.SDK.DraveFenIO
         }
 
         DeviceStatus INew = new DeviceStatus(CheckBuf);
-        bool TouchDebugger = false;
-        FirmwareProfile MemorySpace = new FirmwareProfile(INew.Firmware, INew.MajorRev, ref TouchDebugger, 255);
+        bool supported = false;
+        FirmwareProfile MemorySpace = new FirmwareProfile(INew.Firmware, INew.MajorRev, ref supported, 255);
         RegisterIndex ProfileBuf = RegisterIndex.Register0;
 
-        if (TouchDebugger == true)
+        if (supported == true)
         {
           //Rev 9 to 11 shared the same model as Rev 12
           if (INew.Firmware > 8)
@@ -368,11 +368,11 @@ namespace DraveFen.SDK.DraveFenIO
         }
 
         DeviceStatus INew = new DeviceStatus(CheckBuf);
-        bool TouchDebugger = false;
-        new FirmwareProfile(INew.Firmware, INew.MajorRev, ref TouchDebugger, 255);
+        bool supported = false;
+        new FirmwareProfile(INew.Firmware, INew.MajorRev, ref supported, 255);
 
         RegisterIndex ProfileBuf = RegisterIndex.Register2;
-        if (TouchDebugger == true)
+        if (supported == true)
         {
           if (INew.Firmware > 5)
           {

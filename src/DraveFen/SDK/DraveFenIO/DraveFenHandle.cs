@@ -465,11 +465,11 @@ namespace DraveFen.SDK.DraveFenIO
                 }
             }
             DeviceStatus pd = new DeviceStatus(r176);
-            bool arrowIR = false;
-            // FirmwareProfile clears arrowIR when it does not recognise the firmware and revision
+            bool supported = false;
+            // FirmwareProfile clears supported when it does not recognise the firmware and revision
             // pair. The flag starts false, so any firmware the profile does not match is rejected.
-            FirmwareProfile fv = new FirmwareProfile(pd.Firmware, pd.MajorRev, ref arrowIR, 255);
-            if (arrowIR == false)
+            FirmwareProfile fv = new FirmwareProfile(pd.Firmware, pd.MajorRev, ref supported, 255);
+            if (supported == false)
             {
                 ErrorCode = ERROR_CODES.UNSUPPORTED_FIRMWARE;
                 return ErrorCode;
