@@ -496,7 +496,7 @@ namespace Devices
 				// Start delay is stored in minutes for this firmware and in seconds for firmware 4
 				// below; both are converted to ms.
 				product.StartDelay = (ByteConverter.ToUInt32(ByteConverter.SwapEndian(GetByteRange(profile.StartDelayRange[0], profile.StartDelayRange[1], RawData))) * 60000);
-				if (!LTStatus.HasFlag((System.Enum)StatusFlags.Reserved) && ReadingLimit == 0)
+				if (!LTStatus.HasFlag((System.Enum)StatusFlags.Reserved) && StartPointer == 0)
 				{
 					product.DeviceFlags |= DraveFen.SDK.DraveFenIO.DEVICE_FLAGS.DISABLE_LOGGING;
 				}
@@ -542,7 +542,7 @@ namespace Devices
 			}
 			// Reading counts are zeroed when nothing is logged. A failure while counting also
 			// zeroes them and reports ERROR_RETRIEVING_LOGS.
-			if (ExtendedFlag == 0 && ReadingLimit == 0 && !ShouldLogReading(profile, product))
+			if (WritePointer == 0 && StartPointer == 0 && !ShouldLogReading(profile, product))
 			{
 				product.NumStartedReadings = (product.NumOfReadings = (product.NumPrestartReadings = 0u));
 			}

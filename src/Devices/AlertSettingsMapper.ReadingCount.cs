@@ -10,9 +10,9 @@ namespace Devices
 		{
 			// Clamp the write position to the buffer end so that the subtractions below cannot
 			// underflow.
-			if (this.ExtendedFlag > this.EndIndex)
+			if (this.WritePointer > this.EndIndex)
 			{
-				this.ExtendedFlag = this.EndIndex;
+				this.WritePointer = this.EndIndex;
 			}
 			uint num = (uint)profile.ReadingSize[1];
 			// Readings per memory page: a 256-byte page minus one reading's worth of space,
@@ -23,11 +23,11 @@ namespace Devices
 			{
 				if (this.LTStatus.HasFlag(StatusFlags.Connected))
 				{
-					if (this.ExtendedFlag == 0U)
+					if (this.WritePointer == 0U)
 					{
 						info.NumPrestartReadings = this.EndIndex;
 					}
-					else if (this.ExtendedFlag % num2 == 0U)
+					else if (this.WritePointer % num2 == 0U)
 					{
 						info.NumPrestartReadings = this.EndIndex;
 					}
@@ -35,99 +35,99 @@ namespace Devices
 					{
 						// The log has wrapped into a partly filled last page. Only the readings in
 						// that page count past the last full page. With EndIndex 1270, num2 127
-						// and ExtendedFlag 300, this gives 1270 - 127 + 46 = 1189.
-						info.NumPrestartReadings = this.EndIndex - num2 + this.ExtendedFlag % num2;
+						// and WritePointer 300, this gives 1270 - 127 + 46 = 1189.
+						info.NumPrestartReadings = this.EndIndex - num2 + this.WritePointer % num2;
 					}
 				}
 				else
 				{
-					info.NumPrestartReadings = this.ExtendedFlag;
+					info.NumPrestartReadings = this.WritePointer;
 				}
-				this.ReadingLimit = 0U;
+				this.StartPointer = 0U;
 				info.NumStartedReadings = 0U;
 			}
-			else if (this.ReadingLimit == 0U && !this.LTStatus.HasFlag(StatusFlags.Connected))
+			else if (this.StartPointer == 0U && !this.LTStatus.HasFlag(StatusFlags.Connected))
 			{
 				if (this.LTStatus.HasFlag(StatusFlags.Locked))
 				{
-					if (this.ExtendedFlag == 0U)
+					if (this.WritePointer == 0U)
 					{
 						info.NumStartedReadings = this.EndIndex;
 					}
-					else if (this.ExtendedFlag % num2 == 0U)
+					else if (this.WritePointer % num2 == 0U)
 					{
 						info.NumStartedReadings = this.EndIndex;
 					}
 					else
 					{
-						info.NumStartedReadings = this.EndIndex - num2 + this.ExtendedFlag % num2;
+						info.NumStartedReadings = this.EndIndex - num2 + this.WritePointer % num2;
 					}
 				}
 				else
 				{
-					info.NumStartedReadings = this.ExtendedFlag;
+					info.NumStartedReadings = this.WritePointer;
 				}
 				info.NumPrestartReadings = 0U;
 			}
-			else if (this.ReadingLimit == 0U && this.LTStatus.HasFlag(StatusFlags.Connected) && this.LTStatus.HasFlag(StatusFlags.Locked))
+			else if (this.StartPointer == 0U && this.LTStatus.HasFlag(StatusFlags.Connected) && this.LTStatus.HasFlag(StatusFlags.Locked))
 			{
-				if (this.ExtendedFlag % num2 == 0U)
+				if (this.WritePointer % num2 == 0U)
 				{
 					info.NumStartedReadings = this.EndIndex;
 				}
 				else
 				{
-					info.NumStartedReadings = this.EndIndex - num2 + this.ExtendedFlag % num2;
+					info.NumStartedReadings = this.EndIndex - num2 + this.WritePointer % num2;
 				}
 				info.NumPrestartReadings = 0U;
 			}
-			else if (this.ReadingLimit == 0U && this.LTStatus.HasFlag(StatusFlags.Connected) && !this.LTStatus.HasFlag(StatusFlags.Locked))
+			else if (this.StartPointer == 0U && this.LTStatus.HasFlag(StatusFlags.Connected) && !this.LTStatus.HasFlag(StatusFlags.Locked))
 			{
-				info.NumOfReadings = this.ExtendedFlag;
-				uint num3 = this.ExtendedFlag % num2;
+				info.NumOfReadings = this.WritePointer;
+				uint num3 = this.WritePointer % num2;
 					// The wrapped prestart log loses the unused tail of the current page. With
-					// EndIndex 1270, ExtendedFlag 300 and num2 127, the remainder is 46, so
+					// EndIndex 1270, WritePointer 300 and num2 127, the remainder is 46, so
 					// prestart = 1270 - 300 - 81 = 889.
-					info.NumPrestartReadings = this.EndIndex - this.ExtendedFlag - ((num3 == 0U) ? 0U : (num2 - num3));
+					info.NumPrestartReadings = this.EndIndex - this.WritePointer - ((num3 == 0U) ? 0U : (num2 - num3));
 			}
 			else if (this.LTStatus.HasFlag(StatusFlags.Locked))
 			{
-				if (this.ExtendedFlag % num2 == 0U)
+				if (this.WritePointer % num2 == 0U)
 				{
 					info.NumStartedReadings = this.EndIndex;
 				}
 				else
 				{
-					info.NumStartedReadings = this.EndIndex - num2 + this.ExtendedFlag % num2;
+					info.NumStartedReadings = this.EndIndex - num2 + this.WritePointer % num2;
 				}
 				info.NumPrestartReadings = 0U;
 			}
 			else
 			{
-				uint num4 = this.ExtendedFlag % num2;
-				if (this.ExtendedFlag > this.ReadingLimit)
+				uint num4 = this.WritePointer % num2;
+				if (this.WritePointer > this.StartPointer)
 				{
-					info.NumStartedReadings = this.ExtendedFlag - this.ReadingLimit;
+					info.NumStartedReadings = this.WritePointer - this.StartPointer;
 					if (this.LTStatus.HasFlag(StatusFlags.Connected))
 					{
 							info.NumPrestartReadings = this.EndIndex - info.NumStartedReadings - ((num4 == 0U) ? 0U : (num2 - num4));
 					}
 					else
 					{
-						info.NumPrestartReadings = this.ReadingLimit;
+						info.NumPrestartReadings = this.StartPointer;
 					}
 				}
-				else if (this.ExtendedFlag == this.ReadingLimit || this.ReadingLimit / num2 == this.ExtendedFlag / num2)
+				else if (this.WritePointer == this.StartPointer || this.StartPointer / num2 == this.WritePointer / num2)
 				{
-					info.NumStartedReadings = this.EndIndex - num2 + this.ExtendedFlag % num2;
+					info.NumStartedReadings = this.EndIndex - num2 + this.WritePointer % num2;
 					info.NumPrestartReadings = 0U;
 				}
 				else
 				{
-					info.NumStartedReadings = this.EndIndex - this.ReadingLimit + this.ExtendedFlag;
+					info.NumStartedReadings = this.EndIndex - this.StartPointer + this.WritePointer;
 					// The prestart part ends where the main log began. The same partial-page gap
 					// is subtracted so that the counts stay on whole pages.
-					info.NumPrestartReadings = this.ReadingLimit - this.ExtendedFlag - ((num4 == 0U) ? 0U : num2 - num4);
+					info.NumPrestartReadings = this.StartPointer - this.WritePointer - ((num4 == 0U) ? 0U : num2 - num4);
 				}
 			}
 			if (this.LTStatus.HasFlag(StatusFlags.Connected))
@@ -338,11 +338,11 @@ namespace Devices
 
 		internal override void ReadConfigFromMemory(FirmwareProfile profile)
 		{
-			this.ExtendedFlag = ByteConverter.ToUInt32(ByteConverter.ReverseBytes(GetByteRange(profile.ExtendedFlagRange[0], profile.ExtendedFlagRange[1], this.RawData)));
+			this.WritePointer = ByteConverter.ToUInt32(ByteConverter.ReverseBytes(GetByteRange(profile.ExtendedFlagRange[0], profile.ExtendedFlagRange[1], this.RawData)));
 			this.ReadingsTotal = ByteConverter.ToUInt32(ByteConverter.ReverseBytes(GetByteRange(profile.StartIndexRange[0], profile.StartIndexRange[1], this.RawData)));
 			this.EndIndex = ByteConverter.ToUInt32(ByteConverter.ReverseBytes(GetByteRange(profile.EndIndexRange[0], profile.EndIndexRange[1], this.RawData)));
 			this.ReadingsWritten = ByteConverter.ToUInt32(ByteConverter.ReverseBytes(GetByteRange(profile.ReadingsWrittenRange[0], profile.ReadingsWrittenRange[1], this.RawData)));
-			this.ReadingLimit = ByteConverter.ToUInt32(ByteConverter.ReverseBytes(GetByteRange(profile.ReadingLimitRange[0], profile.ReadingLimitRange[1], this.RawData)));
+			this.StartPointer = ByteConverter.ToUInt32(ByteConverter.ReverseBytes(GetByteRange(profile.ReadingLimitRange[0], profile.ReadingLimitRange[1], this.RawData)));
 			// Clamp before rounding, so the result never exceeds MaxBuffer.
 			if (this.EndIndex > this.MaxBuffer)
 			{

@@ -35,7 +35,7 @@ namespace Devices
         internal override DraveFen.SDK.DraveFenIO.ERROR_CODES DecodeReadings(FirmwareProfile objUSBState, ref DraveFen.SDK.DraveFenIO.ProductInfo refProd, SerialDeviceBase objDevice, DraveFen.SDK.DraveFenIO.DraveFenHandle objHandle)
         {
             // Configuration fields have to be loaded from the raw image before anything below
-            // reads MemorySize, ExtendedFlag, EndIndex or the flag addresses.
+            // reads MemorySize, WritePointer, EndIndex or the flag addresses.
             ReadConfigFromMemory(objUSBState);
             refProd.Readings.Clear();
 
@@ -52,11 +52,11 @@ namespace Devices
             uint wNumReadingAddrInSector = Convert.ToUInt32((256u - wPackedBytes) / wPackedBytes); //floor
             // Converts a reading count into a slot count by adding one CRC slot per full sector.
             // For example, 300 readings with 127 per sector gives 300 + 2 = 302 slots.
-            uint wNumReadingsToStartAddr = ExtendedFlag + ExtendedFlag / wNumReadingAddrInSector;
+            uint wNumReadingsToStartAddr = WritePointer + WritePointer / wNumReadingAddrInSector;
             uint wNumReadingsToBottomAddr = EndIndex + EndIndex / wNumReadingAddrInSector;
             // This is the byte limit used to clamp the re-read window below. It is the whole
             // memory when wrapped, otherwise the byte offset of the start address.
-            uint wNumReadingsMax = bMemoryWrapped ? MemorySize : (ExtendedFlag * wPackedBytes + wPackedBottomIndex);
+            uint wNumReadingsMax = bMemoryWrapped ? MemorySize : (WritePointer * wPackedBytes + wPackedBottomIndex);
             // The window length for the verification re-read. It can shrink below 256 only when
             // the memory is smaller than that.
             uint wRepeatLength = 256;
@@ -103,7 +103,7 @@ namespace Devices
             //With 2 byte readings and an odd start address, copy the start time bytes in front of the start address
             if ((wNumReadingsToStartAddr % 2) != 0 && wPackedBytes == 2)
             {
-                int relativePointer = Convert.ToInt32((ExtendedFlag - 1) * wPackedBytes + ExtendedFlag / wNumReadingAddrInSector * wPackedBytes);
+                int relativePointer = Convert.ToInt32((WritePointer - 1) * wPackedBytes + WritePointer / wNumReadingAddrInSector * wPackedBytes);
                 for (int timeByteCounter = 0; timeByteCounter < wPackedBytes; timeByteCounter++)
                 {
                     ExtendedRawData[relativePointer + timeByteCounter] = RawData[Convert.ToInt32(objUSBState.StartTimeAddress[0] + timeByteCounter)];
@@ -271,10 +271,10 @@ namespace Devices
             }
 
             // Rotates the wrapped ring so the oldest readings come first. For example, 10 readings
-            // with ExtendedFlag 3 become the order 3..9 then 0..2.
-            if (bMemoryWrapped && ExtendedFlag != 0)
+            // with WritePointer 3 become the order 3..9 then 0..2.
+            if (bMemoryWrapped && WritePointer != 0)
             {
-                uint wHadledRollover = ExtendedFlag;
+                uint wHadledRollover = WritePointer;
                 DraveFen.SDK.DraveFenIO.SensorReading[] tempSensorStruct1 = new DraveFen.SDK.DraveFenIO.SensorReading[vecReadings.Count - wHadledRollover];
                 DraveFen.SDK.DraveFenIO.SensorReading[] tempSensorStruct2 = new DraveFen.SDK.DraveFenIO.SensorReading[wHadledRollover];
                 vecReadings.CopyTo(Convert.ToInt32(wHadledRollover), tempSensorStruct1, 0, Convert.ToInt32(vecReadings.Count - wHadledRollover));

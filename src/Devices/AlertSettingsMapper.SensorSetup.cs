@@ -125,12 +125,12 @@ namespace Devices
             // Connected or locked devices always log.
             if (!(LTStatus.HasFlag(StatusFlags.Connected) || LTStatus.HasFlag(StatusFlags.Locked)))
             {
-                // Otherwise a reading is refused once ExtendedFlag goes past a positive
-                // ReadingLimit. When it equals the limit, or the limit is zero or negative, it is
-                // logged only while not paused and ExtendedFlag equals ReadingLimit.
-                if ((this.ReadingLimit <= 0) || (this.ExtendedFlag >= this.ReadingLimit))
+                // Otherwise a reading is refused once WritePointer goes past a positive
+                // StartPointer. When it equals the limit, or the limit is zero or negative, it is
+                // logged only while not paused and WritePointer equals StartPointer.
+                if ((this.StartPointer <= 0) || (this.WritePointer >= this.StartPointer))
                 {
-                    return !LTStatus.HasFlag(StatusFlags.Paused) && this.ReadingLimit == this.ExtendedFlag;
+                    return !LTStatus.HasFlag(StatusFlags.Paused) && this.StartPointer == this.WritePointer;
                 }
             }
 

@@ -202,26 +202,26 @@ namespace Devices
 		}
 		internal virtual void ReadConfigFromMemory(FirmwareProfile profile)
 		{
-			ExtendedFlag = ByteConverter.ToUInt32(GetByteRange(profile.ExtendedFlagRange[0], profile.ExtendedFlagRange[1], RawData));
-			if (ExtendedFlag == 0 && FirmwareVersion == 5 && RevisionMajor > 1)
+			WritePointer = ByteConverter.ToUInt32(GetByteRange(profile.ExtendedFlagRange[0], profile.ExtendedFlagRange[1], RawData));
+			if (WritePointer == 0 && FirmwareVersion == 5 && RevisionMajor > 1)
 			{
 				// Some revisions of firmware 5 keep the extended flag in header bytes 7 and 8,
 				// high byte first, e.g. 0x01 and 0x2C give 300.
-				ExtendedFlag = (uint)((HeaderBytes[7] << 8) + HeaderBytes[8]);
+				WritePointer = (uint)((HeaderBytes[7] << 8) + HeaderBytes[8]);
 			}
 			ReadingsTotal = ByteConverter.ToUInt32(GetByteRange(profile.StartIndexRange[0], profile.StartIndexRange[1], RawData));
 			EndIndex = ByteConverter.ToUInt32(GetByteRange(profile.EndIndexRange[0], profile.EndIndexRange[1], RawData));
 			ReadingsWritten = ByteConverter.ToUInt32(GetByteRange(profile.ReadingsWrittenRange[0], profile.ReadingsWrittenRange[1], RawData));
-			ReadingLimit = ByteConverter.ToUInt32(GetByteRange(profile.ReadingLimitRange[0], profile.ReadingLimitRange[1], RawData));
+			StartPointer = ByteConverter.ToUInt32(GetByteRange(profile.ReadingLimitRange[0], profile.ReadingLimitRange[1], RawData));
 			// A ready logger reports no reading limit, and a limit beyond the buffer is treated as
 			// unset (0), while an end index beyond the buffer is clamped to MaxBuffer instead.
 			if (LTStatus.HasFlag(StatusFlags.Ready))
 			{
-				ReadingLimit = 0u;
+				StartPointer = 0u;
 			}
-			if (ReadingLimit > MaxBuffer)
+			if (StartPointer > MaxBuffer)
 			{
-				ReadingLimit = 0u;
+				StartPointer = 0u;
 			}
 			if (EndIndex > MaxBuffer)
 			{

@@ -507,7 +507,7 @@ namespace Devices
                 productInfo.DeviceFlags = productInfo.DeviceFlags | DraveFen.SDK.DraveFenIO.DEVICE_FLAGS.PASSWORD_LOCKED;
             if (DataFlags.HasFlag(DraveFen.SDK.DraveFenIO.DATA_FLAGS.DOWNLOAD_STOP))
                 productInfo.DeviceFlags = productInfo.DeviceFlags | DraveFen.SDK.DraveFenIO.DEVICE_FLAGS.DOWNLOAD_STOP;
-            if (!LTStatus.HasFlag(StatusFlags.Reserved) && ReadingLimit == 0)
+            if (!LTStatus.HasFlag(StatusFlags.Reserved) && StartPointer == 0)
                 productInfo.DeviceFlags = productInfo.DeviceFlags | DraveFen.SDK.DraveFenIO.DEVICE_FLAGS.DISABLE_LOGGING;
             if (!(FirmwareVersion == 1 && RevisionMajor < 2))
                 productInfo.DeviceFlags = productInfo.DeviceFlags | DraveFen.SDK.DraveFenIO.DEVICE_FLAGS.CAN_HIBERNATE;
@@ -533,7 +533,7 @@ namespace Devices
                 productInfo.MaxReadings = LogBufferSize - (Convert.ToUInt32(LogBufferSize * profile.LogSizeInfo[1] / 256) + 2);
             }
 
-            if ((ExtendedFlag > 0 && FirmwareVersion < 9) || FirmwareVersion == 11)
+            if ((WritePointer > 0 && FirmwareVersion < 9) || FirmwareVersion == 11)
             {
                 try
                 {

@@ -98,11 +98,11 @@ namespace Devices
             PrimaryMemory = new SDKMemory();
             SecondaryMemory = new SDKMemory();
 
-            ExtendedFlag = 0;
+            WritePointer = 0;
             ReadingsTotal = 0;
             EndIndex = 0;
             ReadingsWritten = 0;
-            ReadingLimit = 0;
+            StartPointer = 0;
             ControlFlags = FrameFlags.None;
             timeOffsetSeconds = 0;
             ReadRepeat = false;

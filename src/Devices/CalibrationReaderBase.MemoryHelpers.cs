@@ -62,9 +62,9 @@ namespace Devices
             DateTime nowDateTime = DateTime.Now;
             if (resultDateTime < nowDateTime)
             {
-                if (ExtendedFlag == 0)
+                if (WritePointer == 0)
                 {
-                    // A time before now with ExtendedFlag 0 is treated as a wrapped 24-bit
+                    // A time before now with WritePointer 0 is treated as a wrapped 24-bit
                     // counter, so 16777216 (2^24) seconds are added back.
                     resultDateTime = resultDateTime.AddSeconds((16777216));
                 }

@@ -17,8 +17,8 @@ namespace Devices
         {
             // Any pointer beyond EndIndex is clamped to EndIndex, so every later formula can
             // assume the pointer lies inside the memory range.
-            if (ExtendedFlag > EndIndex)
-                ExtendedFlag = EndIndex;
+            if (WritePointer > EndIndex)
+                WritePointer = EndIndex;
             bool bAdjustPrestart = false;
             // Parameters[1] must be non-zero, because the integer division on the next line throws
             // DivideByZeroException on 0.
@@ -29,25 +29,25 @@ namespace Devices
             uint _readWritePointer = blockSize;
 
             // Check to see if LT40N has wrapped.
-            if (ExtendedFlag < ReadingLimit && !(LTStatus.HasFlag(StatusFlags.Locked) || LTStatus.HasFlag(StatusFlags.Paused) || LTStatus.HasFlag(StatusFlags.Connected)))
+            if (WritePointer < StartPointer && !(LTStatus.HasFlag(StatusFlags.Locked) || LTStatus.HasFlag(StatusFlags.Paused) || LTStatus.HasFlag(StatusFlags.Connected)))
             {
                 // Each full block holds one slot that is not a reading, so one is subtracted per
                 // block. One more is subtracted when the pointer sits on the last slot of a block.
                 // Example with a block of 128 and a pointer of 300: 300 - 2 - 0 = 298.
-                productInfo.NumOfReadings = Convert.ToUInt32(ExtendedFlag - Convert.ToUInt32(ExtendedFlag / _readWritePointer) - ((ExtendedFlag & (_readWritePointer - 1)) != (_readWritePointer - 1) ? 0 : 1));
+                productInfo.NumOfReadings = Convert.ToUInt32(WritePointer - Convert.ToUInt32(WritePointer / _readWritePointer) - ((WritePointer & (_readWritePointer - 1)) != (_readWritePointer - 1) ? 0 : 1));
 
-                // Clearing ReadingLimit in both branches keeps the later ReadingLimit == 1 and
-                // ReadingLimit == 0 tests from acting on a stale limit.
+                // Clearing StartPointer in both branches keeps the later StartPointer == 1 and
+                // StartPointer == 0 tests from acting on a stale limit.
                 if (LTStatus.HasFlag(StatusFlags.Busy))
                 {
                     productInfo.NumPrestartReadings = productInfo.NumOfReadings;
-                    ReadingLimit = 0;
+                    StartPointer = 0;
                     bAdjustPrestart = true;
                 }
                 else
                 {
                     productInfo.NumStartedReadings = productInfo.NumOfReadings;
-                    ReadingLimit = 0;
+                    StartPointer = 0;
                     bAdjustPrestart = false;
                 }
             }
@@ -60,7 +60,7 @@ namespace Devices
             }
             else
             {
-                if ((LTStatus.HasFlag(StatusFlags.Busy)) || (LTStatus.HasFlag(StatusFlags.Connected) && ReadingLimit == 0)) //if not wrapped
+                if ((LTStatus.HasFlag(StatusFlags.Busy)) || (LTStatus.HasFlag(StatusFlags.Connected) && StartPointer == 0)) //if not wrapped
                 {
                     productInfo.NumOfReadings = 0;
                     bAdjustPrestart = true;
@@ -70,10 +70,10 @@ namespace Devices
                     // When the limit lies beyond the pointer, the data wraps through EndIndex, so
                     // the count is taken from the limit to the end and then from the start to the
                     // pointer.
-                    if (ReadingLimit > ExtendedFlag)
-                        productInfo.NumOfReadings = EndIndex - ReadingLimit + ExtendedFlag - 1 + Convert.ToUInt16(ReadingLimit / GetSampleLimit()) - Convert.ToUInt16(EndIndex / GetSampleLimit()) - Convert.ToUInt16(ExtendedFlag / GetSampleLimit());
+                    if (StartPointer > WritePointer)
+                        productInfo.NumOfReadings = EndIndex - StartPointer + WritePointer - 1 + Convert.ToUInt16(StartPointer / GetSampleLimit()) - Convert.ToUInt16(EndIndex / GetSampleLimit()) - Convert.ToUInt16(WritePointer / GetSampleLimit());
                     else
-                        productInfo.NumOfReadings = ExtendedFlag - ReadingLimit + Convert.ToUInt16(ReadingLimit / GetSampleLimit()) - Convert.ToUInt16(ExtendedFlag / GetSampleLimit());
+                        productInfo.NumOfReadings = WritePointer - StartPointer + Convert.ToUInt16(StartPointer / GetSampleLimit()) - Convert.ToUInt16(WritePointer / GetSampleLimit());
                     bAdjustPrestart = true;
                 }
                 else if (LTStatus.HasFlag(StatusFlags.Ready))
@@ -83,17 +83,17 @@ namespace Devices
                 }
                 else
                 {
-                    if (ExtendedFlag > 0 && ReadingsTotal > ReadingsWritten)
+                    if (WritePointer > 0 && ReadingsTotal > ReadingsWritten)
                         productInfo.NumOfReadings = ReadingsTotal - ReadingsWritten;
                     else
                         productInfo.NumOfReadings = 0;
                     // Prestart readings are added only while the main count is below the usable
                     // capacity, which is EndIndex less one slot per block.
-                    bAdjustPrestart = productInfo.NumOfReadings < EndIndex - Convert.ToUInt16(EndIndex / GetSampleLimit()) - (ReadingLimit > 0 ? 1 : 0);
+                    bAdjustPrestart = productInfo.NumOfReadings < EndIndex - Convert.ToUInt16(EndIndex / GetSampleLimit()) - (StartPointer > 0 ? 1 : 0);
 
                     // A single-slot pointer with no limit and no status flags set counts as
                     // exactly one main reading with no prestart.
-                    if (ExtendedFlag == 1 && ReadingLimit == 0 && (!(LTStatus.HasFlag(StatusFlags.Reserved) || LTStatus.HasFlag(StatusFlags.Locked) || LTStatus.HasFlag(StatusFlags.Error) || LTStatus.HasFlag(StatusFlags.Busy) || LTStatus.HasFlag(StatusFlags.Connected) || LTStatus.HasFlag(StatusFlags.Ready))))
+                    if (WritePointer == 1 && StartPointer == 0 && (!(LTStatus.HasFlag(StatusFlags.Reserved) || LTStatus.HasFlag(StatusFlags.Locked) || LTStatus.HasFlag(StatusFlags.Error) || LTStatus.HasFlag(StatusFlags.Busy) || LTStatus.HasFlag(StatusFlags.Connected) || LTStatus.HasFlag(StatusFlags.Ready))))
                     {
                         productInfo.NumOfReadings = 1;
                         bAdjustPrestart = false;
@@ -101,10 +101,10 @@ namespace Devices
                     else if (ReadingsWritten > 0 && !(LTStatus.HasFlag(StatusFlags.Reserved) || LTStatus.HasFlag(StatusFlags.Error) || LTStatus.HasFlag(StatusFlags.Busy) || LTStatus.HasFlag(StatusFlags.Ready)))
                     {
                         uint uiTmpBlock;
-                        if (ReadingLimit >= ExtendedFlag)
-                            uiTmpBlock = EndIndex - ReadingLimit + ExtendedFlag - 1 + Convert.ToUInt16(ReadingLimit / GetSampleLimit()) - Convert.ToUInt16(EndIndex / GetSampleLimit()) - Convert.ToUInt16(ExtendedFlag / GetSampleLimit());
+                        if (StartPointer >= WritePointer)
+                            uiTmpBlock = EndIndex - StartPointer + WritePointer - 1 + Convert.ToUInt16(StartPointer / GetSampleLimit()) - Convert.ToUInt16(EndIndex / GetSampleLimit()) - Convert.ToUInt16(WritePointer / GetSampleLimit());
                         else
-                            uiTmpBlock = ExtendedFlag - ReadingLimit + Convert.ToUInt16(ReadingLimit / GetSampleLimit()) - Convert.ToUInt16(ExtendedFlag / GetSampleLimit());
+                            uiTmpBlock = WritePointer - StartPointer + Convert.ToUInt16(StartPointer / GetSampleLimit()) - Convert.ToUInt16(WritePointer / GetSampleLimit());
 
                         // The block estimate replaces the count only if it is larger and still
                         // below ReadingsTotal. Otherwise an empty checksum with a one-reading
@@ -122,11 +122,11 @@ namespace Devices
                         || LTStatus.HasFlag(StatusFlags.Busy)
                         || LTStatus.HasFlag(StatusFlags.Ready)))
                     {
-                        if (ReadingLimit >= ExtendedFlag)
+                        if (StartPointer >= WritePointer)
                         {
-                            productInfo.NumOfReadings = EndIndex - ReadingLimit + ExtendedFlag - 1 + Convert.ToUInt16(ReadingLimit / 128) - Convert.ToUInt16(EndIndex / 128) - Convert.ToUInt16(ExtendedFlag / 128);
+                            productInfo.NumOfReadings = EndIndex - StartPointer + WritePointer - 1 + Convert.ToUInt16(StartPointer / 128) - Convert.ToUInt16(EndIndex / 128) - Convert.ToUInt16(WritePointer / 128);
                             // Equal pointers would otherwise count one reading too many.
-                            if (ReadingLimit == ExtendedFlag)
+                            if (StartPointer == WritePointer)
                                 productInfo.NumOfReadings--;
                             else if (!(LTStatus.HasFlag(StatusFlags.Locked) || LTStatus.HasFlag(StatusFlags.Connected))
                                 && ReadingsWritten == 0
@@ -135,9 +135,9 @@ namespace Devices
                         }
                         else if (productInfo.NumOfReadings != ReadingsTotal)
                         {
-                            uint uiTmpBlock = (ExtendedFlag - ReadingLimit) + Convert.ToUInt16(ReadingLimit / 128) - Convert.ToUInt16(ExtendedFlag / 128);
+                            uint uiTmpBlock = (WritePointer - StartPointer) + Convert.ToUInt16(StartPointer / 128) - Convert.ToUInt16(WritePointer / 128);
                             if (!LTStatus.HasFlag(StatusFlags.Locked)
-                                && ExtendedFlag >= EndIndex - 1
+                                && WritePointer >= EndIndex - 1
                                 && uiTmpBlock == productInfo.NumOfReadings + 1)
                             {
                                 uiTmpBlock--;
@@ -145,23 +145,23 @@ namespace Devices
                             productInfo.NumOfReadings = uiTmpBlock;
                         }
                     }
-                    else if (LTStatus.HasFlag(StatusFlags.Reserved) || LTStatus.HasFlag(StatusFlags.Error) || LTStatus.HasFlag(StatusFlags.Busy) || LTStatus.HasFlag(StatusFlags.Ready) || ReadingLimit != 0)
+                    else if (LTStatus.HasFlag(StatusFlags.Reserved) || LTStatus.HasFlag(StatusFlags.Error) || LTStatus.HasFlag(StatusFlags.Busy) || LTStatus.HasFlag(StatusFlags.Ready) || StartPointer != 0)
                     {
-                        uint uiTmpBlock = ExtendedFlag > ReadingLimit ? ExtendedFlag - ReadingLimit + Convert.ToUInt16(ReadingLimit / _readWritePointer) - Convert.ToUInt16(ExtendedFlag / _readWritePointer) :
-                            (EndIndex - (ReadingLimit - ExtendedFlag)) + Convert.ToUInt16(ReadingLimit / _readWritePointer) - Convert.ToUInt16(EndIndex / _readWritePointer) - Convert.ToUInt16(ExtendedFlag / _readWritePointer);
+                        uint uiTmpBlock = WritePointer > StartPointer ? WritePointer - StartPointer + Convert.ToUInt16(StartPointer / _readWritePointer) - Convert.ToUInt16(WritePointer / _readWritePointer) :
+                            (EndIndex - (StartPointer - WritePointer)) + Convert.ToUInt16(StartPointer / _readWritePointer) - Convert.ToUInt16(EndIndex / _readWritePointer) - Convert.ToUInt16(WritePointer / _readWritePointer);
                         // Near the end of memory, an estimate exactly one above the stored count
                         // is treated as the same count.
-                        if (!LTStatus.HasFlag(StatusFlags.Locked) && ExtendedFlag >= EndIndex - 1 && uiTmpBlock == productInfo.NumOfReadings + 1)
+                        if (!LTStatus.HasFlag(StatusFlags.Locked) && WritePointer >= EndIndex - 1 && uiTmpBlock == productInfo.NumOfReadings + 1)
                             uiTmpBlock--;
 
                         if (productInfo.NumOfReadings > uiTmpBlock)
                             productInfo.NumOfReadings = uiTmpBlock;
-                        else if (productInfo.NumOfReadings < uiTmpBlock && ReadingLimit == 0)
+                        else if (productInfo.NumOfReadings < uiTmpBlock && StartPointer == 0)
                         {
                             // A limit is derived only when none was stored, from the readings not
                             // yet accounted for.
-                            ReadingLimit = (uiTmpBlock - productInfo.NumOfReadings);
-                            ReadingLimit -= ReadingLimit / _readWritePointer + 1; //readings on the very first block do not have a flag    
+                            StartPointer = (uiTmpBlock - productInfo.NumOfReadings);
+                            StartPointer -= StartPointer / _readWritePointer + 1; //readings on the very first block do not have a flag    
                         }
                     }
                 }
@@ -174,24 +174,24 @@ namespace Devices
             // NumStartedReadings holds only main-log readings. The prestart share is added to
             // NumOfReadings further down.
             productInfo.NumStartedReadings = productInfo.NumOfReadings;
-            if (ReadingLimit == 1 && !LTStatus.HasFlag(StatusFlags.Connected))
+            if (StartPointer == 1 && !LTStatus.HasFlag(StatusFlags.Connected))
             {
                 productInfo.NumPrestartReadings = 0;
                 bAdjustPrestart = false;
             }
             // With no limit and main readings already present, any prestart readings are already
             // part of the main count, so none are added.
-            if ((bAdjustPrestart && !(ReadingLimit == 0 && productInfo.NumOfReadings > 0)))
+            if ((bAdjustPrestart && !(StartPointer == 0 && productInfo.NumOfReadings > 0)))
             {
-                if (ReadingLimit >= ExtendedFlag)
+                if (StartPointer >= WritePointer)
                 {
                     // The prestart readings run from just past the pointer up to the limit. Equal
                     // values mean none.
-                    productInfo.NumPrestartReadings = ReadingLimit == ExtendedFlag ? 0 : ReadingLimit - ExtendedFlag - 1;
+                    productInfo.NumPrestartReadings = StartPointer == WritePointer ? 0 : StartPointer - WritePointer - 1;
 
                     //Reduce the readings by one block if requested prestarted ors log is wrapped and current readwrite pointer is at the end of a block
-                    var usTmpReadWritePointerBlock = Convert.ToInt32(((ReadingLimit & 1) <= 0 ? ((ReadingLimit & Convert.ToUInt32(GetSampleLimit() - 1)) <= 0 ? ReadingLimit - 1 : ReadingLimit) : ReadingLimit - 2) / GetSampleLimit());
-                    var usTmpNumOfReadingsBlock = Convert.ToInt32(ExtendedFlag / GetSampleLimit());
+                    var usTmpReadWritePointerBlock = Convert.ToInt32(((StartPointer & 1) <= 0 ? ((StartPointer & Convert.ToUInt32(GetSampleLimit() - 1)) <= 0 ? StartPointer - 1 : StartPointer) : StartPointer - 2) / GetSampleLimit());
+                    var usTmpNumOfReadingsBlock = Convert.ToInt32(WritePointer / GetSampleLimit());
                     if (usTmpReadWritePointerBlock != usTmpNumOfReadingsBlock)
                         productInfo.NumPrestartReadings = Convert.ToUInt32(productInfo.NumPrestartReadings - (usTmpReadWritePointerBlock - usTmpNumOfReadingsBlock));
 
@@ -202,13 +202,13 @@ namespace Devices
                     {
                         // One extra slot is dropped unless the limit's position within its block
                         // is the first slot or slot 127.
-                        bool adjustPrestart = (((((ReadingLimit - 1) & (GetSampleLimit() - 1)) > 0) && (((ReadingLimit - 1) & (GetSampleLimit() - 1)) != 127)) ? true : false);
-                        productInfo.NumPrestartReadings = Convert.ToUInt32(ReadingLimit - (adjustPrestart ? 2 : 1));
-                        productInfo.NumPrestartReadings -= (uint)(ReadingLimit / GetSampleLimit());
+                        bool adjustPrestart = (((((StartPointer - 1) & (GetSampleLimit() - 1)) > 0) && (((StartPointer - 1) & (GetSampleLimit() - 1)) != 127)) ? true : false);
+                        productInfo.NumPrestartReadings = Convert.ToUInt32(StartPointer - (adjustPrestart ? 2 : 1));
+                        productInfo.NumPrestartReadings -= (uint)(StartPointer / GetSampleLimit());
                         // A wrapped prestart log also holds the readings from the pointer to
                         // EndIndex, less one slot per block in that span.
-                        productInfo.NumPrestartReadings += (uint)(EndIndex - ExtendedFlag);
-                        productInfo.NumPrestartReadings -= (uint)((EndIndex / GetSampleLimit()) - (ExtendedFlag / GetSampleLimit()));
+                        productInfo.NumPrestartReadings += (uint)(EndIndex - WritePointer);
+                        productInfo.NumPrestartReadings -= (uint)((EndIndex / GetSampleLimit()) - (WritePointer / GetSampleLimit()));
                     }
                     else
                     {
@@ -222,14 +222,14 @@ namespace Devices
                 {
                     if (productInfo.NumOfReadings > 0)
                     {
-                        var usTempOfEndRange = (((ReadingLimit - 1) & (GetSampleLimit() - 1)) <= 0 || ((ReadingLimit - 1) & (GetSampleLimit() - 1)) == (GetSampleLimit() - 1) ? 0 : 1);
-                        productInfo.NumPrestartReadings = Convert.ToUInt32(ReadingLimit - usTempOfEndRange);
-                        productInfo.NumPrestartReadings -= Convert.ToUInt32(ReadingLimit / GetSampleLimit());
+                        var usTempOfEndRange = (((StartPointer - 1) & (GetSampleLimit() - 1)) <= 0 || ((StartPointer - 1) & (GetSampleLimit() - 1)) == (GetSampleLimit() - 1) ? 0 : 1);
+                        productInfo.NumPrestartReadings = Convert.ToUInt32(StartPointer - usTempOfEndRange);
+                        productInfo.NumPrestartReadings -= Convert.ToUInt32(StartPointer / GetSampleLimit());
                     }
                     else
                     {
                         // Without a limit, the pointer alone marks the prestart extent.
-                        productInfo.NumPrestartReadings = ReadingLimit > 0 ? ReadingLimit : ExtendedFlag;
+                        productInfo.NumPrestartReadings = StartPointer > 0 ? StartPointer : WritePointer;
                         productInfo.NumPrestartReadings -= Convert.ToUInt32(productInfo.NumPrestartReadings / GetSampleLimit());
                     }
                 }
@@ -242,12 +242,12 @@ namespace Devices
 
             if (LTStatus.HasFlag(StatusFlags.Connected) || LTStatus.HasFlag(StatusFlags.Locked) ||
                 //if a full block is missing and is not yet detected by the logger
-                ExtendedFlag + 1 < ReadingLimit || (ExtendedFlag == 1 && ReadingLimit == 0 && productInfo.NumStartedReadings > 1))
+                WritePointer + 1 < StartPointer || (WritePointer == 1 && StartPointer == 0 && productInfo.NumStartedReadings > 1))
             {
                 //if readwrite pointer is block aligned don't change anything else remove the full block on readw pointer
                 int missingBlock;
                 // A block-aligned pointer leaves nothing partly written, so nothing is removed.
-                if ((ExtendedFlag & (Convert.ToUInt32(GetSampleLimit() - 1))) <= 0)
+                if ((WritePointer & (Convert.ToUInt32(GetSampleLimit() - 1))) <= 0)
                 {
                     missingBlock = 0;
                 }
@@ -255,23 +255,23 @@ namespace Devices
                 {
                     // Distance up to the next block boundary. Example with a pointer of 300 and a
                     // sample limit of 128: 428 / 128 = 3, 3 * 128 = 384, and 384 - 300 = 84.
-                    missingBlock = (int)((ExtendedFlag + GetSampleLimit()) / GetSampleLimit() * GetSampleLimit() - ExtendedFlag);
+                    missingBlock = (int)((WritePointer + GetSampleLimit()) / GetSampleLimit() * GetSampleLimit() - WritePointer);
                 }
                 uint numReadingsMissing = (uint)missingBlock;
 
                 //overlap
-                if ((ExtendedFlag + numReadingsMissing > ReadingLimit) && (ExtendedFlag < ReadingLimit))
+                if ((WritePointer + numReadingsMissing > StartPointer) && (WritePointer < StartPointer))
                 {
                     // The removed span must not run past the limit. It is one shorter when the
                     // limit sits on the last slot of a block.
-                    numReadingsMissing = ReadingLimit - ExtendedFlag;
-                    if (((ReadingLimit & (GetSampleLimit() - 1))) == (GetSampleLimit() - 1))
+                    numReadingsMissing = StartPointer - WritePointer;
+                    if (((StartPointer & (GetSampleLimit() - 1))) == (GetSampleLimit() - 1))
                         numReadingsMissing--;
                 }
-                else if ((ExtendedFlag + numReadingsMissing > EndIndex))
+                else if ((WritePointer + numReadingsMissing > EndIndex))
                 {
                     // Nor may it run past the end of memory.
-                    numReadingsMissing = EndIndex - ExtendedFlag;
+                    numReadingsMissing = EndIndex - WritePointer;
                 }
 
                 // The whole span comes off the total first. The rest of this block decides which

@@ -24,10 +24,10 @@ namespace Devices
             // per block, and a structLen of 3 gives 85, leaving one byte spare.
             UInt32 valueNum = System.Convert.ToUInt32(256 / structLen);
             // When encrypt is set, reading runs from index 1 up to EndIndex and the download may
-            // reach the full memory size. Otherwise it stops after ExtendedFlag readings, capped
+            // reach the full memory size. Otherwise it stops after WritePointer readings, capped
             // at MemorySize.
-            UInt32 numStartedReadings = encrypt ? EndIndex : ExtendedFlag;
-            UInt32 downloadEndPoint = encrypt ? MemorySize : ExtendedFlag * structLen + nextMemoryAddr;
+            UInt32 numStartedReadings = encrypt ? EndIndex : WritePointer;
+            UInt32 downloadEndPoint = encrypt ? MemorySize : WritePointer * structLen + nextMemoryAddr;
             if (downloadEndPoint > MemorySize)
                 downloadEndPoint = MemorySize;
             UInt32 r = System.Convert.ToUInt32(encrypt ? 1 : 0);
@@ -74,23 +74,23 @@ namespace Devices
 
             // With no reading limit and no extended count, the method returns successfully with no
             // readings, unless logging applies.
-            if (ReadingLimit == 0 && ExtendedFlag == 0)
+            if (StartPointer == 0 && WritePointer == 0)
                 if (!ShouldLogReading(LTInfo, PInfo))
                     return ERROR_CODES.SUCCESS;
 
-            // A paused and locked logger has its ReadingLimit cleared, which turns off every
-            // ReadingLimit boundary check below.
+            // A paused and locked logger has its StartPointer cleared, which turns off every
+            // StartPointer boundary check below.
             if (LTStatus.HasFlag(StatusFlags.Paused) && LTStatus.HasFlag(StatusFlags.Locked))
-                    ReadingLimit = 0;
+                    StartPointer = 0;
 
             while (endOfReadings < r + numStartedReadings && !foundStartDate)
             {
                 /* Calculate size of a read */
                 READING_ATTRIBUTES attr = forceRecalibration;
                 // A reading index on a block boundary is stepped over by one, except at index 0
-                // and at ReadingLimit. The block size and the advance at the end of the loop
+                // and at StartPointer. The block size and the advance at the end of the loop
                 // depend on this skip.
-                if (endOfReadings % valueNum == 0 && endOfReadings > 0 && endOfReadings != ReadingLimit)
+                if (endOfReadings % valueNum == 0 && endOfReadings > 0 && endOfReadings != StartPointer)
                     endOfReadings++;
                 else
                 {
@@ -101,32 +101,32 @@ namespace Devices
                     nextch = (endOfReadings + valueNum) / valueNum;
                     nextch = nextch * valueNum - endOfReadings;
 
-                    if (endOfReadings == ExtendedFlag && nextch == 1 && endOfReadings == (ReadingLimit - 1) && !LTStatus.HasFlag(StatusFlags.Locked))
+                    if (endOfReadings == WritePointer && nextch == 1 && endOfReadings == (StartPointer - 1) && !LTStatus.HasFlag(StatusFlags.Locked))
                     {
                         endOfReadings++;
                         continue;
                     }
 
-                    if (endOfReadings == ExtendedFlag && (endOfReadings % valueNum) > 0 && endOfReadings != ReadingLimit)
+                    if (endOfReadings == WritePointer && (endOfReadings % valueNum) > 0 && endOfReadings != StartPointer)
                     {
                         endOfReadings += nextch;
                         continue;
                     }
 
-                    if (endOfReadings < ExtendedFlag && endOfReadings + nextch >= ExtendedFlag)
+                    if (endOfReadings < WritePointer && endOfReadings + nextch >= WritePointer)
                     {
-                        nextch = ExtendedFlag - endOfReadings;
-                        // When not busy or in error, the block before ExtendedFlag stops one
-                        // reading short if ExtendedFlag is not on a block boundary.
+                        nextch = WritePointer - endOfReadings;
+                        // When not busy or in error, the block before WritePointer stops one
+                        // reading short if WritePointer is not on a block boundary.
                         if (!(LTStatus.HasFlag(StatusFlags.Busy) || LTStatus.HasFlag(StatusFlags.Error)))
-                            if (nextch > 1 && ExtendedFlag % valueNum != 0)
+                            if (nextch > 1 && WritePointer % valueNum != 0)
                                 nextch--;
                     }
-                    // The block ends one reading before ReadingLimit, so the reading at the limit
+                    // The block ends one reading before StartPointer, so the reading at the limit
                     // is never part of a normal block.
-                    if (endOfReadings < ReadingLimit && endOfReadings + nextch >= ReadingLimit)
+                    if (endOfReadings < StartPointer && endOfReadings + nextch >= StartPointer)
                     {
-                        nextch = ReadingLimit - endOfReadings - 1;
+                        nextch = StartPointer - endOfReadings - 1;
                     }
                     if (endOfReadings + nextch > EndIndex)
                     {
@@ -169,13 +169,13 @@ namespace Devices
                         List<byte> prevChecksumData = new List<byte>();
 
                         // blockEnd is the reading index whose slot holds the checksum for this
-                        // block. When the block ends exactly at ReadingLimit, the checksum sits
+                        // block. When the block ends exactly at StartPointer, the checksum sits
                         // one slot earlier.
                         blockEnd = endOfReadings + nextch;
-                        if (blockEnd == ReadingLimit)
+                        if (blockEnd == StartPointer)
                             blockEnd--;
 
-                        if (blockEnd >= ExtendedFlag && (LTStatus.HasFlag(StatusFlags.Busy) || LTStatus.HasFlag(StatusFlags.Error)))
+                        if (blockEnd >= WritePointer && (LTStatus.HasFlag(StatusFlags.Busy) || LTStatus.HasFlag(StatusFlags.Error)))
                         {
                             // Past the end of memory, the checksum is read from the start of the
                             // reading area, and blockEnd is set to 0. That 0 is the value passed
@@ -195,12 +195,12 @@ namespace Devices
                             if (blockEnd >= EndIndex)
                             {
                                 checksumAtReadingsEnd = RawData.GetRange(System.Convert.ToInt32(nextMemoryAddr), 2);
-                                if (!(blockEnd * structLen + nextMemoryAddr > MemorySize && ExtendedFlag * structLen + nextMemoryAddr > MemorySize))
+                                if (!(blockEnd * structLen + nextMemoryAddr > MemorySize && WritePointer * structLen + nextMemoryAddr > MemorySize))
                                     blockEnd = 0;
                             }
                             else if (RawData.Count >= ((blockEnd * structLen) + nextMemoryAddr + 2))
                                 checksumAtReadingsEnd = RawData.GetRange(System.Convert.ToInt32((blockEnd * structLen) + nextMemoryAddr), 2);
-                            else if (ExtendedFlag == blockEnd)
+                            else if (WritePointer == blockEnd)
                             {
                                 readingsSensor.RemoveAt(readingsSensor.Count - 1);
                                 blockEnd--;
@@ -381,17 +381,17 @@ namespace Devices
             }
 
             if (encrypt)
-                if (ExtendedFlag != 1 && !foundStartDate)
+                if (WritePointer != 1 && !foundStartDate)
                 {
                     // This finds where the pre-start readings end in the list, which has one entry
-                    // missing per skipped block boundary. For example, with ExtendedFlag 130 and
+                    // missing per skipped block boundary. For example, with WritePointer 130 and
                     // valueNum 64: 130 - (129 / 64) - 1 = 127, before the two adjustments that
                     // follow.
-                    uint StartOfPrestartLog = ExtendedFlag - System.Convert.ToUInt32((ExtendedFlag - 1) / valueNum) - 1;
-                    if (ExtendedFlag > ReadingLimit && ReadingLimit > 0 && ReadingLimit % valueNum != 0)
+                    uint StartOfPrestartLog = WritePointer - System.Convert.ToUInt32((WritePointer - 1) / valueNum) - 1;
+                    if (WritePointer > StartPointer && StartPointer > 0 && StartPointer % valueNum != 0)
                         StartOfPrestartLog--;
                     if (!(LTStatus.HasFlag(StatusFlags.Busy) || LTStatus.HasFlag(StatusFlags.Error)))
-                        if (ExtendedFlag % valueNum != 1)
+                        if (WritePointer % valueNum != 1)
                             StartOfPrestartLog--;
 
                     // The readings from StartOfPrestartLog onward are moved to the front, and the

@@ -370,9 +370,9 @@ namespace Devices {
             bool error = false;
 
             if (!((LTStatus.HasFlag(StatusFlags.Connected)) | (LTStatus.HasFlag(StatusFlags.Locked))))
-                if (ReadingLimit > 0 && ExtendedFlag <= ReadingLimit)
+                if (StartPointer > 0 && WritePointer <= StartPointer)
                     error = true;
-                else if (ExtendedFlag == ReadingLimit)
+                else if (WritePointer == StartPointer)
                     error = ((LTStatus.HasFlag(StatusFlags.Busy)) | (LTStatus.HasFlag(StatusFlags.Error)));
                 else
                     error = false;
@@ -381,9 +381,9 @@ namespace Devices {
 
             // The first extended reading counts as an error while the device is Busy or not Ready,
             // if readings are still expected.
-            if ((!error) && (ExtendedFlag == 1) && ReadingsWritten < productInfo.NumReadingsConfig)
+            if ((!error) && (WritePointer == 1) && ReadingsWritten < productInfo.NumReadingsConfig)
                 if ((LTStatus.HasFlag(StatusFlags.Busy)) | !(LTStatus.HasFlag(StatusFlags.Ready)))
-                    if (ReadingLimit > 0 || (productInfo.NumReadingsConfig - ReadingsWritten > 1 && productInfo.FirstReading != productInfo.LastReading))
+                    if (StartPointer > 0 || (productInfo.NumReadingsConfig - ReadingsWritten > 1 && productInfo.FirstReading != productInfo.LastReading))
                         error = true;
 
             return error;

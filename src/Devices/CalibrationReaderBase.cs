@@ -92,11 +92,11 @@ namespace Devices
         /// </summary>
         protected bool LoggingEnabled;
         protected bool dataReady;
-        protected uint ExtendedFlag;
+        protected uint WritePointer;
         protected uint ReadingsTotal;
         protected uint EndIndex;
         protected uint ReadingsWritten;
-        protected uint ReadingLimit;
+        protected uint StartPointer;
         protected int timeOffsetSeconds;
         protected System.DateTime BaseDate;
         protected bool IsCalibrated;

@@ -337,7 +337,7 @@ namespace Devices
             {
                 if (ControlFlags.HasFlag(FrameFlags.Retry))
                 {
-                    if (RevisionMajor > 0 && ExtendedFlag > 0u)
+                    if (RevisionMajor > 0 && WritePointer > 0u)
                     {
                         return ProductTimeStart + TimeSpan.FromSeconds(ByteConverter.ToUInt32(GetByteRange(recordedData.StartOffset[0], recordedData.StartOffset[1], RawData))) + new TimeSpan(0, 0, timeOffsetSeconds);
                     }

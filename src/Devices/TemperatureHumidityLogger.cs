@@ -66,9 +66,9 @@ namespace Devices
             else
             {
                 DeviceStatus cCache = new DeviceStatus(HeaderBytes);
-                ExtendedFlag = cCache.LogBufPtr;
+                WritePointer = cCache.LogBufPtr;
                 EndIndex = cCache.LogBufSize;
-                ReadingLimit = cCache.LogStartPos;
+                StartPointer = cCache.LogStartPos;
             }
             
             // If ShouldLogReading is true, the full MemorySize is returned and the size
@@ -77,13 +77,13 @@ namespace Devices
 
                 return MemorySize;
 
-            // The size is derived from ExtendedFlag and TestSignature[1], so TestSignature[1] must
+            // The size is derived from WritePointer and TestSignature[1], so TestSignature[1] must
             // be non-zero and at most 128. A value above 128 makes (256 - s) / s zero, which
-            // throws DivideByZeroException. With ExtendedFlag = 100 and s = 4, the result is 400 +
+            // throws DivideByZeroException. With WritePointer = 100 and s = 4, the result is 400 +
             // (100 / 63) * 4 + 8 = 412.
-            uint newMemSize = ExtendedFlag
+            uint newMemSize = WritePointer
                 * USBHandle.TestSignature[1]
-                + ExtendedFlag / ((256 - USBHandle.TestSignature[1]) / USBHandle.TestSignature[1])
+                + WritePointer / ((256 - USBHandle.TestSignature[1]) / USBHandle.TestSignature[1])
                 * USBHandle.TestSignature[1] +
                 USBHandle.TestSignature[1] * 2;
 

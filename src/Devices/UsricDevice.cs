@@ -377,7 +377,7 @@ namespace Devices
             // The end of logged data is rounded up to a whole 256-byte page and capped at
             // MemorySize. For example, 300 becomes 512, and 512 itself becomes 768, because 256 -
             // 0 is added. Anything below 256 becomes 256.
-            UInt32 bufferEOM = ExtendedFlag * firmware.ReadingLayout[1] + firmware.ReadingLayout[0];
+            UInt32 bufferEOM = WritePointer * firmware.ReadingLayout[1] + firmware.ReadingLayout[0];
             if (bufferEOM < 256)
                 bufferEOM = 256;
             else
@@ -413,9 +413,9 @@ namespace Devices
             // The first page is shortened by the header, measured in reading slots. For example,
             // 127 - 44 / 2 = 105 with a 44-byte header and 2-byte readings.
             UInt32 memBlocksPerMaxLogInterval = readingsPerMemBlock - headerLength / messageBytesCount;
-            // An unwrapped log ends at the stop pointer: ExtendedFlag readings past the header. A
+            // An unwrapped log ends at the stop pointer: WritePointer readings past the header. A
             // wrapped log must be read to the end of memory.
-            UInt32 bufferEOM = bufferWrapped ? MemorySize : ExtendedFlag * messageBytesCount + headerLength;
+            UInt32 bufferEOM = bufferWrapped ? MemorySize : WritePointer * messageBytesCount + headerLength;
             UInt32 startAddressBufferStart = 0;
             UInt32 startAddressBufferEnd = 0;
             UInt32 startBufferLength = 256;
@@ -448,8 +448,8 @@ namespace Devices
                 }
 
                 //Ovewrapped partial memory logic
-                stopInBlock = wrappedStartBlockAdr < ExtendedFlag && !(wrappedStartBlockAdr + readMemBlocksLength < ExtendedFlag);
-                startInBlock = wrappedStartBlockAdr < ReadingLimit && !(wrappedStartBlockAdr + readMemBlocksLength < ReadingLimit);
+                stopInBlock = wrappedStartBlockAdr < WritePointer && !(wrappedStartBlockAdr + readMemBlocksLength < WritePointer);
+                startInBlock = wrappedStartBlockAdr < StartPointer && !(wrappedStartBlockAdr + readMemBlocksLength < StartPointer);
                 if (stopInBlock || startInBlock)
                 {
                     if (stopInBlock && startInBlock)
@@ -458,25 +458,25 @@ namespace Devices
                         // Only the part up to whichever pointer comes first is read here.
                         if (memBlocksRead == wrappedStartBlockAdr)
                         {
-                            if (ReadingLimit > ExtendedFlag)
+                            if (StartPointer > WritePointer)
                             {
-                                readMemBlocksLength = ExtendedFlag - memBlocksRead;
+                                readMemBlocksLength = WritePointer - memBlocksRead;
                                 jumpToStart = true;
                                 bufferFull = true;
                             }
                             else
                             {
-                                readMemBlocksLength = ReadingLimit - memBlocksRead;
+                                readMemBlocksLength = StartPointer - memBlocksRead;
                                 advanceByLength = true;
                                 validateSegment = true;
                             }
                         }
-                        else if (ReadingLimit > ExtendedFlag)
+                        else if (StartPointer > WritePointer)
                         {
                             // Both pointers are in this page and the slice does not begin at the
                             // page start. Only the readings after the start pointer remain to be
                             // read.
-                            readMemBlocksLength = wrappedStartBlockAdr + readMemBlocksLength - ReadingLimit;
+                            readMemBlocksLength = wrappedStartBlockAdr + readMemBlocksLength - StartPointer;
                             advancePastLength = true;
                         }
                         else
@@ -484,7 +484,7 @@ namespace Devices
                             // Both pointers are in this page with the stop pointer after the start
                             // pointer. The slice spans the gap between them, and its checksum is
                             // looked up as a full-buffer checksum.
-                            readMemBlocksLength = ExtendedFlag - ReadingLimit;
+                            readMemBlocksLength = WritePointer - StartPointer;
                             bufferFull = true;
                             if (bufferWrapped) jumpPastWrap = true;
                         }
@@ -492,7 +492,7 @@ namespace Devices
                     else if (stopInBlock)
                     {
                         //modified by length for prestart
-                        readMemBlocksLength = ExtendedFlag - memBlocksRead;
+                        readMemBlocksLength = WritePointer - memBlocksRead;
                         bufferFull = true;
                     }
                     //because of prestart reading, end block is before start block
@@ -501,7 +501,7 @@ namespace Devices
                         //modified by length for normal
                         if (memBlocksRead == wrappedStartBlockAdr)
                         {
-                            readMemBlocksLength = ReadingLimit - memBlocksRead;
+                            readMemBlocksLength = StartPointer - memBlocksRead;
                             advanceByLength = true;
                             validateSegment = true;
                         }
@@ -509,7 +509,7 @@ namespace Devices
                         {
                             // The readings before the start pointer were already consumed by the
                             // previous slice, so they are removed from this slice's length.
-                            readMemBlocksLength -= ReadingLimit - wrappedStartBlockAdr;
+                            readMemBlocksLength -= StartPointer - wrappedStartBlockAdr;
                             advancePastLength = true;
                         }
                     }
@@ -606,7 +606,7 @@ namespace Devices
                     if (advancePastLength)
                         memBlocksRead += readMemBlocksLength + 0x01;
                     if (jumpToStart)
-                        memBlocksRead = ReadingLimit;
+                        memBlocksRead = StartPointer;
                     if (jumpPastWrap)
                     {
                         if (memBlocksRead <= memBlocksPerMaxLogInterval)
@@ -651,10 +651,10 @@ namespace Devices
             }
 
             //Anomolies from memory wrapped preset reading
-            if (bufferWrapped && ExtendedFlag != 0)
+            if (bufferWrapped && WritePointer != 0)
             {
                 //preset logging shifts the readings for 1 step
-                UInt32 discarded = ExtendedFlag - (ExtendedFlag + headerLength / messageBytesCount) / (readingsPerMemBlock + 1);
+                UInt32 discarded = WritePointer - (WritePointer + headerLength / messageBytesCount) / (readingsPerMemBlock + 1);
                 DraveFen.SDK.DraveFenIO.SensorReading[] shiftedReadings = new DraveFen.SDK.DraveFenIO.SensorReading[allSensorReadings.Count - discarded];
                 DraveFen.SDK.DraveFenIO.SensorReading[] copyReadings = new DraveFen.SDK.DraveFenIO.SensorReading[discarded];
                 allSensorReadings.CopyTo(Convert.ToInt32(discarded), shiftedReadings, 0, Convert.ToInt32(allSensorReadings.Count - discarded));
@@ -758,8 +758,8 @@ namespace Devices
         {
             // The stop pointer is capped at EndIndex so that the counts below never exceed the
             // readings in memory.
-            if (ExtendedFlag > EndIndex)
-                ExtendedFlag = EndIndex;
+            if (WritePointer > EndIndex)
+                WritePointer = EndIndex;
 
             UInt32 sensorChannelsStructSize = firmware.ReadingLayout[1];
             UInt32 readingsPerMemBlock = Convert.ToUInt32((256 - sensorChannelsStructSize) / sensorChannelsStructSize);
@@ -777,8 +777,8 @@ namespace Devices
             // Stop and start pointers expressed in reading slots from the start of memory,
             // including the header slots. These are used to find their position within a page
             // using % and /.
-            UInt32 stopBlock = (ExtendedFlag + (firmware.ReadingLayout[0] / sensorChannelsStructSize));
-            UInt32 startBlock = (ReadingLimit + (firmware.ReadingLayout[0] / sensorChannelsStructSize));
+            UInt32 stopBlock = (WritePointer + (firmware.ReadingLayout[0] / sensorChannelsStructSize));
+            UInt32 startBlock = (StartPointer + (firmware.ReadingLayout[0] / sensorChannelsStructSize));
             ResponseCode status = (ResponseCode)Convert.ToInt32(DataBuffer[Convert.ToInt32(firmware.StatusRegister[0])]);
 
             // A status of Pending or Rejected means the device is still in prestart. All counted
@@ -790,7 +790,7 @@ namespace Devices
                     // When the stop pointer is not page-aligned, the unused slots after it in its
                     // page are also subtracted. For example, a stop slot of 300 with 128 per page
                     // leaves 128 - 1 - 44 = 83 slots.
-                    if ((ExtendedFlag == 0) || ((stopBlock % memBlocksPerMaxLogInterval) == 0))
+                    if ((WritePointer == 0) || ((stopBlock % memBlocksPerMaxLogInterval) == 0))
                         productInfo.NumPrestartReadings = EndIndex - numOfReadings;
                     else
                         productInfo.NumPrestartReadings = EndIndex - numOfReadings -
@@ -798,17 +798,17 @@ namespace Devices
                 }
                 else
                 {
-                    productInfo.NumPrestartReadings = ExtendedFlag - (stopBlock / memBlocksPerMaxLogInterval);
+                    productInfo.NumPrestartReadings = WritePointer - (stopBlock / memBlocksPerMaxLogInterval);
                 }
                 //assume log started
-                ReadingLimit = 0;
+                StartPointer = 0;
                 productInfo.NumStartedReadings = 0;
             }
-            else if (ReadingLimit == 0 && !LTStatus.HasFlag(StatusFlags.Connected))
+            else if (StartPointer == 0 && !LTStatus.HasFlag(StatusFlags.Connected))
             {
                 if (LTStatus.HasFlag(StatusFlags.Locked))
                 {
-                    if ((ExtendedFlag == 0) || ((stopBlock % memBlocksPerMaxLogInterval) == 0))
+                    if ((WritePointer == 0) || ((stopBlock % memBlocksPerMaxLogInterval) == 0))
                         productInfo.NumStartedReadings = EndIndex - numOfReadings;
                     else
                         productInfo.NumStartedReadings = EndIndex - numOfReadings -
@@ -816,15 +816,15 @@ namespace Devices
                 }
                 else
                 {
-                    productInfo.NumStartedReadings = ExtendedFlag - (stopBlock / memBlocksPerMaxLogInterval);
+                    productInfo.NumStartedReadings = WritePointer - (stopBlock / memBlocksPerMaxLogInterval);
                 }
                 productInfo.NumPrestartReadings = 0;
             }
-            else if (ReadingLimit == 0)
+            else if (StartPointer == 0)
             {
                 if (LTStatus.HasFlag(StatusFlags.Locked)) /* log started */
                 {
-                    if ((ExtendedFlag == 0) || ((stopBlock % memBlocksPerMaxLogInterval) == 0))
+                    if ((WritePointer == 0) || ((stopBlock % memBlocksPerMaxLogInterval) == 0))
                         productInfo.NumStartedReadings = EndIndex - numOfReadings;
                     else
                         productInfo.NumStartedReadings = EndIndex - numOfReadings -
@@ -833,7 +833,7 @@ namespace Devices
                 }
                 else
                 {
-                    productInfo.NumOfReadings = ExtendedFlag - (stopBlock / memBlocksPerMaxLogInterval);
+                    productInfo.NumOfReadings = WritePointer - (stopBlock / memBlocksPerMaxLogInterval);
                     productInfo.NumPrestartReadings = EndIndex - numOfReadings - ((stopBlock / memBlocksPerMaxLogInterval) + 1) * readingsPerMemBlock;
                     productInfo.NumStartedReadings = productInfo.NumOfReadings;
                 }
@@ -851,46 +851,46 @@ namespace Devices
                     productInfo.NumPrestartReadings = 0;
 
                 }
-                else if (ExtendedFlag == ReadingLimit) // start pointer is nowhere in the buffer. Memory in the device not contain prestart readings.
+                else if (WritePointer == StartPointer) // start pointer is nowhere in the buffer. Memory in the device not contain prestart readings.
                 {
                     productInfo.NumStartedReadings = EndIndex - numOfReadings -
                            (memBlocksPerMaxLogInterval - 1 - (stopBlock % memBlocksPerMaxLogInterval));
                     productInfo.NumPrestartReadings = 0;
                 }
-                else if (LTStatus.HasFlag(StatusFlags.Connected) || ExtendedFlag < ReadingLimit)
+                else if (LTStatus.HasFlag(StatusFlags.Connected) || WritePointer < StartPointer)
                 {
                     //detect log add
                     if ((stopBlock % memBlocksPerMaxLogInterval) > 0)
                     {
                         productInfo.NumOfReadings = EndIndex - numOfReadings - (memBlocksPerMaxLogInterval - 1 - (stopBlock % memBlocksPerMaxLogInterval));
                         //prestart log has no readings and throws off this calc -> use log datablock start add to estimate the maximum number of readings
-                        if (((stopBlock / memBlocksPerMaxLogInterval) == (startBlock / memBlocksPerMaxLogInterval)) && (ExtendedFlag < ReadingLimit))
+                        if (((stopBlock / memBlocksPerMaxLogInterval) == (startBlock / memBlocksPerMaxLogInterval)) && (WritePointer < StartPointer))
                             productInfo.NumOfReadings += (memBlocksPerMaxLogInterval - (startBlock % memBlocksPerMaxLogInterval));
                     }
                     else
                         productInfo.NumOfReadings = EndIndex - numOfReadings;
                     //detect log descript is clear from prestart
-                    if (ExtendedFlag < ReadingLimit)
+                    if (WritePointer < StartPointer)
                     {
                         // The stop pointer rounded up to the next page boundary. If this passes
                         // the start pointer, no prestart readings are counted.
-                        UInt32 roundUpStopBlock = (ExtendedFlag + (memBlocksPerMaxLogInterval - (stopBlock % memBlocksPerMaxLogInterval)));
-                        productInfo.NumPrestartReadings = ReadingLimit - roundUpStopBlock - ((startBlock - roundUpStopBlock) / memBlocksPerMaxLogInterval);
-                        if (roundUpStopBlock > ReadingLimit)
+                        UInt32 roundUpStopBlock = (WritePointer + (memBlocksPerMaxLogInterval - (stopBlock % memBlocksPerMaxLogInterval)));
+                        productInfo.NumPrestartReadings = StartPointer - roundUpStopBlock - ((startBlock - roundUpStopBlock) / memBlocksPerMaxLogInterval);
+                        if (roundUpStopBlock > StartPointer)
                             productInfo.NumPrestartReadings = 0;
                         productInfo.NumStartedReadings = productInfo.NumOfReadings - productInfo.NumPrestartReadings;
                     }
                     else
                     {
                         UInt32 roundDownStartBlock = (startBlock - (startBlock % memBlocksPerMaxLogInterval));
-                        productInfo.NumStartedReadings = ExtendedFlag - ReadingLimit - ((stopBlock - roundDownStartBlock) / memBlocksPerMaxLogInterval);
+                        productInfo.NumStartedReadings = WritePointer - StartPointer - ((stopBlock - roundDownStartBlock) / memBlocksPerMaxLogInterval);
                         productInfo.NumPrestartReadings = productInfo.NumOfReadings - productInfo.NumStartedReadings;
                     }
                 }
                 else
                 {
-                    productInfo.NumOfReadings = ExtendedFlag - (stopBlock / memBlocksPerMaxLogInterval);
-                    productInfo.NumPrestartReadings = ReadingLimit - (startBlock / memBlocksPerMaxLogInterval);
+                    productInfo.NumOfReadings = WritePointer - (stopBlock / memBlocksPerMaxLogInterval);
+                    productInfo.NumPrestartReadings = StartPointer - (startBlock / memBlocksPerMaxLogInterval);
                     productInfo.NumStartedReadings = productInfo.NumOfReadings - productInfo.NumPrestartReadings;
                 }
             }
@@ -984,7 +984,7 @@ namespace Devices
 
         internal override void ReadConfigFromMemory(FirmwareProfile firmware)
         {
-            ExtendedFlag = ByteConverter.ToUInt32(ByteConverter.ReverseArray(GetByteRange(firmware.StopPointerRegister[0],
+            WritePointer = ByteConverter.ToUInt32(ByteConverter.ReverseArray(GetByteRange(firmware.StopPointerRegister[0],
                                                                    firmware.StopPointerRegister[1], DataBuffer)));
             ReadingsTotal = ByteConverter.ToUInt32(ByteConverter.ReverseArray(GetByteRange(firmware.ReadingsConfigRegister[0],
                                                                     firmware.ReadingsConfigRegister[1], RawData)));
@@ -992,7 +992,7 @@ namespace Devices
                                                                    firmware.EndIndexRegister[1], RawData)));
             ReadingsWritten = ByteConverter.ToUInt32(ByteConverter.ReverseArray(GetByteRange(firmware.ReadingsWrittenRegister[0],
                                                                    firmware.ReadingsWrittenRegister[1], DataBuffer)));
-            ReadingLimit = ByteConverter.ToUInt32(ByteConverter.ReverseArray(GetByteRange(firmware.StartPointerRegister[0],
+            StartPointer = ByteConverter.ToUInt32(ByteConverter.ReverseArray(GetByteRange(firmware.StartPointerRegister[0],
                                                                    firmware.StartPointerRegister[1], DataBuffer)));
 
             // EndIndex is capped at MaxBuffer, 3937 readings.
