@@ -26,7 +26,6 @@ namespace Devices
             // Integer division: for example, 2 gives 128, and 3 gives 85. The bit masks below only
             // work when this result is a power of two.
             uint blockSize = Convert.ToUInt32(256 / startedBlock);
-            uint _readWritePointer = blockSize;
 
             // Check to see if LT40N has wrapped.
             if (WritePointer < StartPointer && !(LTStatus.HasFlag(StatusFlags.Locked) || LTStatus.HasFlag(StatusFlags.Paused) || LTStatus.HasFlag(StatusFlags.Connected)))
@@ -34,7 +33,7 @@ namespace Devices
                 // Each full block holds one slot that is not a reading, so one is subtracted per
                 // block. One more is subtracted when the pointer sits on the last slot of a block.
                 // Example with a block of 128 and a pointer of 300: 300 - 2 - 0 = 298.
-                productInfo.NumOfReadings = Convert.ToUInt32(WritePointer - Convert.ToUInt32(WritePointer / _readWritePointer) - ((WritePointer & (_readWritePointer - 1)) != (_readWritePointer - 1) ? 0 : 1));
+                productInfo.NumOfReadings = Convert.ToUInt32(WritePointer - Convert.ToUInt32(WritePointer / blockSize) - ((WritePointer & (blockSize - 1)) != (blockSize - 1) ? 0 : 1));
 
                 // Clearing StartPointer in both branches keeps the later StartPointer == 1 and
                 // StartPointer == 0 tests from acting on a stale limit.
@@ -147,8 +146,8 @@ namespace Devices
                     }
                     else if (LTStatus.HasFlag(StatusFlags.Reserved) || LTStatus.HasFlag(StatusFlags.Error) || LTStatus.HasFlag(StatusFlags.Busy) || LTStatus.HasFlag(StatusFlags.Ready) || StartPointer != 0)
                     {
-                        uint uiTmpBlock = WritePointer > StartPointer ? WritePointer - StartPointer + Convert.ToUInt16(StartPointer / _readWritePointer) - Convert.ToUInt16(WritePointer / _readWritePointer) :
-                            (EndIndex - (StartPointer - WritePointer)) + Convert.ToUInt16(StartPointer / _readWritePointer) - Convert.ToUInt16(EndIndex / _readWritePointer) - Convert.ToUInt16(WritePointer / _readWritePointer);
+                        uint uiTmpBlock = WritePointer > StartPointer ? WritePointer - StartPointer + Convert.ToUInt16(StartPointer / blockSize) - Convert.ToUInt16(WritePointer / blockSize) :
+                            (EndIndex - (StartPointer - WritePointer)) + Convert.ToUInt16(StartPointer / blockSize) - Convert.ToUInt16(EndIndex / blockSize) - Convert.ToUInt16(WritePointer / blockSize);
                         // Near the end of memory, an estimate exactly one above the stored count
                         // is treated as the same count.
                         if (!LTStatus.HasFlag(StatusFlags.Locked) && WritePointer >= EndIndex - 1 && uiTmpBlock == productInfo.NumOfReadings + 1)
@@ -161,7 +160,7 @@ namespace Devices
                             // A limit is derived only when none was stored, from the readings not
                             // yet accounted for.
                             StartPointer = (uiTmpBlock - productInfo.NumOfReadings);
-                            StartPointer -= StartPointer / _readWritePointer + 1; //readings on the very first block do not have a flag    
+                            StartPointer -= StartPointer / blockSize + 1; //readings on the very first block do not have a flag    
                         }
                     }
                 }
