@@ -325,7 +325,7 @@ namespace Devices
 			product.MaxUserInfo = (UserInfoBytes = Convert.ToUInt16(profile.UserInfoRange[1]));
 			product.MaxPassword = (PasswordBytes = Convert.ToUInt16(profile.PasswordRange[1]));
 			product.ChannelID = Convert.ToUInt16(RawData[Convert.ToInt32(profile.ChannelIdRange[0])]);
-			product.CodePage = GetLogIntervalOffset(profile);
+			product.CodePage = GetCodePage(profile);
 			product.MaxStartsConfig = Convert.ToUInt32(RawData[Convert.ToInt32(profile.MaxStartsRange[0])]);
 			product.NumReadingsConfig = ByteConverter.ToUInt32(ByteConverter.SwapEndian(GetByteRange(profile.NumReadingsRange[0], profile.NumReadingsRange[1], RawData)));
 			product.DurationLimit = 0u;

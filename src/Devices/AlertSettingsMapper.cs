@@ -38,7 +38,7 @@ namespace Devices
       return false;
     }
 
-    protected virtual uint GetLogIntervalOffset(FirmwareProfile profile)
+    protected virtual uint GetCodePage(FirmwareProfile profile)
     {
       return 0;
     }

@@ -625,7 +625,7 @@ namespace Devices
             return 0;
         }
 
-        internal static uint LogIntervalFromCode(ushort charSet)
+        internal static uint CodePageFromCharSet(ushort charSet)
         {
             return (uint)GetCodePage(charSet);
         }

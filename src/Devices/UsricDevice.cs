@@ -276,9 +276,9 @@ namespace Devices
             return ErrorCode;
         }
 
-        protected override UInt32 GetLogIntervalOffset(FirmwareProfile firmware)
+        protected override UInt32 GetCodePage(FirmwareProfile firmware)
         {
-            return Convert.ToUInt32(ByteConverter.LogIntervalFromCode(Convert.ToUInt16(RawData[Convert.ToInt32(firmware.LogIntervalCodeRegister[0])])));
+            return Convert.ToUInt32(ByteConverter.CodePageFromCharSet(Convert.ToUInt16(RawData[Convert.ToInt32(firmware.LogIntervalCodeRegister[0])])));
         }
 
         protected override void ReadCredentials(FirmwareProfile firmware, ref DraveFen.SDK.DraveFenIO.ProductInfo productInfo)
