@@ -51,34 +51,34 @@ namespace Devices {
 		{
 			calibrationPointCount = 0;
 			if( HumidityTables[0] == null ) {
-				return (Byte)0;
+				return 0;
 			}
 			if( TableCount == 0 ) {
-				return (Byte)0;
+				return 0;
 			}
 			// A point is accepted only with a non-zero count and value; the second and third are
 			// accepted only if the earlier ones were.
-			if( HumidityTables[0].RHCount1 != (int) 0 ) {
-				if( HumidityTables[0].RHValue1 != (double) 0 ) {
+			if( HumidityTables[0].RHCount1 != 0 ) {
+				if( HumidityTables[0].RHValue1 != 0 ) {
 						calibrationPointCount++;
 				}}
-			if( HumidityTables[0].RHCount2 != (int) 0 ) {
-				if( calibrationPointCount == (Byte) 1 ) {
+			if( HumidityTables[0].RHCount2 != 0 ) {
+				if( calibrationPointCount == 1 ) {
 						calibrationPointCount++;
 				}}
-			if( HumidityTables[0].RHCount3 != (int) 0 ) {
-				if( calibrationPointCount == (Byte) 2 ) {
-					if( HumidityTables[0].RHValue3 != (double) 0 ) {
+			if( HumidityTables[0].RHCount3 != 0 ) {
+				if( calibrationPointCount == 2 ) {
+					if( HumidityTables[0].RHValue3 != 0 ) {
 						calibrationPointCount++;
 					}}}
 				// Two points must differ in count so the slope has no zero divisor.
-				if( calibrationPointCount == (Byte) 2 ) {
+				if( calibrationPointCount == 2 ) {
 				if( HumidityTables[0].RHCount1 <= HumidityTables[0].RHCount2 ||
 					!( HumidityTables[0].RHValue1 > HumidityTables[0].RHValue2 ) ) {
 					calibrationPointCount = 0;
 				}
             }
-			if( calibrationPointCount == (Byte) 3 ) {
+			if( calibrationPointCount == 3 ) {
 				if( HumidityTables[0].RHCount1 <= HumidityTables[0].RHCount2 ||
 					!( HumidityTables[0].RHValue1 > HumidityTables[0].RHValue2 ) ||
 					HumidityTables[0].RHCount2 <= HumidityTables[0].RHCount3 ||
