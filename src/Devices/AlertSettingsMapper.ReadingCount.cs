@@ -14,11 +14,11 @@ namespace Devices
 			{
 				this.WritePointer = this.EndIndex;
 			}
-			uint num = (uint)profile.ReadingSize[1];
+			uint num = profile.ReadingSize[1];
 			// Readings per memory page: a 256-byte page minus one reading's worth of space,
 			// divided by the reading size. With a reading size of 2 this gives (256 - 2) / 2 =
 			// 127. A reading size of zero would throw here.
-			uint num2 = (uint)Convert.ToUInt32((0x100U - num) / num);
+			uint num2 = (0x100U - num) / num;
 			if (this.LTStatus.HasFlag(StatusFlags.Busy))
 			{
 				if (this.LTStatus.HasFlag(StatusFlags.Connected))

@@ -197,11 +197,11 @@ namespace Devices
 			}
 			if (bytes.Count == 2)
 			{
-				return (int)Convert.ToInt32((bytes[1] << 8) + bytes[0]);
+				return (bytes[1] << 8) + bytes[0];
 			}
 			if (bytes.Count == 3)
 			{
-				return (int)Convert.ToInt32((bytes[2] << 16) + (bytes[1] << 8) + bytes[0]);
+				return (bytes[2] << 16) + (bytes[1] << 8) + bytes[0];
 			}
 			return (int)((bytes[3] << 24) + (bytes[2] << 16) + (bytes[1] << 8) + bytes[0]);
 		}
