@@ -32,9 +32,9 @@ namespace Devices
         }
         // Clamp the interval so interval times readings fits in durationMax days (86400 seconds
         // each). For example, 30 days and 8000 readings give 2592000 / 8000 = 324 seconds.
-        if ((interval * product.NumReadingsConfig) > (durationMax * 86400))
+        if ((interval * product.NumReadingsConfig) > (durationMax * DeviceConstants.SecondsPerDay))
         {
-          interval = (durationMax * 86400) / product.NumReadingsConfig;
+          interval = (durationMax * DeviceConstants.SecondsPerDay) / product.NumReadingsConfig;
         }
       }
       if (interval < (MinLogInterval / 1000))
@@ -47,9 +47,9 @@ namespace Devices
       }
       // The min/max clamps above can push the interval back over the duration limit. In that case
       // the reading count is cut instead, so the total still fits in durationMax days.
-      if ((durationMax > 0) && ((interval * product.NumReadingsConfig) > (durationMax * 86400)))
+      if ((durationMax > 0) && ((interval * product.NumReadingsConfig) > (durationMax * DeviceConstants.SecondsPerDay)))
       {
-        product.NumReadingsConfig = (durationMax * 86400) / interval;
+        product.NumReadingsConfig = (durationMax * DeviceConstants.SecondsPerDay) / interval;
       }
 
       // On firmware 5, an interval equal to a reserved value is stepped down by one second so the

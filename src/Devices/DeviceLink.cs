@@ -176,7 +176,7 @@ namespace Devices
 			
 			// The reply must begin with the bytes 0x5A, 0x77, 0x07; any other header reports
 			// Alarm14 and leaves both speeds and the speed reset timer as they were.
-			if (check.Count < 3 || check [0] != 0x5A || check [1] != 0x77 || check [2] != 0x07)
+			if (check.Count < 3 || check [0] != DeviceConnection.FrameStart || check [1] != 0x77 || check [2] != 0x07)
 				return	AlarmCode.Alarm14;
 			
 			PreviousSpeed = CurrentSpeed;								//remember previous speed

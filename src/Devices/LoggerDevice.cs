@@ -740,7 +740,7 @@ namespace Devices
                     // startofday.
                     if (Math.Abs(endofday - startofday) > 42300)
                     {
-                        log_info.DisplayClockOffset = 86400 - Math.Abs(endofday - startofday);
+                        log_info.DisplayClockOffset = DeviceConstants.SecondsPerDay - Math.Abs(endofday - startofday);
                         if ((endofday - startofday) > 0)
                         {
                             // Logger ahead by more than the threshold across midnight means the

@@ -325,7 +325,7 @@ namespace Devices
                 output.AddRange(connection.response);
                 connection.Dispose();
 
-                if (output[0] != 'Z' || output[1] != 'w' || output[2] != 7)
+                if (output[0] != DeviceConnection.FrameStart || output[1] != 'w' || output[2] != 7)
                     return AlarmCode.Alarm14;
                 Port.BaudRate = Convert.ToInt32(speed);
                 PreviousSpeed = CurrentSpeed;

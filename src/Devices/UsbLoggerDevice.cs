@@ -177,7 +177,7 @@ namespace Devices
             {
                 return LastCommError;
             }
-            if (reply[0] != 'Z' || reply[1] != 'w' || reply[2] != 7)
+            if (reply[0] != DeviceConnection.FrameStart || reply[1] != 'w' || reply[2] != 7)
             {
                 return AlarmCode.Alarm14;
             }
