@@ -663,11 +663,11 @@ namespace Devices
 				}
 				if (fileTag == this.DeviceTagSecondary || fileTag == this.DeviceTagPrimary || fileTag == this.DeviceTagTertiary || fileTag == this.DeviceTagQuaternary)
 				{
-					num = 27;
+					num = FileHeaderSize;
 				}
 				else if (fileTag == this.DeviceTagLegacy)
 				{
-					num = 27;
+					num = FileHeaderSize;
 					num2 = 65535u;
 				}
 				else if (fileTag == this.DeviceTagModern)
@@ -918,7 +918,7 @@ namespace Devices
 			list.AddRange(this.FileHeaderPrefix);
 			int num2 = 0;
 			int count = list.Count;
-			while (list.Count < 27)
+			while (list.Count < FileHeaderSize)
 			{
 				list.Add(0);
 			}
