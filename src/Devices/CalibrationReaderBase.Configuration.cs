@@ -168,12 +168,8 @@ namespace Devices
 			{
 				if (product.DeviceFlags.HasFlag(DraveFen.SDK.DraveFenIO.DEVICE_FLAGS.DISABLE_LOGGING))
 				{
-					unchecked
-					{
-						// Clears bit 0x80 of the status value, which must be the Reserved bit set
-						// at line 146, so that logging stays disabled.
-						status &= (StatusFlags)(~128);
-					}
+					// Clears the Reserved bit set above, so that logging stays disabled.
+					status &= ~StatusFlags.Reserved;
 				}
 				else
 				{
