@@ -66,7 +66,8 @@ namespace DraveFenIO.Tests
 
         /// <summary>
         /// Opens the saved file, written to a temporary path, on a new handle; the load stops at
-        /// the device constructor (see Job6). The handle keeps nothing open on the file.
+        /// the device constructor (see OpeningASavedFileStopsAtTheDeviceConstructorsDateParse).
+        /// The handle keeps nothing open on the file.
         /// </summary>
         private static DraveFenHandle OpenSavedFile()
         {
@@ -97,7 +98,7 @@ namespace DraveFenIO.Tests
         }
 
         [Fact]
-        public void Job1_HandlesOpenAndCloseAndTellTheirError()
+        public void HandlesOpenAndCloseAndTellTheirError()
         {
             DraveFenHandle first = Sdk.LT_OpenAccess();
             DraveFenHandle second = Sdk.LT_OpenAccess();
@@ -124,7 +125,7 @@ namespace DraveFenIO.Tests
         }
 
         [Fact]
-        public void Job2_PortsAreListedFromTheStandInAndTheSystemAndAppendedToTheCallersList()
+        public void PortsAreListedFromTheStandInAndTheSystemAndAppendedToTheCallersList()
         {
             List<PortInfo> ports = new List<PortInfo> { new PortInfo() };
             int count = -1;
@@ -154,7 +155,7 @@ namespace DraveFenIO.Tests
         }
 
         [Fact]
-        public void Job3_AUsbCradleWithNoLoggerAttachesButAnswersNothing()
+        public void AUsbCradleWithNoLoggerAttachesButAnswersNothing()
         {
             DraveFenHandle handle = AttachToUsbCradle();
             Assert.False(Sdk.LT_IsOpenIO(handle));
@@ -179,7 +180,7 @@ namespace DraveFenIO.Tests
         }
 
         [Fact]
-        public void Job4_ReadingALoggerThatIsNotThereFindsNoDevice()
+        public void ReadingALoggerThatIsNotThereFindsNoDevice()
         {
             DraveFenHandle handle = AttachToUsbCradle();
             ProductInfo product = new ProductInfo();
@@ -200,7 +201,7 @@ namespace DraveFenIO.Tests
         }
 
         [Fact]
-        public void Job5_ConfiguringALoggerThatIsNotThereFindsNoDevice()
+        public void ConfiguringALoggerThatIsNotThereFindsNoDevice()
         {
             DraveFenHandle handle = AttachToUsbCradle();
             ProductInfo settings = new ProductInfo();
@@ -211,7 +212,7 @@ namespace DraveFenIO.Tests
         }
 
         [Fact]
-        public void Job6_OpeningASavedFileStopsAtTheDeviceConstructorsDateParse()
+        public void OpeningASavedFileStopsAtTheDeviceConstructorsDateParse()
         {
             DraveFenHandle handle = OpenSavedFile();
             // The container, interface block and status block were read: the cradle's serial,
@@ -252,7 +253,7 @@ namespace DraveFenIO.Tests
         }
 
         [Fact]
-        public void Job7_SavingExportingAndResettingAFileThatHeldNoProduct()
+        public void SavingExportingAndResettingAFileThatHeldNoProduct()
         {
             string saved = Path.GetTempFileName();
             File.Delete(saved);
@@ -276,7 +277,7 @@ namespace DraveFenIO.Tests
         }
 
         [Fact]
-        public void Job8_StatisticsOfTheFileRunOverNoReadingsAndDaySummariesNeedAUnit()
+        public void StatisticsOfTheFileRunOverNoReadingsAndDaySummariesNeedAUnit()
         {
             DraveFenHandle handle = OpenSavedFile();
             ProductInfo info = new ProductInfo();
@@ -320,7 +321,7 @@ namespace DraveFenIO.Tests
         }
 
         [Fact]
-        public void Job9_SignaturesNeedAFileThatLoaded()
+        public void SignaturesNeedAFileThatLoaded()
         {
             List<DigitalSignature> signatures = new List<DigitalSignature>();
             Assert.Equal(ERROR_CODES.ACCESS_FILE, Sdk.LT_GetSignatures(Sdk.LT_OpenAccess(), ref signatures));
@@ -345,7 +346,7 @@ namespace DraveFenIO.Tests
         }
 
         [Fact]
-        public void Job10_AuthorisationRefusesABadCodeAndTheUserCallsStopAtTheServersGuid()
+        public void AuthorisationRefusesABadCodeAndTheUserCallsStopAtTheServersGuid()
         {
             string result = string.Empty;
             // The code is trimmed first: 9 characters are too short.
@@ -363,7 +364,7 @@ namespace DraveFenIO.Tests
         }
 
         [Fact]
-        public void Job11_TheComControlFindsNoPortAndRefusesEveryIndex()
+        public void TheComControlFindsNoPortAndRefusesEveryIndex()
         {
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(ConfigDocument);
@@ -382,7 +383,7 @@ namespace DraveFenIO.Tests
         }
 
         [Fact]
-        public void Job11_SerializeFillsTheCallersDocumentAndDeserializeReadsItBack()
+        public void SerializeFillsTheCallersDocumentAndDeserializeReadsItBack()
         {
             DraveFenAX control = new DraveFenAX();
             XmlDocument doc = new XmlDocument();
