@@ -256,22 +256,22 @@ namespace Devices
         private static ERROR_CODES ScanUSBPorts(List<PortInfo> m_PortList, PORT_FLAGS Flags)
         {
             try {
-                FTD2XX_NET.FTDI FTID = new FTD2XX_NET.FTDI();
+                FTD2XX_NET.FTDI ftdi = new FTD2XX_NET.FTDI();
 
                 uint ui_Devices = 0;
 
                 // ReScan the ports if asked to....
                 if (Flags.HasFlag(PORT_FLAGS.USB_RESCAN))
                 {
-                    FTDI.FT_STATUS ftStatus = FTID.Rescan();
+                    FTDI.FT_STATUS ftStatus = ftdi.Rescan();
                 }
 
                 if (Flags.HasFlag(PORT_FLAGS.DRIVER_RELOAD))
                 {
-                    FTDI.FT_STATUS ftStatus = FTID.Reload(0x0304, 0xEA30);
+                    FTDI.FT_STATUS ftStatus = ftdi.Reload(0x0304, 0xEA30);
                 }
 
-                if (FTID.GetNumberOfDevices(ref ui_Devices) != FTDI.FT_STATUS.FT_OK)
+                if (ftdi.GetNumberOfDevices(ref ui_Devices) != FTDI.FT_STATUS.FT_OK)
                 {
                     return ERROR_CODES.FAILURE;
                 }
@@ -285,7 +285,7 @@ namespace Devices
 
                     FTDI.FT_DEVICE_INFO_NODE[] details = new FTDI.FT_DEVICE_INFO_NODE[ui_Devices];
 
-                    if (FTID.GetDeviceList(details) != FTDI.FT_STATUS.FT_OK)
+                    if (ftdi.GetDeviceList(details) != FTDI.FT_STATUS.FT_OK)
                     {
                         return ERROR_CODES.FAILURE;
                     }
