@@ -205,7 +205,7 @@ namespace Devices
         }
         #endregion
 
-        internal HumiditySensorCalibration(FirmwareProfile DraveFen, List<byte> ByteData)
+        internal HumiditySensorCalibration(FirmwareProfile profile, List<byte> ByteData)
         {
             #region
 
@@ -224,7 +224,7 @@ namespace Devices
 
             bool success = InitializeLimits();
 
-            TableCount = ReadHumidityTables(ref HumidityTables, DraveFen, ByteData);
+            TableCount = ReadHumidityTables(ref HumidityTables, profile, ByteData);
             // Zero or more than three tables fall back to a single table built from the defaults.
             if (TableCount == 0 || TableCount > 3)
             {
