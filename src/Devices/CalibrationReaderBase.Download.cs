@@ -260,8 +260,6 @@ namespace Devices
                     if (!ReadRepeat && dataReady)
                     {
                         ushort checkLength = Convert.ToUInt16(Math.Min(celeraLogSize, 192u));
-                        if (checkLength > 192)
-                            checkLength = 192;
                         try
                         {
                             List<byte> pages = device.ReadPages(0, checkLength);

@@ -208,20 +208,21 @@ namespace DraveFen.SDK.DraveFenIO
             if (ErrorCode != ERROR_CODES.SUCCESS)
                 return ErrorCode;
 
-            if (Device == null || Device.FirmwareVersion != 0)
+            //get the device info
+            if (Device == null)
             {
-                if (Device == null || Device.FirmwareVersion < 9)
+                productInfo = new ProductInfo();
+
+                ErrorCode = ReadProductInfoLogged(ref productInfo, CurrentScale, false);
+
+                if (ErrorCode != ERROR_CODES.SUCCESS && ErrorCode != ERROR_CODES.CALIBRATION)
+                    return ErrorCode;
+            }
+
+            if (Device.FirmwareVersion != 0)
+            {
+                if (Device.FirmwareVersion < 9)
                 {
-                    //get the device info
-                    if (Device == null)
-                    {
-                        productInfo = new ProductInfo();
-
-                        ErrorCode = ReadProductInfoLogged(ref productInfo, CurrentScale, false);
-
-                        if (ErrorCode != ERROR_CODES.SUCCESS && ErrorCode != ERROR_CODES.CALIBRATION)
-                            return ErrorCode;
-                    }
                     if (Product.DeviceType == DEVICE_TYPE.UNKNOWN)
                     {
                         productInfo = new ProductInfo();
@@ -232,9 +233,6 @@ namespace DraveFen.SDK.DraveFenIO
                                 return ErrorCode;
                         }
                     }
-
-                    if (Device.FirmwareVersion == 0 || Device.FirmwareVersion > 8)
-                        return ErrorCode;
 
                     // counter is the number of readings and startcounter the first ADC value. For
                     // example, a first point at ADC 100 and a last at 4100 give 4000 readings for
