@@ -182,8 +182,7 @@ namespace Devices
 						handle.Channel.ReadData(0, 2);
 						Thread.Sleep(10);
 						// A single ReadRecords call is limited to 65535 bytes by its ushort
-						// length. Above that size, only the first 65535 bytes are read, plus one
-						// zero byte, so the length check that follows fails.
+						// length. Above that size, the rest is read in a second call from byte 65535.
 						if (byteCount <= 65535)
 						{
 							ExtendedRawData.AddRange(device.ReadRecords(2818572288u, System.Convert.ToUInt16(byteCount), handle, 2, 0, DraveFen.SDK.DraveFenIO.INTERFACE_SPEED.SPEED_1MHZ, false));
@@ -193,7 +192,7 @@ namespace Devices
 							ushort chunkSize = 65535;
 							ExtendedRawData.AddRange(device.ReadRecords(2818572288u, chunkSize, handle, 2, 0, DraveFen.SDK.DraveFenIO.INTERFACE_SPEED.SPEED_1MHZ, false));
 							chunkSize = System.Convert.ToUInt16(byteCount - chunkSize);
-							ExtendedRawData.Add(0);
+							ExtendedRawData.AddRange(device.ReadRecords(2818572288u + 65535u, chunkSize, handle, 2, 0, DraveFen.SDK.DraveFenIO.INTERFACE_SPEED.SPEED_1MHZ, false));
 						}
 					}
 					else
