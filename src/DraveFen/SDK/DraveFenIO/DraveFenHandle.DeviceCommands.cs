@@ -458,10 +458,7 @@ namespace DraveFen.SDK.DraveFenIO
                         ErrorDetails = Device.ErrorDetails;
                     else
                     {
-                        ERROR_CODES iStatus;
-                        // The result of writing the changed blocks is not copied into ErrorCode,
-                        // so the method can report SUCCESS even when that write failed.
-                        iStatus = Device.WriteChangedBlocks(Channel, FirmwareInfo);
+                        ErrorCode = Device.WriteChangedBlocks(Channel, FirmwareInfo);
                     }
                 }
             }
@@ -476,8 +473,7 @@ namespace DraveFen.SDK.DraveFenIO
                         ErrorDetails = Device.ErrorDetails;
                     else
                     {
-                        ERROR_CODES iStatus;
-                        iStatus = Device.WriteChangedBlocks(Channel, FirmwareInfo);
+                        ErrorCode = Device.WriteChangedBlocks(Channel, FirmwareInfo);
                     }
                 }
             }
@@ -492,7 +488,7 @@ namespace DraveFen.SDK.DraveFenIO
                         ErrorDetails = Device.ErrorDetails;
                     else
                     {
-                        ERROR_CODES iStatus = Device.WriteChangedBlocks(Channel, FirmwareInfo);
+                        ErrorCode = Device.WriteChangedBlocks(Channel, FirmwareInfo);
                     }
                 }
             }
