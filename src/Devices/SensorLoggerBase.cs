@@ -182,9 +182,14 @@ namespace Devices
         {
             // Battery voltage comes from the ratio of two ADC bytes in the header, scaled against
             // 2.60 V. Example: reference 128 and battery 64 give 260 * (127/255) / (191/255) =
-            // 172.9, which rounds to 173 (1.73 V). A battery byte of 255 divides by zero.
+            // 172.9, which rounds to 173 (1.73 V). A battery byte of 255 would divide by zero, so
+            // no capacity is reported.
             double referenceReading = Convert.ToDouble(HeaderBytes[13]) / 255d;
             double batteryReading = Convert.ToDouble(HeaderBytes[14]) / 255d;
+            if (HeaderBytes[14] == 255)
+            {
+                return 0;
+            }
             return Convert.ToUInt16(260d * (1d - referenceReading) / (1d - batteryReading));
         }
 
@@ -494,7 +499,7 @@ namespace Devices
 
                         double referenceReading = Convert.ToDouble(HeaderBytes[13]) / 255d;
                         double batteryReading = Convert.ToDouble(command[2]) / 255d;
-                        productData.BatteryVoltage = Convert.ToUInt16(260d * (1d - referenceReading) / (1d - batteryReading));
+                        productData.BatteryVoltage = command[2] == 255 ? (ushort)0 : Convert.ToUInt16(260d * (1d - referenceReading) / (1d - batteryReading));
 
                         // A live reading below 2.80 V forces the battery level to 0.
                         if (productData.BatteryVoltage < 280)
