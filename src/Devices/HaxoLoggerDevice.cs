@@ -555,11 +555,11 @@ namespace Devices
 
 			if (usw > CalibrationSets[1].UpperLimitADC)
 			{
-				usw = CalibrationSets[0].UpperLimitADC;
+				usw = CalibrationSets[1].UpperLimitADC;
 			}
 			if (usw < CalibrationSets[1].LowerLimitADC)
 			{
-				usw = CalibrationSets[0].LowerLimitADC;
+				usw = CalibrationSets[1].LowerLimitADC;
 			}
 
 			// The humidity conversion takes the temperature reading just computed, so the first
@@ -626,11 +626,11 @@ namespace Devices
 
 					if (usw == CalibrationSets[1].UpperLimitADC)
 					{
-						RA_Channel1 |= DraveFenIO.READING_ATTRIBUTES.BELOWLIMIT;
+						RA_Channel1 |= DraveFenIO.READING_ATTRIBUTES.ABOVELIMIT;
 					}
 					if (usw == CalibrationSets[1].LowerLimitADC)
 					{
-						RA_Channel1 |= DraveFenIO.READING_ATTRIBUTES.ABOVELIMIT;
+						RA_Channel1 |= DraveFenIO.READING_ATTRIBUTES.BELOWLIMIT;
 					}
 				}
 			}
@@ -824,9 +824,9 @@ namespace Devices
 			uHumLowerAdc = CalibrationSets[1].ToAdc(NewDevice.Sensors[1].LowerAlert, NewDevice.Sensors[0].MeasurementUnits,
 															NewDevice.Sensors[0].LowerAlert);
 
-			// Format 0 stores temperature alerts in tenths in the sensor's units. Later formats
-			// store hundredths of °F; e.g. 25 °C becomes 77.000 °F and is stored as 7700.
-			if (FormatVersion == 0)
+			// Formats 0 and 1 store temperature alerts in tenths in the sensor's units. Later
+			// formats store hundredths of °F; e.g. 25 °C becomes 77.000 °F and is stored as 7700.
+			if (FormatVersion < 2)
 			{
 				uUpperAlert = ByteConverter.ToUnsigned(Convert.ToInt16(NewDevice.Sensors[0].UpperAlert * 10.0d));
 				uLowerAlert = ByteConverter.ToUnsigned(Convert.ToInt16(NewDevice.Sensors[0].LowerAlert * 10.0d));
