@@ -296,6 +296,9 @@ namespace DraveFenIO.Tests
             Assert.Equal(new uint[] { 793, 1 }, fw9.Alarm4Control);
             Assert.Equal(new uint[] { 786, 2 }, fw9.Alarm4Threshold);
             Assert.Equal(new uint[] { 1024, 20 }, fw9.DayStatsBlock);
+            // The 1-byte service register, then the 4-byte block after it (firmware 9 and 11).
+            Assert.Equal(new uint[] { 297, 1 }, fw9.ServiceAddress);
+            Assert.Equal(new uint[] { 312, 4 }, fw9.Region236);
 
             // Firmware 11: the rebuilt image lines up with the device map: register copy, 1096
             // day records up to the trip area, 270 readings per area, the saved count in bytes 4
@@ -309,6 +312,8 @@ namespace DraveFenIO.Tests
             Assert.Equal(fw11.ChecksumAddress[0] + 2, fw11.StartCommandAddress[0]);
             Assert.Equal(new uint[] { 512, 1 }, fw11.StartDelayAddress);
             Assert.Equal(2u, fw11.Alert1ControlAddress[1]);
+            Assert.Equal(new uint[] { 297, 1 }, fw11.ServiceAddress);
+            Assert.Equal(new uint[] { 322, 4 }, fw11.Region236);
 
             // Firmware 5 keeps the start CRC at the start command address.
             FirmwareProfile fw5 = Load(5, 0);
